@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class LoadManager : MonoBehaviour
+{
+    void Awake()
+    {
+        
+    }
+
+    void Start()
+    {
+        
+    }
+}
