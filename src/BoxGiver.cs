@@ -125,7 +125,7 @@ public class BoxGiver : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
                         RunManager.instance.summaryPanel.totalGain -= cost;
                         RunManager.instance.summaryPanel.expenses += cost;
                         string costT = "-$" + cost.ToString();
-                        PrintManager.Instance.Print(costT, 3f, newBox.transform.position, Color.red, duration: 2f, randomSpread: 20, fadeOut: true);
+                        PrintManager.Instance.Print(costT, 3f, newBox.transform.position, Color.red, 2f, 20, true);
                         RunManager.instance.updateMoney(-cost);
                     }
                     

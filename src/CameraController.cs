@@ -21,6 +21,10 @@ public class CameraController : MonoBehaviour
 
     public bool atTarget;
     public bool canMove;
+    /// <summary>
+    /// When on, the camera follows the mouse without a held button.
+    /// </summary>
+    public bool FreeformCamera;
 
     private Vector3 lastMousePosition;
 
@@ -49,7 +53,7 @@ public class CameraController : MonoBehaviour
             {
                 Vector3 mouseDelta = Input.mousePosition - lastMousePosition;
 
-                if (Input.GetMouseButton(0))
+                if (FreeformCamera || Input.GetMouseButton(0))
                 {
                     targetX -= mouseDelta.x * mouseSensitivity;
                     targetX = Mathf.Clamp(targetX, MapMovementMin, MapMovementMax);
@@ -78,7 +82,7 @@ public class CameraController : MonoBehaviour
             else if (canMove && inShop)
             {
                 Vector3 mouseDelta = Input.mousePosition - lastMousePosition;
-                if (Input.GetMouseButton(0))
+                if (FreeformCamera || Input.GetMouseButton(0))
                 {
                     shoptargetX -= mouseDelta.x * mouseSensitivity;
                     shoptargetX = Mathf.Clamp(shoptargetX, ShopMinX, ShopMaxX);
@@ -92,6 +96,27 @@ public class CameraController : MonoBehaviour
 
             }
         }
+    }
+
+    /// <summary>
+    /// The settings slider's 0.5 default gives the original 0.05 units per pixel.
+    /// </summary>
+    public void ChangeCameraSensitivity(float sensitivity)
+    {
+        mouseSensitivity = sensitivity / 10;
+    }
+
+    /// <summary>
+    /// Hides the in-game canvas without deactivating it, so its input still reaches ShowUI.
+    /// </summary>
+    public void HideUI()
+    {
+        GameCanvas.instance.GetComponent<Canvas>().enabled = false;
+    }
+
+    public void ShowUI()
+    {
+        GameCanvas.instance.GetComponent<Canvas>().enabled = true;
     }
 
     public void goTruckArea()

@@ -47,11 +47,11 @@ public class GameCanvas : MonoBehaviour
     {
         if(status)
         {
-            RTSCameraTargetController.Instance.HideUI();
+            CameraController.Instance.HideUI();
         }
         else
         {
-            RTSCameraTargetController.Instance.ShowUI();
+            CameraController.Instance.ShowUI();
         }
     }
 

@@ -719,8 +719,8 @@ public class GameManager : MonoBehaviour
 
     public void ChangeSound(int index)
     {
-        Music.Instance.source.clip = MusicClips[index];
-        Music.Instance.source.Play();
+        MusicManager.instance.player.clip = MusicClips[index];
+        MusicManager.instance.player.Play();
         AchievementControl(10);
     }
 

@@ -30,11 +30,11 @@ public class HoverTooltip : MonoBehaviour,
         // Does nothing outside a run, where RunManager or its cursor controller is absent.
         if (RunManager.instance != null && RunManager.instance.cursorController != null)
         {
-            // Always reports the item as buildable with no required jobs.
+            // Always shows the name; the config type picks the table, so isTool is not used.
             RunManager.instance.cursorController.hoveringItem(
                 configId,
-                isLocationBuildable: true,
-                hasRequiredJobs: false,
+                true,
+                false,
                 configType
             );
         }

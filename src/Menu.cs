@@ -311,7 +311,7 @@ public class Menu : MonoBehaviour
         // Every screen was hidden above, so only this one stays active. panelId must be a valid
         // index into Screens.
         Screens[panelId].SetActive(true);
-        UIAudioManager.instance.Play("ScreenChange");
+        SoundManager.instance.Play("ScreenChange");
         if (panelId == 0)
         {
             // The first main-panel button gets focus if it is visible, otherwise the second. Panel

@@ -71,7 +71,7 @@ public class Settings : MonoBehaviour
 
     [SerializeField] ControlButton[] ControlButtons;
 
-    [SerializeField] RTSCameraTargetController Controller;
+    [SerializeField] CameraController Controller;
 
     /// <summary>
     /// Set in Awake with no duplicate check, so if several instances exist, the last one to wake
@@ -330,19 +330,19 @@ public class Settings : MonoBehaviour
             setter.SetVolume();
         }
 
-        Music[] allMusics = FindObjectsOfType<Music>();
+        MusicManager[] allMusics = FindObjectsOfType<MusicManager>();
         if (allMusics.Length > 0)
         {
-            foreach (Music music in allMusics)
+            foreach (MusicManager music in allMusics)
             {
                 music.OnAudioSettingsChanged();
             }
         }
 
-        SFX[] allSFXs = FindObjectsOfType<SFX>();
+        SoundManager[] allSFXs = FindObjectsOfType<SoundManager>();
         if (allSFXs.Length > 0)
         {
-            foreach (SFX sfx in allSFXs)
+            foreach (SoundManager sfx in allSFXs)
             {
                 sfx.OnAudioSettingsChanged();
             }
@@ -366,10 +366,10 @@ public class Settings : MonoBehaviour
             }
         }
 
-        UIAudioManager[] allUIAudioManagers = FindObjectsOfType<UIAudioManager>();
+        SoundManager[] allUIAudioManagers = FindObjectsOfType<SoundManager>();
         if (allUIAudioManagers.Length > 0)
         {
-            foreach (UIAudioManager manager in allUIAudioManagers)
+            foreach (SoundManager manager in allUIAudioManagers)
             {
                 manager.OnAudioSettingsChanged();
             }
@@ -395,10 +395,10 @@ public class Settings : MonoBehaviour
             setter.SetVolume();
         }
 
-        Music[] allMusics = FindObjectsOfType<Music>();
+        MusicManager[] allMusics = FindObjectsOfType<MusicManager>();
         if (allMusics.Length > 0)
         {
-            foreach (Music music in allMusics)
+            foreach (MusicManager music in allMusics)
             {
                 music.OnAudioSettingsChanged();
             }
@@ -424,10 +424,10 @@ public class Settings : MonoBehaviour
             setter.SetVolume();
         }
 
-        SFX[] allSFXs = FindObjectsOfType<SFX>();
+        SoundManager[] allSFXs = FindObjectsOfType<SoundManager>();
         if (allSFXs.Length > 0)
         {
-            foreach (SFX sfx in allSFXs)
+            foreach (SoundManager sfx in allSFXs)
             {
                 sfx.OnAudioSettingsChanged();
             }

@@ -72,4 +72,19 @@ public class SoundManager : MonoBehaviour
         audioSfx.GetComponent<SfxObj>().playSound();
 
     }
+
+    /// <summary>
+    /// Plays the UI sound whose clip has this name. A name with no clip in UiSfsx plays nothing.
+    /// </summary>
+    public void Play(string clipName)
+    {
+        foreach (SoundBases sound in UiSfsx)
+        {
+            if (sound.sfx != null && sound.sfx.name == clipName)
+            {
+                PlaySound(sound);
+                return;
+            }
+        }
+    }
 }
