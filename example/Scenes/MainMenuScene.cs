@@ -21,6 +21,9 @@ namespace Example
         public TMP_Dropdown Language, InputDevice, CameraMode, GraphicsQuality, ShadowQuality, VFXQuality, PostProcessing;
         public Toggle TutorialToggle, AutismFilter, Fullscreen, VSync;
         public Slider CameraSensitivity, MasterVolume, TrackVolume, SoundEffects, SpeechVolume;
+        public TextMeshProUGUI[] Labels;
+        public LogoLocalizer Logo;
+        public Volume GlobalVolume;
 
         /// <summary>The objects every scene of the packing game starts with: they survive scene loads.</summary>
         public static void BuildPersistent()
@@ -65,6 +68,15 @@ namespace Example
 
         static T Control<T>(GameObject parent, string name) where T : Component => MakeUI(name, parent).AddComponent<T>();
 
+        /// <summary>A label in English that LocalizedText translates.</summary>
+        static TextMeshProUGUI Label(GameObject parent, string text)
+        {
+            TextMeshProUGUI label = Control<TextMeshProUGUI>(parent, "Label");
+            label.text = text;
+            label.gameObject.AddComponent<LocalizedText>();
+            return label;
+        }
+
         public static MainMenuScene Build()
         {
             BuildPersistent();
@@ -75,6 +87,12 @@ namespace Example
             GameObject control = Make("ControlSystem");
             control.AddComponent<ControlSystem>();
             GameObject sound = (scene.Sound = BuildSound()).gameObject;
+            GameObject localization = Make("LocalizationManager");
+            localization.AddComponent<LocalizationManager>();
+            GameObject level = Make("LevelManager");
+            level.AddComponent<LevelManager>();
+            GameObject volume = Make("Global Volume");
+            scene.GlobalVolume = volume.AddComponent<Volume>();
 
             // The menu canvas: eight screens (0 main, 1 planets, 2 credits, 3 settings, 4 pause,
             // 5 loading, 6 difficulty, 7 leaderboard).
@@ -88,6 +106,13 @@ namespace Example
             scene.PlayButton = Control<Button>(main, "PlayButton");
             scene.ContinueButton = Control<Button>(main, "ContinueButton");
             scene.VersionText = Control<TextMeshProUGUI>(main, "Version");
+            scene.Logo = Control<Image>(main, "Logo").gameObject.AddComponent<LogoLocalizer>();
+            scene.Logo.logo_eng = Sprite.Blank("logo_eng");
+            scene.Logo.logo_eng_demo = Sprite.Blank("logo_eng_demo");
+            scene.Logo.logo_zh_simplified = Sprite.Blank("logo_zh_simplified");
+            scene.Logo.logo_zh_trad = Sprite.Blank("logo_zh_trad");
+            scene.Logo.logo_jp = Sprite.Blank("logo_jp");
+            scene.Logo.logo_kr = Sprite.Blank("logo_kr");
             scene.DifficultyButtons = new Button[3];
             for (int i = 0; i < 3; i++) scene.DifficultyButtons[i] = Control<Button>(scene.Screens[6], "Difficulty" + i);
 
@@ -100,6 +125,7 @@ namespace Example
                 tabs[i] = MakeUI("Tab" + i, settingsScreen);
                 tabs[i].AddComponent<Button>();
                 MakeUI("Highlight", tabs[i], false);
+                Label(tabs[i], new[] { "Gameplay", "Audio", "Graphics" }[i]);
                 contents[i] = MakeUI("Content" + i, settingsScreen, false);
             }
             GameObject gameplay = contents[0], audio = contents[1], graphics = contents[2];
@@ -122,7 +148,7 @@ namespace Example
 
             GameObject settingsHolder = MakeUI("Settings", settingsScreen);
             Settings settings = scene.Settings = Add<Settings>(settingsHolder,
-                ("LogoLocalizers", new LogoLocalizer[0]), ("OtherConfigurators", new Configurator[0]),
+                ("LogoLocalizers", new[] { scene.Logo }), ("OtherConfigurators", new Configurator[0]),
                 ("tabs", tabs), ("contents", contents),
                 ("Language", scene.Language), ("TutorialToggle", scene.TutorialToggle), ("InputDevice", scene.InputDevice),
                 ("CameraSensitivity", scene.CameraSensitivity), ("CameraMode", scene.CameraMode),
@@ -148,6 +174,8 @@ namespace Example
                 ("SettingsPanelActiveObject", tabs[0]), ("PausePanelActiveObject", scene.Screens[4]),
                 ("SettlersPanelActiveObject", scene.DifficultyButtons[0].gameObject), ("GlossaryPanelActiveObject", scene.Screens[7]),
                 ("LeaderboardPanelActiveObject", scene.Screens[7]), ("SettingsTabs", tabs), ("GlossaryTabs", new[] { scene.Screens[7] }));
+            scene.Labels = new[] { Label(scene.PlayButton.gameObject, "Play"), Label(scene.ContinueButton.gameObject, "Continue"),
+                tabs[0].GetComponentInChildren<TextMeshProUGUI>(), tabs[1].GetComponentInChildren<TextMeshProUGUI>(), tabs[2].GetComponentInChildren<TextMeshProUGUI>() };
             scene.PlayButton.onClick.AddListener(menu.NewGame);
             scene.ContinueButton.onClick.AddListener(menu.Continue);
             for (int i = 0; i < 3; i++)
@@ -156,7 +184,7 @@ namespace Example
                 scene.DifficultyButtons[i].onClick.AddListener(() => menu.SelectDifficulty(difficulty));
             }
 
-            Activate(events, control, sound, canvas);
+            Activate(events, control, sound, localization, level, volume, canvas);
             return scene;
         }
 
