@@ -285,7 +285,7 @@ public class Settings : MonoBehaviour
     public void Settings_GamePlay_ChangeInputMode(TMP_Dropdown change)
     {
         // After saving, ControlButton.OnEnable is re-run so each button refreshes.
-        Save.instance.PlayerPrefs.SetInt("InputMode", change.value);
+        Save.instance.PlayerPrefs.SetInt("InputDevice", change.value);
 
         foreach(ControlButton CB in ControlButtons)
         {

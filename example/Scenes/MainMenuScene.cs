@@ -24,6 +24,8 @@ namespace Example
         public TextMeshProUGUI[] Labels;
         public LogoLocalizer Logo;
         public Volume GlobalVolume;
+        public ControlSchemeTab ControlScheme;
+        public ControlButton ControlButton;
 
         /// <summary>The objects every scene of the packing game starts with: they survive scene loads.</summary>
         public static void BuildPersistent()
@@ -134,6 +136,7 @@ namespace Example
             scene.InputDevice = Dropdown(gameplay, "InputDevice", "Keyboard", "Xbox", "PlayStation", "Steam Deck");
             scene.CameraSensitivity = Control<Slider>(gameplay, "CameraSensitivity");
             scene.CameraMode = Dropdown(gameplay, "CameraMode", "Drag", "Freeform");
+            BuildControlScheme(scene, gameplay);
             scene.MasterVolume = Control<Slider>(audio, "MasterVolume");
             scene.TrackVolume = Control<Slider>(audio, "TrackVolume");
             scene.SoundEffects = Control<Slider>(audio, "SoundEffects");
@@ -157,7 +160,7 @@ namespace Example
                 ("GraphicsQuality", scene.GraphicsQuality), ("VSync", scene.VSync), ("ShadowQuality", scene.ShadowQuality),
                 ("VFXQuality", scene.VFXQuality), ("PostProcessing", scene.PostProcessing),
                 ("RenderPipelineAssets", new[] { ScriptableObject.CreateInstance<RenderPipelineAsset>(), ScriptableObject.CreateInstance<RenderPipelineAsset>(), ScriptableObject.CreateInstance<RenderPipelineAsset>() }),
-                ("ControlButtons", new ControlButton[0]));
+                ("ControlButtons", new[] { scene.ControlButton }));
             WireSettings(scene, settings);
             for (int i = 0; i < 3; i++)
             {
@@ -186,6 +189,30 @@ namespace Example
 
             Activate(events, control, sound, localization, level, volume, canvas);
             return scene;
+        }
+
+        /// <summary>The controls page: two ControlSchemeTab tabs (child 0 the highlight) and a key icon.</summary>
+        static void BuildControlScheme(MainMenuScene scene, GameObject page)
+        {
+            GameObject scheme = MakeUI("ControlScheme", page);
+            var tabs = new GameObject[2];
+            var contents = new GameObject[2];
+            for (int i = 0; i < 2; i++)
+            {
+                tabs[i] = MakeUI("SchemeTab" + i, scheme);
+                tabs[i].AddComponent<Button>();
+                MakeUI("Highlight", tabs[i], false);
+                contents[i] = MakeUI("SchemeContent" + i, scheme, false);
+            }
+            ControlSchemeTab tab = scene.ControlScheme = Add<ControlSchemeTab>(scheme, ("tabs", tabs), ("contents", contents));
+            for (int i = 0; i < 2; i++)
+            {
+                int index = i;
+                tabs[i].GetComponent<Button>().onClick.AddListener(() => tab.OpenPanel(index));
+            }
+            GameObject icon = MakeUI("ControlIcon", contents[0]);
+            scene.ControlButton = Add<ControlButton>(icon, ("ControlImage", icon.AddComponent<Image>()), ("KeyboardControlIcon", Sprite.Blank("Keyboard")),
+                ("XboxControlIcon", Sprite.Blank("Xbox")), ("PlaystationControlIcon", Sprite.Blank("PlayStation")), ("SteamDeckControlIcon", Sprite.Blank("SteamDeck")));
         }
 
         /// <summary>Each control calls its Settings handler with itself, as the Inspector wires them.</summary>
