@@ -60,8 +60,7 @@ public class Configurator : MonoBehaviour
     public int Id;
 
     /// <summary>
-    /// Runs Configurate with no argument. The Id set on the object is used as it stands, and
-    /// TutorialTitle reads entry 0.
+    /// Runs Configurate with no argument. The Id set on the object is used as it stands.
     /// </summary>
     private void Start()
     {
@@ -625,33 +624,32 @@ public class Configurator : MonoBehaviour
 
         else if (Type == ConfigType.TutorialTitle)
         {
-            // Indexes Tutorials by position using the argument id, not the stored Id. A call with
-            // no argument, as from Start, always shows entry 0. An index outside the list throws
-            // instead of leaving the text as it was.
+            // Indexes Tutorials by position using Id. An index outside the list throws instead of
+            // leaving the text as it was.
             if (language == 1)
-                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[id].TitleG;
+                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[Id].TitleG;
             else if (language == 2)
-                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[id].TitleS;
+                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[Id].TitleS;
             else if (language == 3)
-                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[id].TitleF;
+                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[Id].TitleF;
             else if (language == 4)
-                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[id].TitleSc;
+                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[Id].TitleSc;
             else if (language == 5)
-                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[id].TitleTc;
+                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[Id].TitleTc;
             else if (language == 6)
-                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[id].TitleJ;
+                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[Id].TitleJ;
             else if (language == 7)
-                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[id].TitleK;
+                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[Id].TitleK;
             else if (language == 8)
-                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[id].TitleTr;
+                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[Id].TitleTr;
             else if (language == 9)
-                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[id].TitleP;
+                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[Id].TitleP;
             else if (language == 10)
-                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[id].TitleR;
+                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[Id].TitleR;
             else if (language == 11)
-                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[id].TitlePl;
+                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[Id].TitlePl;
             else
-                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[id].TitleEn;
+                GetComponent<TextMeshProUGUI>().text = LocalizeManager.Instance.TutorialConfigList.Tutorials[Id].TitleEn;
 
             string text0 = GetComponent<TextMeshProUGUI>().text.Replace("：", ":");
             text0 = text0.Replace("！", "!");
@@ -1191,7 +1189,7 @@ public class Configurator : MonoBehaviour
                     else
                         GetComponent<TextMeshProUGUI>().text = item.NameEn;
 
-                    string text0 = GetComponent<TextMeshProUGUI>().text.Replace(":", ":");
+                    string text0 = GetComponent<TextMeshProUGUI>().text.Replace("：", ":");
                     text0 = text0.Replace("！", "!");
                     text0 = text0.Replace("？", "?");
                     text0 = text0.Replace("（", "(");

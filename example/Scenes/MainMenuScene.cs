@@ -71,7 +71,7 @@ namespace Example
         static T Control<T>(GameObject parent, string name) where T : Component => MakeUI(name, parent).AddComponent<T>();
 
         /// <summary>A label in English that LocalizedText translates.</summary>
-        static TextMeshProUGUI Label(GameObject parent, string text)
+        public static TextMeshProUGUI Label(GameObject parent, string text)
         {
             TextMeshProUGUI label = Control<TextMeshProUGUI>(parent, "Label");
             label.text = text;
@@ -90,7 +90,7 @@ namespace Example
             control.AddComponent<ControlSystem>();
             GameObject sound = (scene.Sound = BuildSound()).gameObject;
             GameObject localization = Make("LocalizationManager");
-            localization.AddComponent<LocalizationManager>();
+            Add<LocalizationManager>(localization, ("untranslatedList", new List<string>()));
             GameObject level = Make("LevelManager");
             level.AddComponent<LevelManager>();
             GameObject volume = Make("Global Volume");
@@ -122,12 +122,13 @@ namespace Example
             GameObject settingsScreen = scene.Screens[3];
             var tabs = new GameObject[3];
             var contents = new GameObject[3];
+            var tabLabels = new TextMeshProUGUI[3];
             for (int i = 0; i < 3; i++)
             {
                 tabs[i] = MakeUI("Tab" + i, settingsScreen);
                 tabs[i].AddComponent<Button>();
                 MakeUI("Highlight", tabs[i], false);
-                Label(tabs[i], new[] { "Gameplay", "Audio", "Graphics" }[i]);
+                tabLabels[i] = Label(tabs[i], new[] { "Gameplay", "Audio", "Graphics" }[i]);
                 contents[i] = MakeUI("Content" + i, settingsScreen, false);
             }
             GameObject gameplay = contents[0], audio = contents[1], graphics = contents[2];
@@ -178,7 +179,7 @@ namespace Example
                 ("SettlersPanelActiveObject", scene.DifficultyButtons[0].gameObject), ("GlossaryPanelActiveObject", scene.Screens[7]),
                 ("LeaderboardPanelActiveObject", scene.Screens[7]), ("SettingsTabs", tabs), ("GlossaryTabs", new[] { scene.Screens[7] }));
             scene.Labels = new[] { Label(scene.PlayButton.gameObject, "Play"), Label(scene.ContinueButton.gameObject, "Continue"),
-                tabs[0].GetComponentInChildren<TextMeshProUGUI>(), tabs[1].GetComponentInChildren<TextMeshProUGUI>(), tabs[2].GetComponentInChildren<TextMeshProUGUI>() };
+                tabLabels[0], tabLabels[1], tabLabels[2] };
             scene.PlayButton.onClick.AddListener(menu.NewGame);
             scene.ContinueButton.onClick.AddListener(menu.Continue);
             for (int i = 0; i < 3; i++)
