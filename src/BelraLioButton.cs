@@ -16,7 +16,7 @@ public class BelraLioButton : MonoBehaviour
         {
             // A saved "Language" choice wins; without one the Steam client language is used, and
             // any exception falls back to index 0.
-            languageIndex = Save.instance.PlayerPrefs.GetInt("Language", typeof(SteamManager) != null ? SteamManager.s_instance.GetLanguageIndex() : 0);
+            languageIndex = Save.instance.PlayerPrefs.GetInt("Language", SteamManager.s_instance != null ? SteamManager.s_instance.GetLanguageIndex() : 0);
         }
         catch (System.Exception)
         {
