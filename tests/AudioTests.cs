@@ -1,0 +1,67 @@
+using System.Linq;
+using Example;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityStandIn;
+using Xunit;
+
+namespace Tests
+{
+    public class AudioTests : GameTest
+    {
+        /// <summary>
+        /// The music starts on a work track at master × track volume; the radio steps to the next
+        /// track and wraps; a sound button plays its UI clip once at master × effects volume.
+        /// </summary>
+        [Fact]
+        public void S8_MusicRadioAndSoundsPlayAtTheSavedVolumes()
+        {
+            AudioScene a = AudioScene.Build();
+            MainMenuScene menu = MainMenuScene.Build();
+            Engine.Frames(2);
+            Assert.True(a.Music.player.isPlaying);
+            Assert.Equal(0.5f, a.Music.player.volume);
+            int track = a.Music.currentWorkTrack;
+            Assert.Same(a.Music.workMusics[track], a.Music.player.clip);
+
+            for (int i = 1; i <= 3; i++)
+            {
+                a.Radio.OnPointerClick(new PointerEventData(EventSystem.current));
+                Assert.Same(a.Music.workMusics[(track + i) % 3], a.Music.player.clip);
+            }
+            // While the radio is carried (as a drag sets it) a click changes nothing.
+            a.Radio.GetComponent<ObjectMovement>().inHand = true;
+            a.Radio.OnPointerClick(new PointerEventData(EventSystem.current));
+            a.Radio.GetComponent<ObjectMovement>().inHand = false;
+            Assert.Same(a.Music.workMusics[track], a.Music.player.clip);
+
+            a.ClickSound.OnPointerClick(new PointerEventData(EventSystem.current));
+            SfxObj played = menu.Sound.GetComponentInChildren<SfxObj>();
+            Assert.Equal("ScreenChange", played.sfx.clip.name);
+            Assert.Equal(0.5f, played.sfx.volume);
+            Assert.True(played.sfx.isPlaying);
+            Engine.Seconds(0.3f);
+            Assert.True(played == null);
+            Assert.Equal(new[] { 0.5f, 0.5f }, new[] { a.Looping.volume, a.Voice.volume });
+            Assert.Empty(Engine.Errors);
+        }
+
+        /// <summary>Each volume slider reaches the listeners of its channel; master reaches them all.</summary>
+        [Theory]
+        [InlineData("MasterVolume", 0.6f, 0.3f, 0.3f, 0.3f)]
+        [InlineData("TrackVolume", 0.2f, 0.2f, 0.5f, 0.5f)]
+        [InlineData("SoundEffects", 0.8f, 0.5f, 0.8f, 0.5f)]
+        [InlineData("SpeechVolume", 0.4f, 0.5f, 0.5f, 0.4f)]
+        public void S8_VolumeSlidersReachEveryListener(string slider, float value, float music, float effects, float speech)
+        {
+            AudioScene a = AudioScene.Build();
+            MainMenuScene menu = MainMenuScene.Build();
+            Engine.Frames(2);
+
+            ((UnityEngine.UI.Slider)typeof(MainMenuScene).GetField(slider).GetValue(menu)).value = value;
+            Assert.Equal(new[] { music, effects, effects, speech },
+                new[] { a.Music.player.volume, menu.Sound.volumeForSfx, a.Looping.volume, a.Voice.volume });
+            if (slider == "MasterVolume" || slider == "TrackVolume") Assert.Equal(music, a.Ambient.volume);
+        }
+    }
+}

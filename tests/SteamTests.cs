@@ -1,0 +1,53 @@
+using System.Linq;
+using Example;
+using Steamworks;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityStandIn;
+using Xunit;
+
+namespace Tests
+{
+    public class SteamTests : GameTest
+    {
+        static string[] Rows(SteamScene steam) => steam.Rows.GetComponentsInChildren<UserInfoUI>()
+            .Select(r => string.Join(" ", r.GetComponentsInChildren<TextMeshProUGUI>().Select(t => t.text))).ToArray();
+
+        /// <summary>
+        /// Opening the leaderboard finds board 2 and lists its rows with names and avatars; T
+        /// uploads 700, which Steam keeps only if it beats the player's stored score.
+        /// </summary>
+        [Theory]
+        [InlineData(500, 700)]
+        [InlineData(800, 800)]
+        public void S7_LeaderboardListsRowsAndKeepsThePlayersBest(int stored, int kept)
+        {
+            CSteamID ana = SteamStandIn.AddUser("Ana", true);
+            SteamStandIn.AddLeaderboardEntry("leaderboard2", ana, 1234567);
+            SteamStandIn.AddLeaderboardEntry("leaderboard2", SteamStandIn.LocalUser, stored);
+            MainMenuScene menu = MainMenuScene.Build();
+            SteamScene steam = SteamScene.BuildLeaderboard(menu.Screens[7]);
+            Engine.Frames(2);
+
+            menu.Menu.OpenPanel(7);
+            Engine.Frames(3);
+            Assert.Equal(new[] { "#1 Ana 1,234,567", "#2 Player " + stored }, Rows(steam));
+            Assert.All(steam.Rows.GetComponentsInChildren<UnityEngine.UI.Image>(), a => Assert.NotNull(a.sprite));
+            Assert.Equal(new[] { false, false, true }, steam.ModeBackgrounds.Select(b => b.activeSelf));
+
+            HostInput.Tap(KeyCode.T);
+            Engine.Seconds(1.5f);
+            steam.ModeButtons[2].OnPointerClick(new PointerEventData(EventSystem.current));
+            Engine.Frames(3);
+            Assert.Equal(new[] { "#1 Ana 1,234,567", "#2 Player " + kept }, Rows(steam));
+            Assert.Equal(kept, SteamStandIn.GetLeaderboardEntries("leaderboard2")[1].Score);
+
+            steam.ModeButtons[0].OnPointerClick(new PointerEventData(EventSystem.current));
+            Engine.Frames(3);
+            Assert.Empty(Rows(steam));
+            Assert.Equal(new[] { true, false, false }, steam.ModeBackgrounds.Select(b => b.activeSelf));
+            Assert.Empty(Engine.Errors);
+        }
+    }
+}
