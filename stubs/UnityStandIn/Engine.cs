@@ -44,6 +44,7 @@ namespace UnityStandIn
             UnityEngine.InputSystem.InputSystem.ResetState();
             SceneManager.ResetState();
             PlayerPrefs.Reload();
+            Application.OpenedUrls.Clear();
             UnityEngine.EventSystems.EventSystem.current = null;
         }
 
