@@ -19,6 +19,8 @@ public class GameCanvas : MonoBehaviour
     GameObject MenuCanvas;
     [SerializeField]
     GameObject Controller;
+    [SerializeField]
+    GameObject GaveUpPanel;
 
     PlayerControls playerInputs;
 
@@ -166,7 +168,7 @@ public class GameCanvas : MonoBehaviour
 
     public void OpenGaveUpPanel()
     {
-
+        GaveUpPanel.SetActive(true);
     }
 
     IEnumerator LateStart(float waitTime)

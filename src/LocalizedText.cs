@@ -29,7 +29,8 @@ public class LocalizedText : MonoBehaviour
 
     void RepeatStart()
     {
-        if (GetComponent<TextMeshProUGUI>())
+        // Before Start has captured the text there is nothing to translate yet.
+        if (GetComponent<TextMeshProUGUI>() && textToTranslate != null)
         {
             StartCoroutine(TranslateUI());
         }

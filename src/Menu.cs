@@ -162,7 +162,6 @@ public class Menu : MonoBehaviour
 
     void Start()
     {
-        Time.timeScale = 1f;
         Cursor.visible = false;
         StartCoroutine(InitializeMenuAnimations());
         // OnBoot runs first so the right panel is open before the default settings tab is clicked.

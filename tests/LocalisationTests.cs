@@ -121,5 +121,21 @@ namespace Tests
             Engine.Frames(2);
             Assert.Equal(expected, text.text);
         }
+
+        /// <summary>A text on a panel the game opens mid-frame (the credits after a win) is translated once Start has read it.</summary>
+        [Fact]
+        public void S5_TextOnAPanelOpenedByTheGameIsTranslated()
+        {
+            SaveLanguage(1);
+            GameScene s = GameScene.StartNewRun();
+            GameMenuParts parts = GameMenuParts.Build(s);
+            Engine.Frames(2);
+            s.Win.gameObject.SetActive(true);
+            parts.Credits.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+            Engine.Frames(3);
+            Assert.True(s.PauseScreens[2].activeSelf);
+            Assert.Equal("Mitwirkende", parts.CreditsTitle.text);
+            Assert.Empty(Engine.Errors);
+        }
     }
 }

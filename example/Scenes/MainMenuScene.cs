@@ -71,6 +71,8 @@ namespace Example
         static T Control<T>(GameObject parent, string name) where T : Component => MakeUI(name, parent).AddComponent<T>();
 
         /// <summary>A label in English that LocalizedText translates.</summary>
+        static TextMeshProUGUI Tab(GameObject[] tabs, int i) => tabs[i].transform.GetChild(1).GetComponent<TextMeshProUGUI>();
+
         public static TextMeshProUGUI Label(GameObject parent, string text)
         {
             TextMeshProUGUI label = Control<TextMeshProUGUI>(parent, "Label");
@@ -118,17 +120,45 @@ namespace Example
             scene.DifficultyButtons = new Button[3];
             for (int i = 0; i < 3; i++) scene.DifficultyButtons[i] = Control<Button>(scene.Screens[6], "Difficulty" + i);
 
-            // Settings: one tab and one content page per group, each tab's child 0 its highlight.
-            GameObject settingsScreen = scene.Screens[3];
+            GameObject[] tabs = BuildSettings(scene, scene.Screens[3]);
+
+            Menu menu = scene.Menu = Add<Menu>(canvas,
+                ("Background", background), ("Screens", scene.Screens), ("DefaultSettingsTab", tabs[0].GetComponent<Button>()),
+                ("versionTexts", new TMP_Text[] { scene.VersionText }), ("PlayButton", scene.PlayButton.gameObject),
+                ("ContinueButton", scene.ContinueButton.gameObject), ("LevelText", new TextMeshProUGUI[0]), ("LevelBar", new Slider[0]),
+                ("MainPanelActiveObject", new[] { scene.ContinueButton.gameObject, scene.PlayButton.gameObject }),
+                ("PlanetPanelActiveObject", scene.Screens[1]), ("CreditsPanelActiveObject", scene.Screens[2]),
+                ("SettingsPanelActiveObject", tabs[0]), ("PausePanelActiveObject", scene.Screens[4]),
+                ("SettlersPanelActiveObject", scene.DifficultyButtons[0].gameObject), ("GlossaryPanelActiveObject", scene.Screens[7]),
+                ("LeaderboardPanelActiveObject", scene.Screens[7]), ("SettingsTabs", tabs), ("GlossaryTabs", new[] { scene.Screens[7] }));
+            scene.Labels = new[] { Label(scene.PlayButton.gameObject, "Play"), Label(scene.ContinueButton.gameObject, "Continue"),
+                Tab(tabs, 0), Tab(tabs, 1), Tab(tabs, 2) };
+            scene.PlayButton.onClick.AddListener(menu.NewGame);
+            scene.ContinueButton.onClick.AddListener(menu.Continue);
+            for (int i = 0; i < 3; i++)
+            {
+                int difficulty = i;
+                scene.DifficultyButtons[i].onClick.AddListener(() => menu.SelectDifficulty(difficulty));
+            }
+
+            Activate(events, control, sound, localization, level, volume, canvas);
+            return scene;
+        }
+
+        /// <summary>
+        /// The settings screen: one tab and one content page per group (each tab's child 0 its
+        /// highlight, child 1 its label), the controls wired to their handlers. Returns the tabs.
+        /// </summary>
+        public static GameObject[] BuildSettings(MainMenuScene scene, GameObject settingsScreen)
+        {
             var tabs = new GameObject[3];
             var contents = new GameObject[3];
-            var tabLabels = new TextMeshProUGUI[3];
             for (int i = 0; i < 3; i++)
             {
                 tabs[i] = MakeUI("Tab" + i, settingsScreen);
                 tabs[i].AddComponent<Button>();
                 MakeUI("Highlight", tabs[i], false);
-                tabLabels[i] = Label(tabs[i], new[] { "Gameplay", "Audio", "Graphics" }[i]);
+                Label(tabs[i], new[] { "Gameplay", "Audio", "Graphics" }[i]);
                 contents[i] = MakeUI("Content" + i, settingsScreen, false);
             }
             GameObject gameplay = contents[0], audio = contents[1], graphics = contents[2];
@@ -152,7 +182,7 @@ namespace Example
 
             GameObject settingsHolder = MakeUI("Settings", settingsScreen);
             Settings settings = scene.Settings = Add<Settings>(settingsHolder,
-                ("LogoLocalizers", new[] { scene.Logo }), ("OtherConfigurators", new Configurator[0]),
+                ("LogoLocalizers", scene.Logo != null ? new[] { scene.Logo } : new LogoLocalizer[0]), ("OtherConfigurators", new Configurator[0]),
                 ("tabs", tabs), ("contents", contents),
                 ("Language", scene.Language), ("TutorialToggle", scene.TutorialToggle), ("InputDevice", scene.InputDevice),
                 ("CameraSensitivity", scene.CameraSensitivity), ("CameraMode", scene.CameraMode),
@@ -168,28 +198,7 @@ namespace Example
                 int tab = i;
                 tabs[i].GetComponent<Button>().onClick.AddListener(() => settings.OpenPanel(tab));
             }
-
-            Menu menu = scene.Menu = Add<Menu>(canvas,
-                ("Background", background), ("Screens", scene.Screens), ("DefaultSettingsTab", tabs[0].GetComponent<Button>()),
-                ("versionTexts", new TMP_Text[] { scene.VersionText }), ("PlayButton", scene.PlayButton.gameObject),
-                ("ContinueButton", scene.ContinueButton.gameObject), ("LevelText", new TextMeshProUGUI[0]), ("LevelBar", new Slider[0]),
-                ("MainPanelActiveObject", new[] { scene.ContinueButton.gameObject, scene.PlayButton.gameObject }),
-                ("PlanetPanelActiveObject", scene.Screens[1]), ("CreditsPanelActiveObject", scene.Screens[2]),
-                ("SettingsPanelActiveObject", tabs[0]), ("PausePanelActiveObject", scene.Screens[4]),
-                ("SettlersPanelActiveObject", scene.DifficultyButtons[0].gameObject), ("GlossaryPanelActiveObject", scene.Screens[7]),
-                ("LeaderboardPanelActiveObject", scene.Screens[7]), ("SettingsTabs", tabs), ("GlossaryTabs", new[] { scene.Screens[7] }));
-            scene.Labels = new[] { Label(scene.PlayButton.gameObject, "Play"), Label(scene.ContinueButton.gameObject, "Continue"),
-                tabLabels[0], tabLabels[1], tabLabels[2] };
-            scene.PlayButton.onClick.AddListener(menu.NewGame);
-            scene.ContinueButton.onClick.AddListener(menu.Continue);
-            for (int i = 0; i < 3; i++)
-            {
-                int difficulty = i;
-                scene.DifficultyButtons[i].onClick.AddListener(() => menu.SelectDifficulty(difficulty));
-            }
-
-            Activate(events, control, sound, localization, level, volume, canvas);
-            return scene;
+            return tabs;
         }
 
         /// <summary>The controls page: two ControlSchemeTab tabs (child 0 the highlight) and a key icon.</summary>
