@@ -63,5 +63,24 @@ namespace Tests
                 new[] { a.Music.player.volume, menu.Sound.volumeForSfx, a.Looping.volume, a.Voice.volume });
             if (slider == "MasterVolume" || slider == "TrackVolume") Assert.Equal(music, a.Ambient.volume);
         }
+
+        /// <summary>At the end of the day the map plays an overworld track with its ambience; the desk plays work tracks.</summary>
+        [Fact]
+        public void S8_TheMapPlaysOverworldMusicWithItsAmbience()
+        {
+            GameScene s = GameScene.StartNewRun();
+            Engine.Frames(2);
+            Assert.Contains(s.Music.player.clip, s.Music.workMusics);
+            Assert.False(s.Music.mapAmbient.activeSelf);
+
+            s.Summary.gameObject.SetActive(true);
+            s.Summary.goMap();
+            Engine.Seconds(1.5f);
+            Assert.Contains(s.Music.player.clip, s.Music.overWorldMusics);
+            Assert.True(s.Music.player.isPlaying);
+            Assert.True(s.Music.mapAmbient.activeSelf);
+            Assert.Equal(new[] { 0.5f, 0.5f }, new[] { s.Music.player.volume, s.Music.mapAmbient.GetComponent<AudioSource>().volume });
+            Assert.Empty(Engine.Errors);
+        }
     }
 }

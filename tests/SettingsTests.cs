@@ -96,5 +96,35 @@ namespace Tests
             s.InputDevice.value = 1;
             Assert.Same(s.ControlButton.KeyboardControlIcon, s.ControlButton.ControlImage.sprite);
         }
+
+        /// <summary>
+        /// In the Game scene the saved camera settings reach CameraController when the pause menu
+        /// first starts; the pause screen's settings change them at once.
+        /// </summary>
+        [Fact]
+        public void S4_CameraSettingsReachTheGameCamera()
+        {
+            var prefs = new JsonPlayerPrefs(Path.Combine(DataPath, "Preferences.json"));
+            prefs.SetFloat("CameraSensitivity", 0.8f);
+            prefs.SetInt("CameraMode", 1);
+            GameScene game = GameScene.StartNewRun();
+            GameMenuParts parts = GameMenuParts.Build(game);
+            Engine.Frames(2);
+            Assert.False(game.Camera.FreeformCamera);
+
+            HostInput.Tap(KeyCode.Escape);
+            Engine.Frame();
+            Assert.True(game.Camera.FreeformCamera);
+            Assert.Equal(0.08f, (float)Host.Get(game.Camera, "mouseSensitivity"), 4);
+
+            parts.Settings.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+            Engine.Frame();
+            parts.Controls.CameraSensitivity.value = 0.3f;
+            parts.Controls.CameraMode.value = 0;
+            Assert.False(game.Camera.FreeformCamera);
+            Assert.Equal(0.03f, (float)Host.Get(game.Camera, "mouseSensitivity"), 4);
+            Assert.Equal(0.3f, Save.instance.PlayerPrefs.GetFloat("CameraSensitivity"));
+            Assert.Empty(Engine.Errors);
+        }
     }
 }

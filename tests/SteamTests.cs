@@ -49,5 +49,31 @@ namespace Tests
             Assert.Equal(new[] { true, false, false }, steam.ModeBackgrounds.Select(b => b.activeSelf));
             Assert.Empty(Engine.Errors);
         }
+
+        /// <summary>
+        /// The tenth building visited (here the bank) completes challenge 36: ChallengeManager asks
+        /// SteamAchievementManager for "ach36", which Steam stores. Without Steam nothing is set,
+        /// and the run is still saved.
+        /// </summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void S7_CompletingAChallengeUnlocksItsSteamAchievement(bool steam)
+        {
+            SteamStandIn.Available = steam;
+            GameScene s = GameScene.StartNewRun();
+            GameMenuParts parts = GameMenuParts.Build(s);
+            Engine.Frames(2);
+            s.Challenges.challengesProgress[36] = 9;
+            System.IO.File.Delete(System.IO.Path.Combine(DataPath, "FullGame.json"));
+
+            parts.BankBuilding.OnPointerDown(new PointerEventData(EventSystem.current));
+            parts.BankBuilding.OnPointerUp(new PointerEventData(EventSystem.current));
+            Assert.True(s.Bank.gameObject.activeSelf);
+            Assert.Equal(10, s.Challenges.challengesProgress[36]);
+            Assert.Equal(steam, SteamStandIn.IsAchievementStored("ach36"));
+            Assert.True(System.IO.File.Exists(System.IO.Path.Combine(DataPath, "FullGame.json")));
+            Assert.Empty(Engine.Errors);
+        }
     }
 }

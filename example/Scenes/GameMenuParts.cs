@@ -1,6 +1,7 @@
-// The host's part: the pieces of the "Game" scene's menus that GameScene leaves out, added to a
-// built GameScene: the pause screen's buttons and hold-to-restart, the gave-up panel, the settings
-// screen (with the camera), and the win screen's way to the credits and back to the main menu.
+// The host's part: the pieces of the "Game" scene that GameScene leaves out and the menu, saving
+// and Steam jobs use, added to a built GameScene: the pause screen's buttons and hold-to-restart,
+// the gave-up panel, the settings screen (with the camera), the win screen's way to the credits
+// and back to the main menu, and the bank building on the map.
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,9 +11,10 @@ namespace Example
 {
     public class GameMenuParts
     {
-        public Button Continue, GiveUp, MainMenu, Quit, GaveUpReturn, Credits, SuccessReturn;
+        public Button Continue, GiveUp, MainMenu, Quit, Settings, GaveUpReturn, Credits, SuccessReturn;
         public GameObject GaveUpPanel, HoldIndicator;
         public ResetScene Restart;
+        public BankOnMap BankBuilding;
         public Slider RestartSlider;
         public TextMeshProUGUI CreditsTitle;
         /// <summary>The pause menu's settings controls (only the Settings fields are used).</summary>
@@ -55,8 +57,16 @@ namespace Example
             parts.CreditsTitle = MainMenuScene.Label(s.PauseScreens[2], "Credits");
             (parts.SuccessReturn = NewButton(s.PauseScreens[2], "ReturnButton", "Main Menu")).onClick.AddListener(menu.SuccessReturnToMainMenu);
 
-            MainMenuScene.BuildSettings(parts.Controls, s.PauseScreens[3]);
+            // Settings: the pause screen's button opens them, and the menu's first Start loads them
+            // through the first tab, which hands the camera its sensitivity and mode.
+            (parts.Settings = NewButton(pause, "SettingsButton", "Settings")).onClick.AddListener(() => menu.OpenPanel(3));
+            GameObject[] tabs = MainMenuScene.BuildSettings(parts.Controls, s.PauseScreens[3]);
             Set(parts.Controls.Settings, "Controller", s.Camera);
+            Set(menu, "DefaultSettingsTab", tabs[0].GetComponent<Button>());
+            Set(menu, "SettingsTabs", tabs);
+
+            GameObject bank = Make("BankBuilding", s.Map);
+            parts.BankBuilding = bank.AddComponent<BankOnMap>();
             return parts;
         }
     }
