@@ -53,6 +53,21 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
+        /// <summary>Escape on an open tablet or in a shop closes that, not the game: the pause menu stays shut.</summary>
+        [Theory]
+        [InlineData(true, false)]
+        [InlineData(false, true)]
+        public void S3_EscapeOnTheTabletOrInAShopOpensNoMenu(bool tablet, bool shop)
+        {
+            var (s, _) = StartRun();
+            s.TabletUI.gameObject.SetActive(tablet);
+            s.Camera.inShop = shop;
+            Escape();
+            Assert.True(s.Canvas.activeSelf);
+            Assert.False(s.MenuCanvas.activeSelf);
+            Assert.Equal(1f, Time.timeScale);
+        }
+
         /// <summary>Give Up resets the run and shows the gave-up panel; its button goes back to the main menu.</summary>
         [Fact]
         public void S3_GivingUpShowsTheGaveUpPanelAndReturnsToTheMainMenu()
