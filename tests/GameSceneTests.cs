@@ -11,7 +11,7 @@ namespace Tests
         [Fact]
         public void GameScene_NewAndLoadedRunsRunFiveSecondsWithoutErrors()
         {
-            GameScene scene = GameScene.StartNewRun();
+            GameScene scene = GameScene.StartNewRun(tutorial: true);
             Assert.NotNull(scene);
             Assert.Equal("Game", SceneManager.GetActiveScene().name);
             Engine.Seconds(5f);

@@ -61,8 +61,13 @@ namespace Example
         public Cat Cat;
         public BlackMarketItemBox LeftoversBox;
         public MiniGameManager MiniGames;
+        public CustomerNoteUI CustomerNote;
+        public RecycleBin RecycleBin;
+        public TrashCan TrashCan;
+        public EasterTree EasterTree;
         // Prefabs
         public GameObject BoxPrefab, ItemBoxPrefab, StampPrefab, FillingPrefab, TapePrefab, OrderPagePrefab;
+        public GameObject[] CollectiblePrefabs;
         public Dictionary<int, GameObject> ItemPrefabs = new Dictionary<int, GameObject>();
         // Truck area
         public TruckAreaController Truck;
@@ -85,6 +90,23 @@ namespace Example
 
         /// <summary>The item ids that have a prefab: brand 0's items, the tutorial's, shady, gift and note.</summary>
         public static readonly int[] ItemIdsWithPrefab = { 0, 1, 2, 3, 51, 58, 123, 124, 166, 170, 233, 234 };
+
+        /// <summary>
+        /// Continues a saved run on a later day: a new run's save, changed as the days between would
+        /// leave it, is written and loaded back into a fresh "Game" scene.
+        /// </summary>
+        public static GameScene LoadRun(int day, System.Action<GameSaveData> change = null, int difficulty = 1)
+        {
+            StartNewRun(difficulty);
+            GameSaveData save = Save.instance.Game;
+            save.realDayCounter = day;
+            save.currentDay = day;
+            change?.Invoke(save);
+            save.Save();
+            SceneManager.LoadScene("Game");
+            Engine.Seconds(0.5f);
+            return Current;
+        }
 
         // ---- small builders -------------------------------------------------------------------
 
@@ -160,12 +182,13 @@ namespace Example
             };
         }
 
-        /// <summary>Starts a run as a player does: the main menu's Play, then a difficulty button.</summary>
-        public static GameScene StartNewRun(int difficulty = 1)
+        /// <summary>Starts a run as a player does: the tutorial setting, Play, then a difficulty button.</summary>
+        public static GameScene StartNewRun(int difficulty = 1, bool tutorial = false)
         {
             BuildOnLoad();
             MainMenuScene menu = MainMenuScene.Build();
             Engine.Frames(2);
+            menu.TutorialToggle.isOn = tutorial;
             menu.PlayButton.OnPointerClick(new PointerEventData(EventSystem.current));
             menu.DifficultyButtons[difficulty].OnPointerClick(new PointerEventData(EventSystem.current));
             Engine.Seconds(0.5f);
@@ -191,17 +214,19 @@ namespace Example
 
         void BuildTables()
         {
-            // Item ids are list positions. Brand "Acme" (unlocked at level 1) sells items 0-3; the
-            // tutorial's items 51, 58, 166 and 170 and every other row belong to locked brands.
+            // Item ids are list positions. Brand "Acme" is at level 1, so its level-1 item 0 makes
+            // every order; its items 1-3 (fragile, flammable, radioactive and chemical) need level
+            // 2. The tutorial's items 51, 58, 166 and 170 and every other row are "Globex" (locked).
             Items = ScriptableObject.CreateInstance<ItemLibrary>();
             Items.items = Filled(235, i => new ItemTypes
             {
-                ItemId = i, Value = i < 4 ? 100 * (i + 1) : 50, Brand = i < 4 ? "Acme" : "Globex", BrandLevel = 1,
+                ItemId = i, Value = i < 4 ? 100 * (i + 1) : 50, Brand = i < 4 ? "Acme" : "Globex", BrandLevel = i == 0 ? 1 : 2,
                 Category = "Misc", NameEn = "Item " + i, NameG = "Ding " + i,
             });
             Items.items[1].IsFragile = true;
             Items.items[2].IsFlammable = true;
             Items.items[3].IsRadioactive = true;
+            Items.items[3].IsChemical = true;
             Items.tools = Filled(12, i => new ToolTypes { ItemId = 1000 + i, Category = "Tool", NameEn = "Tool " + i });
             Items.allItemsObjs = new GameObject[235];
 
@@ -222,7 +247,7 @@ namespace Example
             CoffeeTable.bonuses = Filled(7, i => new CoffeeBonusConfigs { EffectId = i, DescEn = "Coffee " + i + ": bonus " + i });
 
             ChallengeTable = ScriptableObject.CreateInstance<ChallengeLibrary>();
-            ChallengeTable.allChallenges = Filled(45, i => new Challenges { ChallengeId = i, RewardAmount = 100, AchievementEn = "Challenge " + i, DescEn = "Do " + i });
+            ChallengeTable.allChallenges = Filled(50, i => new Challenges { ChallengeId = i, RewardAmount = 100, AchievementEn = "Challenge " + i, DescEn = "Do " + i });
 
             // Bill ids are list positions: 0 groceries, 1 rent, 2-26 the other days' bills.
             Payments = ScriptableObject.CreateInstance<AllPayments>();
@@ -247,7 +272,7 @@ namespace Example
             difficulties.Translations = new List<DifficultyTexts>();
             var uiTexts = ScriptableObject.CreateInstance<UITextsConfig>();
             uiTexts.Translations = new List<UITexts>();
-            foreach (int id in new[] { 100, 101, 527, 528, 530, 531, 544, 550, 569, 570, 600, 601 })
+            foreach (int id in new[] { 100, 101, 503, 504, 505, 506, 507, 508, 527, 528, 530, 531, 537, 538, 544, 550, 569, 570, 600, 601 })
                 uiTexts.Translations.Add(new UITexts { Id = id, TranslationEn = "Text " + id, TranslationG = "Text DE " + id });
             var tutorialTexts = ScriptableObject.CreateInstance<TutorialTextLibrary>();
             tutorialTexts.Translations = Filled(12, i => new TutorialTexts { TutorialId = i, TutorialEn = "Step " + i });
@@ -317,8 +342,8 @@ namespace Example
 
             GameObject challenges = Child(Managers, "ChallengeManager");
             Challenges = Add<ChallengeManager>(challenges, ("challengeLibrary", ChallengeTable),
-                ("challengesProgress", Filled(45, i => 0)), ("challengesTarget", Filled(45, i => 10)),
-                ("challengePrizesGet", Filled(45, i => 0)), ("shadyManLocations", Filled(8, i => false)),
+                ("challengesProgress", Filled(50, i => 0)), ("challengesTarget", Filled(50, i => 10)),
+                ("challengePrizesGet", Filled(50, i => 0)), ("shadyManLocations", Filled(8, i => false)),
                 ("tapeColors", Filled(8, i => false)), ("peanutColors", Filled(8, i => false)),
                 ("buildingsVisited", Filled(8, i => false)));
 
@@ -403,6 +428,11 @@ namespace Example
             Coffee = Add<CoffeeBonuses>(coffee, ("bonuses", CoffeeTable), ("coffeeWarningUI", MakeUI("CoffeeWarning", Canvas, false)),
                 ("bonusText", Localized(bonusText, Configurator.ConfigType.CoffeBonuses, 0)), ("bonusControls", new bool[7]),
                 ("drinkImage", MakeUI("DrinkImage", Canvas).AddComponent<Image>()), ("drinkSprites", Sprites("Drink", 7)));
+
+            // The brand level-up banner.
+            GameObject levelUp = MakeUI("BrandLevelUp", Canvas);
+            Brands.BrandLevelUpUI = Animated(levelUp, ("Brand Level Up", 3.5f));
+            Brands.brandLogo = MakeUI("Logo", levelUp).AddComponent<Image>();
         }
 
         // ---- the packing desk --------------------------------------------------------------------
@@ -500,7 +530,10 @@ namespace Example
                 ("colliderControls", new GameObject[0]));
             GameObject blade = Child(knifeHolder, "Blade");
             Collider(blade, 0.3f, 0.3f, true);
-            Knife = blade.AddComponent<UtilityKnife>();
+            GameObject knifeMask = Prefab("KnifeMask");
+            knifeMask.AddComponent<SpriteMask>();
+            Knife = Add<UtilityKnife>(blade, ("mask", knifeMask), ("maskPoint", blade.transform),
+                ("knifeAnimator", Animated(knifeHolder, ("Knife", 0.5f))));
 
             // The cutting mat and its colour palette.
             GameObject mat = At(Child(Desk, "CuttingMat"), 0, -2);
@@ -558,6 +591,8 @@ namespace Example
             GameObject warningPaper = MakeUI("WarningPaper", Canvas, false);
             GameObject penaltyUI = Prefab("WarningPenalty");
             penaltyUI.AddComponent<RectTransform>();
+            Add<WarningPaperPenalties>(penaltyUI, ("penaltyText", Localized(TextUI(penaltyUI, "Name"), Configurator.ConfigType.UIText, 503)),
+                ("chargeText", TextUI(penaltyUI, "Charge")));
             WarningPaper = Add<WarningPaperController>(warningPaper, ("warningPenaltyUI", penaltyUI), ("penaltyArea", MakeUI("Penalties", warningPaper).transform));
             Printer = Add<PrinterController>(printer, ("orderPage", OrderPagePrefab), ("printerButton", printerButton),
                 ("printPos", At(Child(printer, "PrintPos"), -14, 2).transform), ("endPos", At(Child(printer, "EndPos"), -14, 0).transform),
@@ -569,7 +604,7 @@ namespace Example
             GameObject orders = Child(Desk, "OrderList");
             Orders = Add<OrderList>(orders, ("allItems", Items), ("specialOrderLibrary", SpecialOrders), ("allBrands", BrandsTable),
                 ("printer", Printer), ("itemBox", ItemBoxPrefab), ("conveyorBelt", Belt), ("itemsCountsInItemBoxes", 5),
-                ("collectibleItems", new GameObject[0]), ("collectibleItemBaseChance", 5f),
+                ("collectibleItems", CollectiblePrefabs), ("collectibleItemBaseChance", 5f),
                 ("itemBoxResetFromConveyor", At(Child(Desk, "ItemBoxReset"), -8, 4).transform));
 
             // The leftovers box for the black market, the calendar, the tablet, the radio, the drink.
@@ -601,8 +636,16 @@ namespace Example
             DrinkOnDeskMovement drinkMove = Add<DrinkOnDeskMovement>(drink, ("canMove", true), ("drinkId", -1), ("drinkBonus", TextUI(drinkTip, "Bonus")));
             Coffee.drinkController = Add<DrinkOnDeskController>(Child(Desk, "DrinkController"), ("drink", drinkMove), ("drinkSprites", Sprites("Drink", 7)));
 
-            // Minigames: their prefabs are added by the builders of those jobs.
-            MiniGames = Child(PackingArea, "MiniGames").AddComponent<MiniGameManager>();
+            // The trash can and its recycle bin, and the Easter tree.
+            GameObject bin = At(Child(Desk, "RecycleBin"), 16, -12);
+            RecycleBin = Add<RecycleBin>(bin, ("prizeAmount", 5), ("amountText", Text3d(bin, "Amount")), ("panel", Child(bin, "Panel", false)));
+            GameObject can = At(Child(Desk, "TrashCan"), 16, -8);
+            Collider(can, 3, 3, true);
+            TrashCan = Add<TrashCan>(can, ("recycleBin", RecycleBin));
+            GameObject tree = At(Child(Desk, "EasterTree"), -16, 4);
+            EasterTree = Add<EasterTree>(tree, ("prize", 100), ("tree", Animated(tree, ("Click1", 0.3f), ("Click2", 0.3f))));
+
+            BuildMiniGames();
 
             // The area's controller: its arrays are the first run's stock, unlocks and upgrades.
             Packing = Add<PackingAreaController>(PackingArea,
@@ -612,6 +655,85 @@ namespace Example
                 ("Unlocks", Filled(30, i => 0)), ("boxGiver", BoxGivers), ("stickers", Stickers), ("Foam", Foam),
                 ("CuttingMat", CuttingMat), ("ductTapeMachine", TapeMachine), ("duckTape", TapeMachine), ("bubbleWrap", BubbleWrap),
                 ("barcodeReaderController", BarcodeReader), ("Radio", radio), ("CatPillow", pillow));
+        }
+
+        /// <summary>The item minigames MiniGameManager opens, and the customer note.</summary>
+        void BuildMiniGames()
+        {
+            // Cleaning: the sponge wipes the dirt pieces scattered over the item's sprite.
+            GameObject cleaning = Prefab("CleaningMiniGame");
+            GameObject cleaningController = Child(cleaning, "Controller");
+            Animated(cleaningController, ("Cleaning Finish", 1f));
+            GameObject sponge = At(Child(cleaning, "Sponge"), -3, 0);
+            Collider(sponge, 1, 1, true);
+            sponge.AddComponent<AudioSource>();
+            Add<CleaningMinigameSponge>(sponge, ("anim", Animated(sponge, ("Hold", 0.2f))));
+            GameObject cleanItem = Child(cleaning, "Item");
+            Drawn(cleanItem);
+            cleanItem.AddComponent<SpriteMask>();
+            GameObject bubble = Prefab("CleaningBubble");
+            var dirts = new GameObject[3];
+            for (int i = 0; i < 3; i++)
+            {
+                dirts[i] = Child(cleanItem, "Dirt" + i);
+                Collider(dirts[i], 0.3f, 0.3f, true);
+                Add<CleaningMinigameDirt>(dirts[i], ("Bubble", bubble));
+            }
+            GameObject bound = Child(cleaning, "Bound");
+            Drawn(bound);
+            Add<CleaningMinigame>(cleaning, ("controller", cleaningController), ("Sponge", sponge), ("Shine", Child(cleaning, "Shine", false)),
+                ("item", cleanItem), ("boundObj", bound), ("dirts", dirts));
+
+            // Broken item: two pieces of item 1 to join again.
+            GameObject broken = Prefab("BrokenMiniGame");
+            GameObject group = Prefab("PieceGroup");
+            group.AddComponent<BrokenItemGroupControl>();
+            GameObject pieceShadow = Prefab("PieceShadow");
+            pieceShadow.AddComponent<SpriteRenderer>();
+            GameObject puzzle = Child(broken, "Puzzle1", false);
+            var pieces = new BrokenItemPieces[2];
+            for (int i = 0; i < 2; i++)
+            {
+                GameObject piece = At(Child(puzzle, "Piece" + i), i, 0);
+                Drawn(piece);
+                Collider(piece, 1, 1);
+                pieces[i] = Add<BrokenItemPieces>(piece, ("canMove", true), ("RoundTo", 0.01f), ("thresholdValue", 0.2f),
+                    ("shadow", pieceShadow), ("isLastPiece", i == 1));
+            }
+            pieces[0].connectedPieces = new[] { pieces[1] };
+            pieces[1].connectedPieces = new[] { pieces[0] };
+            BrokenItemPuzzleControl puzzleControl = Add<BrokenItemPuzzleControl>(puzzle, ("puzzleId", 1), ("spriteVariantId", 0),
+                ("puzzleGroupObj", group), ("groupPos", puzzle.transform), ("allPieces", pieces), ("xTreshhold", 3f), ("yTreshhold", 2f));
+            foreach (BrokenItemPieces piece in pieces) piece.puzzleController = puzzleControl;
+            puzzleControl.miniGame = Add<BrokentItemMiniGame>(broken, ("puzzles", new[] { puzzleControl }), ("Shine", Child(broken, "Shine", false)));
+
+            // Collectible shelf: the figure goes on the slot of its id.
+            GameObject shelf = Prefab("CollectibleShelf");
+            GameObject figure = Child(shelf, "Figure");
+            Drawn(figure);
+            Collider(figure, 1, 1, true);
+            Animated(figure, ("Appear", 1f));
+            figure.AddComponent<CollectibleShelfItem>();
+            CollectibleShelfController shelfControl = Add<CollectibleShelfController>(shelf, ("unlockControl", new[] { Color.white, Color.black }),
+                ("Shine", Child(shelf, "Shine", false)), ("item", figure));
+            var slots = new GameObject[3];
+            for (int i = 0; i < 3; i++)
+            {
+                slots[i] = At(Child(shelf, "Slot" + i), -2 + 2 * i, 3);
+                Drawn(slots[i]);
+                Collider(slots[i], 1, 1, true);
+                Add<CollectibleShelfGameSlots>(slots[i], ("slotId", i), ("controller", shelfControl));
+            }
+            shelfControl.areas = slots;
+
+            // The customer note of a special order.
+            GameObject noteUi = MakeUI("CustomerNote", Canvas, false);
+            CustomerNote = Add<CustomerNoteUI>(noteUi, ("note", Localized(TextUI(noteUi, "Note"), Configurator.ConfigType.CustomerNote, 0)),
+                ("header", Localized(TextUI(noteUi, "Header"), Configurator.ConfigType.UIText, 601)));
+            MakeUI("Close", noteUi).AddComponent<Button>().onClick.AddListener(CustomerNote.closeNote);
+
+            MiniGames = Add<MiniGameManager>(Child(PackingArea, "MiniGames"), ("cleaningMiniGame", cleaning), ("collectibleShelfGame", shelf),
+                ("brokenMiniGame", broken), ("customerNote", CustomerNote));
         }
 
         /// <summary>The prefabs the desk instantiates: boxes, items, stamps, filling, tape, order page.</summary>
@@ -626,24 +748,19 @@ namespace Example
             Add<StickerWarningOnItem>(warnings, ("stickers", warningStickers));
             GameObject wrap = Prefab("BubbleWrapOnItem");
             Add<SpriteRenderer>(wrap, ("maskInteraction", SpriteMaskInteraction.VisibleInsideMask));
+            GameObject dirt = Prefab("DirtWarning");
+            Drawn(dirt);
             foreach (int id in ItemIdsWithPrefab)
+                Items.allItemsObjs[id] = ItemPrefabs[id] = ItemPrefab("Item" + id, id, warnings, wrap, dirt);
+            // Collectible figures 0-2 (item rows 200-202), one of which may come from day 9.
+            CollectiblePrefabs = new GameObject[3];
+            for (int i = 0; i < 3; i++)
             {
-                GameObject item = Prefab("Item" + id);
-                item.tag = "Item";
-                Drawn(item);
-                Collider(item, 1, 1);
-                item.AddComponent<Rigidbody2D>();
-                Add<ObjectMovement>(item, ("isOrderItem", true), ("canGoInBox", true), ("canMove", true), ("canRotate", true),
-                    ("colliderControls", new GameObject[0]));
-                Add<GeneralItemController>(item, ("ItemId", id), ("allItems", Items), ("spriteVariants", new Sprite[0]),
-                    ("stickerWarningPrefab", warnings), ("bubbleWrap", wrap), ("canBubbleWrap", true), ("isCustomerNote", id == 234));
-                GameObject overlap = Child(item, "Overlap");
-                Collider(overlap, 0.8f, 0.8f, true);
-                overlap.AddComponent<ItemOverlapColliders>();
-                Items.allItemsObjs[id] = item;
-                ItemPrefabs[id] = item;
+                CollectiblePrefabs[i] = ItemPrefab("Figure" + i, 200 + i, warnings, wrap, dirt);
+                Set(CollectiblePrefabs[i].GetComponent<GeneralItemController>(), "isCollectible", true);
+                Set(CollectiblePrefabs[i].GetComponent<GeneralItemController>(), "collectibleId", i);
             }
-
+            
             // Stamps: the address stamp carries its keypad (0-9, 10 delete, 11 assign).
             StampPrefab = Prefab("Stamp");
             Drawn(StampPrefab);
@@ -654,6 +771,7 @@ namespace Example
             GameObject keypad = Child(StampPrefab, "Keypad", false);
             Stamp stamp = Add<Stamp>(StampPrefab, ("stampSprites", Sprites("Stamp", 8)), ("addressText", address), ("addressMiniGame", keypad),
                 ("fillingColors", Sprites("Filling", 4)));
+            Add<StampMovementController>(StampPrefab, ("stamp", stamp));
             keypad.AddComponent<StickerAddressMiniGame>();
             for (int i = 0; i < 12; i++) Add<StickerAddressMiniGameButton>(Child(keypad, "Key" + i), ("addressStamp", stamp), ("buttonId", i));
             FillingPrefab = Prefab("Filling");
@@ -667,6 +785,7 @@ namespace Example
             Collider(TapePrefab, 1, 0.5f, true);
             GameObject cut = Child(TapePrefab, "Cut");
             Add<SpriteRenderer>(cut, ("drawMode", SpriteDrawMode.Sliced));
+            Animated(TapePrefab, ("TapeFadeOut", 0.3f));
             Add<DuctTape>(TapePrefab, ("cuttingObj", cut), ("tapeColors", Sprites("Tape", 4)), ("tapeCuttingColors", Sprites("TapeCut", 4)));
 
             // The order page, also used as the warning slip.
@@ -690,6 +809,29 @@ namespace Example
                 ("QuickOrderMaxTime", 60f), ("shadyOrder", Child(OrderPagePrefab, "Shady", false)),
                 ("specialOrder", Child(OrderPagePrefab, "Special", false)), ("giftOrder", Child(OrderPagePrefab, "Gift", false)),
                 ("shadyItemList", new[] { 123, 124 }));
+        }
+
+        /// <summary>
+        /// An order item: item 0 can get dirty (cleaning minigame from day 3), item 1 can break
+        /// (puzzle from day 8), item 234 is the customer note.
+        /// </summary>
+        GameObject ItemPrefab(string name, int id, GameObject warnings, GameObject wrap, GameObject dirt)
+        {
+            GameObject item = Prefab(name);
+            item.tag = "Item";
+            Drawn(item);
+            Collider(item, 1, 1);
+            item.AddComponent<Rigidbody2D>();
+            Add<ObjectMovement>(item, ("isOrderItem", true), ("canGoInBox", true), ("canMove", true), ("canRotate", true),
+                ("colliderControls", new GameObject[0]));
+            Add<GeneralItemController>(item, ("ItemId", id), ("allItems", Items), ("spriteVariants", new Sprite[0]),
+                ("stickerWarningPrefab", warnings), ("bubbleWrap", wrap), ("canBubbleWrap", true), ("isCustomerNote", id == 234),
+                ("canCleanMiniGame", id == 0), ("cleaningMiniGameWarning", dirt), ("canBrokenMiniGame", id == 1),
+                ("breakObj", Child(item, "Broken", false)));
+            GameObject overlap = Child(item, "Overlap");
+            Collider(overlap, 0.8f, 0.8f, true);
+            overlap.AddComponent<ItemOverlapColliders>();
+            return item;
         }
 
         /// <summary>A box: four flaps (0 and 1 close first), insides, sticker area, two tape points, fillings.</summary>
@@ -827,7 +969,7 @@ namespace Example
                 ("blackMarketItemBox", LeftoversBox), ("brandsManager", Brands), ("bankController", Bank), ("lawFirmController", LawFirm),
                 ("challengeManager", Challenges), ("calendar", Calendar), ("tablet", Tablet), ("gameOverScreen", MakeUI("GameOver", Canvas, false)),
                 ("menu", PauseMenu), ("cat", Cat), ("shadow", PackingArea.transform.Find("Shadow").gameObject), ("winSceneController", Win),
-                ("UiAnimator", Animated(uiAnimator, ("Win", 1f))), ("orders", Orders), ("orderPartsAmount", 1), ("minOrderAmount", 1),
+                ("UiAnimator", Animated(uiAnimator, ("Win", 1f))), ("orders", Orders), ("canCountdown", true), ("orderPartsAmount", 1), ("minOrderAmount", 1),
                 ("maxOrderAmount", 1), ("truckAreaController", Truck), ("cameraController", Camera), ("conveyorBelt", Belt),
                 ("Curtain", Curtain), ("curtainCloseTime", 0.5f), ("bauhaus", Bauhaus), ("stationary", Stationary),
                 ("mapController", MapControl), ("blackMarketGuys", new GameObject[0]), ("generalBoxGiver", BoxGivers),
