@@ -256,9 +256,9 @@ public class BoxController : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     }
 
     /// <summary>
-    /// Each wanted id found in the box is recorded. Then one occurrence of each record is removed
-    /// from both lists. The order passes only if both lists end up empty, so extra items fail too.
-    /// Example: order [3,5] with box [5,3,7] leaves [7], which fails.
+    /// Each wanted id found in the box uses up that item, so order [3,3] needs two 3s. Matched ids
+    /// are then removed from the order. The order passes only if both lists end up empty, so extra
+    /// items fail too. Example: order [3,5] with box [5,3,7] leaves [7], which fails.
     /// </summary>
     void controlOrder()
     {
@@ -299,6 +299,7 @@ public class BoxController : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
                 if (order[i] == items[j])
                 {
                     sames.Add(order[i]);
+                    items.RemoveAt(j);
                     break;
                 }
             }
@@ -306,7 +307,6 @@ public class BoxController : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
 
         for (int i = 0; i < sames.Count; i++)
         {
-            items.Remove(sames[i]);
             order.Remove(sames[i]);
         }
 

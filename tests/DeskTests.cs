@@ -13,15 +13,23 @@ namespace Tests
 
         protected void NewRun(int difficulty = 1, bool tutorial = false) => S = GameScene.StartNewRun(difficulty, tutorial);
 
-        /// <summary>Items laid on the table and moved into a new box, the flaps closed and taped, labels stamped.</summary>
-        protected BoxController Packed(int[] items, params int[] labels)
+        /// <summary>
+        /// A new box, filled if asked, with items laid on the table (wrapped if asked) moved in, the
+        /// flaps closed and taped, and labels stamped.
+        /// </summary>
+        protected BoxController Packed(int[] items, int[] labels = null, bool fill = false, bool wrap = false)
         {
             BoxController box = Packer.TakeBox(S, Packer.Packing);
+            if (fill) Packer.StampOn(box, S.Foam, box);
             for (int i = 0; i < items.Length; i++)
-                Packer.MoveItem(Packer.ItemOnTable(S, items[i], Packer.Table), box, box.transform.position + new Vector3(i % 3 - 1, i / 3 - 1, 0));
+            {
+                GeneralItemController item = Packer.ItemOnTable(S, items[i], Packer.Table);
+                if (wrap) Packer.Wrap(S, item);
+                Packer.MoveItem(item, box, box.transform.position + new Vector3(i % 3 - 1, i / 3 - 1, 0));
+            }
             Packer.CloseLids(box);
             Packer.Tape(S, box);
-            foreach (int label in labels) Packer.StampOn(box, S.Stickers[label]);
+            foreach (int label in labels ?? new int[0]) Packer.StampOn(box, S.Stickers[label]);
             return box;
         }
 
@@ -34,9 +42,9 @@ namespace Tests
         }
 
         /// <summary>Prints the day's orders and ships a box packed with these items and labels to the first address.</summary>
-        protected BoxController ShipFirstOrder(int[] items, params int[] labels)
+        protected BoxController ShipFirstOrder(int[] items, int[] labels = null, bool fill = false, bool wrap = false)
         {
-            BoxController box = Packed(items, labels);
+            BoxController box = Packed(items, labels, fill, wrap);
             Packer.Address(S, box, S.Orders.orderAdress[0]);
             Packer.Ship(S, box);
             return box;

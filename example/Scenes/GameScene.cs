@@ -849,7 +849,7 @@ namespace Example
             BoxController controller = Add<BoxController>(box, ("rb", rb), ("stickersArea", stickersArea.transform),
                 ("stickerPosLimitX", 1.5f), ("stickerPosLimitY", 1.5f), ("maxItemCapacity", 8), ("boxType", 0),
                 ("isItemBox", itemBox), ("isClosed", itemBox), ("canOpenItemBox", itemBox), ("canDoAction", true), ("canGoConveyor", true),
-                ("orderIndex", -1), ("penaltyValues", new int[8]), ("recycleIcon", Child(box, "Recycle", false)),
+                ("orderIndex", -1), ("fillingColorId", -1), ("penaltyValues", new int[8]), ("recycleIcon", Child(box, "Recycle", false)),
                 ("itemBrokeObj", Child(box, "Broke", false)), ("stackController", Child(box, "Stack", false)), ("dropControl", Child(box, "Drop", false)));
             controller.insidesCollider = Add<BoxInsidesController>(insides, ("baseBox", controller), ("itemRearrengeAreaForItemBox", rearrange), ("boxInDesk", true));
             var lids = new BoxLidController[4];

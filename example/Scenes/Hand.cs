@@ -16,11 +16,12 @@ namespace Example
             position = Input.mousePosition,
         };
 
-        /// <summary>Calls one event on every handler of that kind on the object.</summary>
+        /// <summary>Calls one event on every active and enabled handler of that kind on the object.</summary>
         public static void Send<T>(GameObject target, Action<T> call)
         {
             foreach (T handler in target.GetComponents<T>())
             {
+                if (handler is Behaviour b && !b.isActiveAndEnabled) continue;
                 try { call(handler); }
                 catch (Exception e) { Debug.LogException(e); }
             }

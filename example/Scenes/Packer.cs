@@ -66,6 +66,20 @@ namespace Example
                 MoveItem(items[i], into, into.transform.position + new Vector3(i % 3 - 1, i / 3 % 3 - 1, 0));
         }
 
+        /// <summary>Rolls the bubble wrap over an item until it is covered.</summary>
+        public static void Wrap(GameScene s, GeneralItemController item)
+        {
+            Hand.Drag(s.BubbleWrap, item.transform.position, () =>
+            {
+                Hand.Touch(s.BubbleWrap, item, "Enter");
+                for (int i = 0; i < 3; i++)
+                {
+                    Hand.Touch(s.BubbleWrap, item);
+                    Engine.Frame();
+                }
+            });
+        }
+
         /// <summary>Clicks the flaps shut, the two first ones first.</summary>
         public static void CloseLids(BoxController box)
         {
