@@ -446,15 +446,16 @@ public class Stamp : MonoBehaviour
 
     private void addressKeysKeyboard(int selectedItem)
     {
-        // setStamp turns canSetAddress on for address stamps, and setAddress turns it off.
-        if (canSetAddress) {
+        // openAdressEnter turns addressMiniGameOpen on once the stamp is on a box, and assigning
+        // turns it off.
+        if (addressMiniGameOpen) {
             numberPressed(selectedItem);
         }
 }
 
 private void deleteAddressKeyPressed()
     {
-        if (canSetAddress)
+        if (addressMiniGameOpen)
         {
             numberPressed(10);
         }
@@ -462,7 +463,7 @@ private void deleteAddressKeyPressed()
 
     private void addressAssignKeyPressed()
     {
-        if (canSetAddress)
+        if (addressMiniGameOpen)
         {
             numberPressed(11);
         }

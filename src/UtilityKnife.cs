@@ -124,8 +124,8 @@ public class UtilityKnife : MonoBehaviour
             }
             else if (item.GetComponent<Stamp>().isBreakableStamp) boxToControl.hasBreakableStamp = false;
             else if (item.GetComponent<Stamp>().isFlammableStamp) boxToControl.hasFlammableStamp = false;
-            else if (item.GetComponent<Stamp>().isRadioactiveStamp) boxToControl.hasChemicalStamp = false;
-            else if (item.GetComponent<Stamp>().isChemicalStamp) boxToControl.hasRadioactiveStamp = false;
+            else if (item.GetComponent<Stamp>().isRadioactiveStamp) boxToControl.hasRadioactiveStamp = false;
+            else if (item.GetComponent<Stamp>().isChemicalStamp) boxToControl.hasChemicalStamp = false;
             else if (item.GetComponent<Stamp>().isHeavyStamp) boxToControl.hasHeavyStamp = false;
             else if (item.GetComponent<Stamp>().isWetStamp) boxToControl.hasWetStamp = false;
 

@@ -13,6 +13,16 @@ namespace Tests
 
         protected void NewRun(int difficulty = 1, bool tutorial = false) => S = GameScene.StartNewRun(difficulty, tutorial);
 
+        /// <summary>A saved run on day 2 with every label stamp bought (unlocks 4-8), printed.</summary>
+        protected void LabelsRun()
+        {
+            S = GameScene.LoadRun(2, save =>
+            {
+                for (int i = 4; i <= 8; i++) save.Unlocks[i] = 1;
+            });
+            Packer.Print(S);
+        }
+
         /// <summary>
         /// A new box, filled if asked, with items laid on the table (wrapped if asked) moved in, the
         /// flaps closed and taped, and labels stamped.
@@ -69,6 +79,117 @@ namespace Tests
             Assert.Equal(new[] { 51, 58, 166, 170 }, itemBox.itemsInside.Select(i => i.ItemId).OrderBy(i => i));
             Assert.True(itemBox.itemsInside.All(i => !i.gameObject.activeSelf));
             Assert.Equal("0/1", S.Run.ordersText.text);
+            Assert.Empty(Engine.Errors);
+        }
+
+        // ---- P4 tape and knife ---------------------------------------------------------------------
+
+        [Fact]
+        public void P4_TapeSealsAClosedBoxAndTheKnifeCutsItOpen()
+        {
+            NewRun();
+            BoxController box = Packer.TakeBox(S, Packer.Packing);
+            Packer.CloseLids(box);
+            Packer.Tape(S, box);
+            Assert.True(box.isSealed);
+            Assert.NotNull(box.currentTape);
+            Assert.Equal(9, S.TapeMachine.remainingAmount);
+
+            GameObject tape = box.currentTape.gameObject;
+            Hand.Drag(S.Knife.transform.parent.gameObject, box.transform.position, () =>
+            {
+                Hand.Meet(S.Knife, box.tapePoints[0].GetComponent<BoxTapePoints>());
+                Hand.Meet(S.Knife, box.tapePoints[1].GetComponent<BoxTapePoints>());
+            });
+            Engine.Seconds(0.5f);
+            Assert.False(box.isSealed);
+            Assert.Empty(box.stickersApplied);
+            Assert.True(tape == null);
+            Assert.Empty(Engine.Errors);
+        }
+
+        // ---- P5 stamps ----------------------------------------------------------------------------
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void P5_TheAddressTypedOnKeysOrKeypadGivesTheBoxItsOrder(bool keypad)
+        {
+            NewRun();
+            Packer.Print(S);
+            BoxController box = Packed(new[] { 0 });
+            Stamp stamp = Packer.StampOn(box, S.Stickers[0]);
+            Assert.True(stamp.addressMiniGame.activeSelf);
+            string address = S.Orders.orderAdress[0] + "";
+            string typed = address.Substring(0, 2) + "5\b" + address[2] + "9\n";
+            if (keypad)
+                foreach (char c in typed)
+                    Hand.Click(stamp.addressMiniGame.transform.GetChild(c == '\b' ? 10 : c == '\n' ? 11 : c - '0'));
+            else
+                Packer.Type(typed);
+
+            Assert.Equal(address, stamp.addressText.text);
+            Assert.Equal(0, box.orderIndex);
+            Assert.True(box.hasOrderStamp);
+            Assert.Same(box.stickersArea, stamp.transform.parent);
+            Assert.Equal(9, S.Stickers[0].remainingAmount);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void P5_FillingGoesIntoAnOpenBoxInTheChosenColour()
+        {
+            S = GameScene.LoadRun(2, save => save.Unlocks[9] = 1);
+            BoxController box = Packer.TakeBox(S, Packer.Packing);
+            Hand.Click(S.Foam.colorPalette.transform.GetChild(2));
+            Packer.StampOn(box, S.Foam, box);
+
+            Assert.True(box.hasFilling);
+            Assert.True(box.fillings[2].activeSelf);
+            Assert.Equal(9, S.Foam.remainingAmount);
+            Assert.Equal(2, Save.instance.Game.fillingColorId);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void P5_TheBarcodeReaderPrintsTheAddressOfAScannedPage()
+        {
+            S = GameScene.LoadRun(2, save => save.Unlocks[13] = 1);
+            Packer.Print(S);
+            BoxController box = Packed(new[] { 0 });
+            OrderPage page = S.Printer.orderPageObjs[0].GetComponent<OrderPage>();
+            GameObject reader = S.BarcodeReader.transform.parent.gameObject;
+            Assert.True(reader.activeInHierarchy);
+            Hand.Drag(reader, page.transform.position, () => Hand.Meet(S.BarcodeReader, page.transform.Find("Barcode")));
+            Stamp stamp = S.BarcodeReader.spawnPos.GetComponentInChildren<Stamp>();
+            Assert.Equal(page.adressId + "", stamp.addressText.text);
+
+            Hand.Drag(stamp, box.transform.position, null, 0);
+            Hand.Touch(stamp, box.lids[0]);
+            Assert.Equal(0, box.orderIndex);
+            Assert.Equal(9, S.Stickers[0].remainingAmount);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Theory]
+        [InlineData("tape")]
+        [InlineData("mat")]
+        public void P5_APaletteColourIsKeptInTheSave(string palette)
+        {
+            S = GameScene.LoadRun(2, save => save.Unlocks[palette == "tape" ? 10 : 11] = 1);
+            GameObject button = palette == "tape" ? S.TapeMachine.colorChangerButton : S.CuttingMat.colorChangerButton;
+            Assert.True(button.activeSelf);
+            Hand.Click(button);
+            Hand.Click((palette == "tape" ? S.TapeMachine.buttons[3] : (Component)S.CuttingMat.buttons[3]));
+
+            Assert.Equal(3, palette == "tape" ? Save.instance.Game.tapeColorId : Save.instance.Game.matColorId);
+            if (palette == "tape")
+            {
+                BoxController box = Packer.TakeBox(S, Packer.Packing);
+                Packer.CloseLids(box);
+                Packer.Tape(S, box);
+                Assert.Equal("Tape3", box.currentTape.GetComponent<SpriteRenderer>().sprite.name);
+            }
             Assert.Empty(Engine.Errors);
         }
 
