@@ -73,5 +73,127 @@ namespace Tests
             Assert.Equal(passes ? 100 : -30, S.Run.currentMoney);
             Assert.Empty(Engine.Errors);
         }
+    
+        [Theory]
+        [InlineData(0, "", 150)]
+        [InlineData(1, "", 100)]
+        [InlineData(1, "express", 200)]
+        [InlineData(1, "express 16", 300)]
+        [InlineData(1, "special", 200)]
+        [InlineData(1, "special 22", 300)]
+        [InlineData(1, "gift", 100)]
+        [InlineData(1, "gift 23", 200)]
+        [InlineData(1, "timesup", 50)]
+        [InlineData(1, "18", 120)]
+        [InlineData(1, "express timesup 18", 120)]
+        [InlineData(1, "coffee", 200)]
+        public void P7_PayIsTheOrderValueTimesItsMultipliers(int difficulty, string kind, int pay)
+        {
+            NewRun(difficulty);
+            Packer.Print(S);
+            OrderIs(100, 0);
+            OrderPage page = S.Printer.orderPageObjs[0].GetComponent<OrderPage>();
+            foreach (string word in kind.Split(' ', System.StringSplitOptions.RemoveEmptyEntries))
+            {
+                if (word == "express") { page.hasCountdown = true; page.QuickOrderRemainingTime = 60; }
+                else if (word == "special") page.isSpecial = true;
+                else if (word == "gift") page.isGift = true;
+                else if (word == "timesup") S.Run.TimesUp = true;
+                else if (word == "coffee") S.Coffee.bonusControls[1] = true;
+                else S.Packing.Unlocks[int.Parse(word)] = 1;
+            }
+            ShipFirstOrder(new[] { 0 });
+
+            Assert.Equal(pay, S.Run.currentMoney);
+            Assert.Equal(pay, S.Summary.totalGain);
+            Assert.False(S.Coffee.bonusControls[1]);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Theory]
+        [InlineData("IsFragile", new int[0], false, false, "", new[] { 0, 6, 7 })]
+        [InlineData("IsFragile", new[] { 1 }, true, true, "", new int[0])]
+        [InlineData("IsFragile", new int[0], false, false, "coffee", new[] { 0, 6, 7 })]
+        [InlineData("IsFlammable", new int[0], false, false, "", new[] { 1 })]
+        [InlineData("IsFlammable", new[] { 2 }, false, false, "", new int[0])]
+        [InlineData("IsChemical", new int[0], false, false, "", new[] { 2 })]
+        [InlineData("IsChemical", new[] { 4 }, false, false, "", new int[0])]
+        [InlineData("IsRadioactive", new int[0], false, false, "", new[] { 3 })]
+        [InlineData("IsRadioactive", new[] { 3 }, false, false, "", new int[0])]
+        [InlineData("IsHeavy", new int[0], false, false, "", new[] { 4 })]
+        [InlineData("IsHeavy", new[] { 5 }, false, false, "", new int[0])]
+        [InlineData("IsWet", new int[0], false, false, "", new[] { 5 })]
+        [InlineData("IsWet", new[] { 6 }, false, false, "", new int[0])]
+        public void P7_EachMissingHazardLabelCostsItsPenalty(string hazard, int[] labels, bool fill, bool wrap, string coffee, int[] slots)
+        {
+            LabelsRun();
+            OrderIs(1000, 0);
+            typeof(ItemTypes).GetField(hazard).SetValue(S.Items.items[0], true);
+            S.Coffee.bonusControls[2] = coffee != "";
+            BoxController box = ShipFirstOrder(new[] { 0 }, labels, fill, wrap);
+
+            int penalty = 1000 * (int)GameController.instance.penaltyMultipliers[1] / 100;
+            int charged = coffee == "" ? penalty * slots.Length : 0;
+            Assert.Equal(Enumerable.Range(0, 8).Select(i => slots.Contains(i) ? penalty : 0), box.penaltyValues);
+            Assert.Equal(charged, box.totalPenalty);
+            Assert.Equal(1000 - charged, S.Run.currentMoney);
+            Assert.Equal(slots.Count(i => i < 6), S.Summary.stickersPenalty);
+            Assert.False(S.Coffee.bonusControls[2]);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Theory]
+        [InlineData("", -30)]
+        [InlineData("21", 0)]
+        [InlineData("coffee", 0)]
+        public void P7_AFailedOrderCostsThirtyPercentOnceWaived(string waiver, int afterFirst)
+        {
+            NewRun();
+            Packer.Print(S);
+            OrderIs(100, 0, 0);
+            if (waiver == "21") S.Packing.Unlocks[21] = 1;
+            S.Coffee.bonusControls[2] = waiver == "coffee";
+            ShipFirstOrder(new[] { 0 });
+            Assert.Equal(afterFirst, S.Run.currentMoney);
+            ShipFirstOrder(new[] { 0 });
+
+            Assert.Equal(afterFirst - 30, S.Run.currentMoney);
+            Assert.Equal(2, S.Orders.orderStatus[0]);
+            Assert.Equal(2, S.Summary.wrongOrdersSent);
+            Assert.Equal(60, S.Summary.moneyCut);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Theory]
+        [InlineData("no address", 0)]
+        [InlineData("empty", 0)]
+        [InlineData("unknown address", -30)]
+        [InlineData("failed", -60)]
+        public void P7_TheBeltEndRefundsAWrongBoxAndDestroysAnEmptyOne(string kind, int money)
+        {
+            NewRun();
+            Packer.Print(S);
+            OrderIs(200, 0, 0);
+            BoxController box = Packed(kind == "empty" ? new int[0] : new[] { 0 });
+            if (kind == "unknown address") Packer.Address(S, box, 999);
+            if (kind == "failed") Packer.Address(S, box, S.Orders.orderAdress[0]);
+            Packer.Ship(S, box);
+            Assert.Equal(money, S.Run.currentMoney);
+            Packer.RideToEnd(S, box);
+
+            if (kind == "empty")
+            {
+                Assert.True(box == null);
+                Assert.Empty(S.BoxGivers.CurrentBoxList);
+            }
+            else
+            {
+                Assert.True(box.isRefunded);
+                Assert.True(Vector3.Distance(S.BeltEnd.refundPos.position, box.transform.position) < 0.5f);
+                Assert.True(box.GetComponent<ObjectMovement>().canMove);
+                Assert.Empty(S.Truck.boxesReadyToGo);
+            }
+            Assert.Empty(Engine.Errors);
+        }
     }
 }
