@@ -9,6 +9,46 @@ namespace Tests
     /// <summary>The rules the desk jobs rest on.</summary>
     public class DeskRuleTests : DeskTest
     {
+        // ---- P2 (and P4-P6): supplies come from stock, then money, free with a coffee bonus ------
+
+        [Theory]
+        [InlineData("box", 5, -1, 4, 0)]
+        [InlineData("box", 0, -1, 0, 10)]
+        [InlineData("box", 0, 3, 0, 0)]
+        [InlineData("label", 2, -1, 1, 0)]
+        [InlineData("label", 0, -1, 0, 5)]
+        [InlineData("label", 0, 4, 0, 0)]
+        [InlineData("tape", 0, -1, 0, 5)]
+        [InlineData("tape", 0, 5, 0, 0)]
+        [InlineData("filling", 0, -1, 0, 5)]
+        [InlineData("filling", 0, 5, 0, 0)]
+        [InlineData("wrap", 1, -1, 0, 0)]
+        [InlineData("wrap", 0, -1, 0, 5)]
+        [InlineData("wrap", 0, 5, 0, 0)]
+        public void P2_SuppliesComeFromStockThenCostMoneyUnlessACoffeeMakesThemFree(string supply, int stock, int coffee, int stockAfter, int cost)
+        {
+            NewRun();
+            BoxController box = supply == "box" ? null : Packer.TakeBox(S, Packer.Packing);
+            if (supply == "label" || supply == "tape") Packer.CloseLids(box);
+            if (supply == "label") Packer.Tape(S, box);
+            Component holder = supply == "box" ? S.BoxGivers.allBoxes[0] : supply == "label" ? S.Stickers[1]
+                : supply == "tape" ? S.TapeMachine : supply == "filling" ? S.Foam : (Component)S.BubbleWrap;
+            Host.Set(holder, "remainingAmount", stock);
+            if (coffee >= 0) S.Coffee.bonusControls[coffee] = true;
+
+            if (supply == "box") box = Packer.TakeBox(S, Packer.Packing);
+            else if (supply == "label") Packer.StampOn(box, S.Stickers[1]);
+            else if (supply == "tape") Packer.Tape(S, box);
+            else if (supply == "filling") Packer.StampOn(box, S.Foam, box);
+            else Packer.Wrap(S, Packer.ItemOnTable(S, 1, Packer.Table));
+
+            Assert.NotNull(box);
+            Assert.Equal(stockAfter, (int)Host.Get(holder, "remainingAmount"));
+            Assert.Equal(-cost, S.Run.currentMoney);
+            Assert.Equal(cost, S.Summary.expenses);
+            Assert.Empty(Engine.Errors);
+        }
+
         // ---- P4: the knife peels labels --------------------------------------------------------------
 
         [Theory]

@@ -82,6 +82,118 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
+        [Fact]
+        public void P1_WhenABatchIsDoneThePrinterButtonPrintsTheNext()
+        {
+            S = GameScene.LoadRun(15, save => save.Unlocks[26] = 1); // the cat keeps to its pillow
+            Packer.Print(S);
+            Assert.Equal(2, S.Run.orderCounter.Count);
+            Assert.Equal(S.Run.orderCounter[0], S.Printer.orderPageObjs.Count);
+            for (int j = 0; j < S.Run.orderCounter[0]; j++)
+            {
+                BoxController box = Packed(S.Orders.returnWantedOrder(j).ToArray());
+                Packer.Address(S, box, S.Orders.orderAdress[j]);
+                Packer.Ship(S, box);
+            }
+            Assert.Equal(1, S.Run.completedOrderAmount);
+            Packer.Print(S);
+
+            Assert.Equal(S.Run.orderCounter[1], S.Printer.orderPageObjs.Count);
+            Assert.Equal(S.Run.orderCounter[1], S.Orders.orderStatus.Count(st => st == -1));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void P1_TheTimedModeClockCountsDownTheOrdersTime()
+        {
+            NewRun(difficulty: 2);
+            Assert.True(S.Run.clock.activeSelf);
+            Hand.Click(S.PrinterButton);
+            float time = 60 + 20 * S.Run.orderCounter.Sum();
+            Assert.Equal(time, S.Run.TimeLeft);
+            Engine.Seconds(10f);
+            Assert.Equal(time - 10, S.Run.TimeLeft, 0);
+            Assert.Equal(S.Run.timeTextConverter(S.Run.TimeLeft), S.Run.timeText.text);
+            Engine.Seconds(time);
+            Assert.True(S.Run.TimesUp);
+            Assert.Equal("00:00", S.Run.timeText.text);
+            Assert.Empty(Engine.Errors);
+        }
+
+        // ---- P2 boxes ----------------------------------------------------------------------------
+
+        [Fact]
+        public void P2_ABoxComesOffThePileAndAnEmptyOneGoesBack()
+        {
+            NewRun();
+            BoxGiver pile = S.BoxGivers.allBoxes[0];
+            BoxController box = Packer.TakeBox(S, Packer.Packing);
+            Assert.Equal(Packer.Packing, box.transform.position);
+            Assert.Equal(Vector3.one, box.transform.localScale);
+            Assert.Equal("4", pile.textControl.text);
+
+            Hand.Drag(box, pile.transform.position, () => Hand.Touch(box, pile), 0);
+            Hand.Touch(box, pile);
+            Engine.Frame();
+            Assert.True(box == null);
+            Assert.Equal(5, pile.remainingAmount);
+            Assert.Empty(S.BoxGivers.CurrentBoxList);
+            Assert.Empty(Engine.Errors);
+        }
+
+        // ---- P3 move things -----------------------------------------------------------------------
+
+        [Fact]
+        public void P3_ItemsGoFromTheItemBoxIntoABoxWholeAndItsFlapsCloseInOrder()
+        {
+            NewRun();
+            Packer.Print(S);
+            BoxController itemBox = Packer.TakeItemBox(S, Packer.Table);
+            BoxController box = Packer.TakeBox(S, Packer.Packing);
+            GeneralItemController first = itemBox.itemsInside[0], second = itemBox.itemsInside[1];
+            Packer.MoveItem(first, box, box.transform.position);
+            Assert.Equal(new[] { first }, box.itemsInside);
+            Assert.Same(box.insidesCollider.transform, first.transform.parent);
+
+            Packer.MoveItem(second, box, box.transform.position + new Vector3(1.8f, 0, 0));
+            Assert.Contains(second, itemBox.itemsInside);
+            Assert.Same(itemBox.insidesCollider.transform, second.transform.parent);
+
+            Hand.Click(box.lids[2]);
+            Assert.True(box.lids[2].isOpen);
+            Packer.CloseLids(box);
+            Assert.True(box.fullyClosed());
+            Assert.False(first.GetComponent<ObjectMovement>().canMove);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void P3_RotationKeysAndTheWheelTurnTheHeldBoxOnly()
+        {
+            NewRun();
+            BoxController box = Packer.TakeBox(S, Packer.Packing), other = Packer.TakeBox(S, Packer.Table);
+            Hand.Aim(box.transform.position);
+            Hand.Send<UnityEngine.EventSystems.IBeginDragHandler>(box.gameObject, h => h.OnBeginDrag(Hand.Pointer()));
+            float Angle() => Mathf.DeltaAngle(0, box.transform.eulerAngles.z);
+
+            HostInput.Press(KeyCode.E);
+            Engine.Frames(6);
+            HostInput.Release(KeyCode.E);
+            Engine.Frame();
+            Assert.Equal(-30f, Angle(), 1);
+            HostInput.Tap(KeyCode.Q);
+            Engine.Frames(2);
+            Assert.Equal(-25f, Angle(), 1);
+            HostInput.Tap(KeyCode.R);
+            Engine.Seconds(1f);
+            Assert.Equal(0f, Angle(), 1);
+            HostInput.Scroll(1);
+            Engine.Frame();
+            Assert.True(Angle() < -20f);
+            Assert.Equal(0f, other.transform.eulerAngles.z);
+            Assert.Empty(Engine.Errors);
+        }
+
         // ---- P4 tape and knife ---------------------------------------------------------------------
 
         [Fact]
@@ -193,7 +305,83 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
+        // ---- P6 bubble wrap -------------------------------------------------------------------------
+
+        [Fact]
+        public void P6_RollingTheWrapOverAFragileItemProtectsIt()
+        {
+            NewRun();
+            GeneralItemController item = Packer.ItemOnTable(S, 1, Packer.Table);
+            Assert.True(item.stickerWarnings.stickers[0].activeSelf);
+            Packer.Wrap(S, item);
+
+            Assert.True(item.isProtected);
+            Assert.False(item.stickerWarnings.stickers[0].activeSelf);
+            Assert.Equal(1, item.GetComponentsInChildren<SpriteRenderer>().Count(r => r.maskInteraction == SpriteMaskInteraction.VisibleInsideMask));
+            Assert.Equal(9, S.BubbleWrap.remainingAmount);
+            Assert.Empty(Engine.Errors);
+        }
+
         // ---- P7 ship a box ----------------------------------------------------------------------
+
+        [Fact]
+        public void P7_SpeedButtonsStepTheBeltAndTheBoxesOnIt()
+        {
+            NewRun();
+            Packer.Print(S);
+            BoxController itemBox = S.Belt.boxes[0].GetComponent<BoxController>();
+            for (int i = 0; i < 4; i++) Hand.Click(S.BeltButtons[1]);
+            Assert.Equal(22f, S.Belt.movementSpeed);
+            Hand.Click(S.BeltButtons[0]);
+            Assert.Equal(18f, S.Belt.movementSpeed);
+            Assert.Equal(18f, itemBox.moveSpeed);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void P7_APenaltyPrintsAWarningSlipThatListsIt()
+        {
+            NewRun();
+            Packer.Print(S);
+            OrderIs(100, 1);
+            ShipFirstOrder(new[] { 1 });
+            Engine.Seconds(1f);
+            OrderPage slip = Object.FindObjectsOfType<OrderPage>().Single(p => p.isWarningPage);
+            Hand.Click(slip, right: true);
+
+            Assert.True(S.WarningPaper.gameObject.activeSelf);
+            var rows = S.WarningPaper.penaltyArea.GetComponentsInChildren<WarningPaperPenalties>();
+            Assert.Equal(new[] { "Text 503", "Text 507", "Text 508" }, rows.Select(r => r.penaltyText.GetComponent<TMPro.TextMeshProUGUI>().text));
+            Assert.All(rows, r => Assert.Equal("$1", r.chargeText.text));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void P7_OrderPagesTickAndAnExpressOrderRunsOut()
+        {
+            Random.InitState(5);
+            S = GameScene.LoadRun(5, save => save.Unlocks[26] = 1); // the cat keeps to its pillow
+            Packer.Print(S);
+            OrderPage express = S.Printer.orderPageObjs[0].GetComponent<OrderPage>(), other = S.Printer.orderPageObjs[1].GetComponent<OrderPage>();
+            Assert.True(express.hasCountdown);
+            Assert.Equal(120f, express.quickOrderSlider.maxValue);
+            BoxController wrong = Packed(new[] { 51 });
+            Packer.Address(S, wrong, S.Orders.orderAdress[1]);
+            Packer.Ship(S, wrong);
+            Assert.True(other.wrongTick.activeSelf);
+            int cut = S.Orders.valueOfOrders[1] * 30 / 100;
+
+            Engine.Seconds(120f);
+            Assert.False(express.hasCountdown);
+            Assert.False(express.quickOrderControl.activeSelf);
+            int value = S.Orders.valueOfOrders[0];
+            BoxController box = Packed(S.Orders.order1.ToArray());
+            Packer.Address(S, box, S.Orders.orderAdress[0]);
+            Packer.Ship(S, box);
+            Assert.True(express.doneTick.activeSelf);
+            Assert.Equal(value - cut, S.Run.currentMoney);
+            Assert.Empty(Engine.Errors);
+        }
 
         [Fact]
         public void P7_ShippingAMatchingBoxPaysAndSendsItToTheTruck()

@@ -604,7 +604,7 @@ namespace Example
             GameObject orders = Child(Desk, "OrderList");
             Orders = Add<OrderList>(orders, ("allItems", Items), ("specialOrderLibrary", SpecialOrders), ("allBrands", BrandsTable),
                 ("printer", Printer), ("itemBox", ItemBoxPrefab), ("conveyorBelt", Belt), ("itemsCountsInItemBoxes", 5),
-                ("collectibleItems", CollectiblePrefabs), ("collectibleItemBaseChance", 5f),
+                ("canGiveExpress", true), ("collectibleItems", CollectiblePrefabs), ("collectibleItemBaseChance", 5f),
                 ("itemBoxResetFromConveyor", At(Child(Desk, "ItemBoxReset"), -8, 4).transform));
 
             // The leftovers box for the black market, the calendar, the tablet, the radio, the drink.

@@ -10,11 +10,19 @@ namespace Example
     {
         public static readonly Vector3 Table = new Vector3(-4, -2, 0), Packing = new Vector3(4, -2, 0), OnBelt = new Vector3(0, 8, 0);
 
-        /// <summary>Presses the printer button and waits until the first item box is filled and closed.</summary>
+        /// <summary>
+        /// Presses the printer button, and again for each further page of the batch, until every
+        /// page is out and the first item box is filled.
+        /// </summary>
         public static void Print(GameScene s)
         {
             Hand.Click(s.PrinterButton);
             Engine.Seconds(1.2f);
+            for (int i = 0; i < 4 && s.Printer.canPrint; i++)
+            {
+                Hand.Click(s.PrinterButton);
+                Engine.Seconds(0.9f);
+            }
         }
 
         /// <summary>An order item lying on the table, as if taken out of an item box.</summary>
