@@ -408,5 +408,205 @@ namespace Tests
             Assert.Equal(1, S.Summary.ordersCompleted);
             Assert.Empty(Engine.Errors);
         }
+
+        // ---- P8 item minigames --------------------------------------------------------------------
+
+        [Fact]
+        public void P8_WipingTheDirtOffAnItemPaysAQuarterOfItsValue()
+        {
+            S = GameScene.LoadRun(3);
+            GeneralItemController item = Packer.ItemOnTable(S, 0, Packer.Table);
+            Assert.True(item.hasMiniGame);
+            Hand.Click(item, right: true);
+            CleaningMinigame game = S.MiniGames.GetComponentInChildren<CleaningMinigame>();
+            Hand.Drag(game.Sponge, game.dirts[0].transform.position, () =>
+            {
+                foreach (GameObject dirt in game.dirts) Hand.Meet(game.Sponge.transform, dirt.transform);
+            });
+            Assert.Equal(25, S.Run.currentMoney);
+            Engine.Seconds(1.1f);
+
+            Assert.False(item.hasMiniGame);
+            Assert.True(game == null);
+            Assert.True(item.dirtObj == null);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void P8_JoiningTheBrokenPiecesPaysThirty()
+        {
+            S = GameScene.LoadRun(8);
+            GeneralItemController item = Packer.ItemOnTable(S, 1, Packer.Table);
+            Assert.True(item.breakObj.activeSelf);
+            Hand.Click(item, right: true);
+            Engine.Frame();
+            BrokenItemPieces[] pieces = S.MiniGames.GetComponentInChildren<BrokenItemPuzzleControl>().allPieces;
+            Hand.Drag(pieces[1], pieces[0].transform.position + Vector3.right);
+            Engine.Seconds(0.6f);
+            Assert.Equal(30, S.Run.currentMoney);
+            Engine.Seconds(2f);
+
+            Assert.False(item.hasMiniGame);
+            Assert.False(item.breakObj.activeSelf);
+            Assert.Null(S.MiniGames.GetComponentInChildren<BrokentItemMiniGame>());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void P8_ACollectibleFigureGoesOnTheShelfSlotOfItsId()
+        {
+            NewRun();
+            GameObject figureItem = Object.Instantiate(S.CollectiblePrefabs[1], Packer.Table, Quaternion.identity);
+            Engine.Frame();
+            Hand.Click(figureItem, right: true);
+            CollectibleShelfController shelf = S.MiniGames.GetComponentInChildren<CollectibleShelfController>();
+            CollectibleShelfItem figure = shelf.item.GetComponent<CollectibleShelfItem>();
+            figure.activateMovement();
+            Vector3 start = figure.transform.position;
+            Hand.Drag(figure, shelf.areas[0].transform.position, null, 0);
+            Hand.Touch(figure, shelf.areas[0].transform);
+            Engine.Seconds(0.2f);
+            Assert.Equal(start, figure.transform.position);
+
+            Hand.Drag(figure, shelf.areas[1].transform.position, null, 0);
+            Hand.Touch(figure, shelf.areas[1].transform);
+            Engine.Seconds(2.1f);
+            Assert.Equal(new[] { false, true, false }, S.Run.collectibleFiguresCollected);
+            Assert.True(figureItem == null);
+            Assert.True(shelf == null);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void P8_ASpecialOrdersNoteIsReadThenShredded()
+        {
+            S = GameScene.LoadRun(4, save => save.Unlocks[26] = 1);
+            Packer.Print(S);
+            BoxController itemBox = Packer.TakeItemBox(S, Packer.Table);
+            GeneralItemController note = itemBox.itemsInside.Single(i => i.isCustomerNote);
+            Packer.MoveItem(note, null, Packer.Packing);
+            Hand.Click(note, right: true);
+            Assert.True(S.CustomerNote.gameObject.activeSelf);
+            Assert.Equal("Dear packer", S.CustomerNote.note.GetComponent<TMPro.TextMeshProUGUI>().text);
+            Hand.Click(S.CustomerNote.transform.Find("Close").GetComponent<UnityEngine.UI.Button>());
+            Assert.True(note.customerNoteOpened);
+            Assert.False(S.CustomerNote.gameObject.activeSelf);
+
+            Hand.Drag(note, S.Shredder.transform.position, null, 0);
+            Hand.Touch(note, S.Shredder);
+            Engine.Seconds(1.1f);
+            Assert.True(note == null);
+            Assert.Empty(Engine.Errors);
+        }
+
+        // ---- P9 desk extras -----------------------------------------------------------------------
+
+        [Fact]
+        public void P9_TheShredderTakesADonePageAndReturnsAnOpenOne()
+        {
+            NewRun();
+            Packer.Print(S);
+            OrderPage page = S.Printer.orderPageObjs[0].GetComponent<OrderPage>();
+            Vector3 start = page.transform.position;
+            Hand.Drag(page, S.Shredder.transform.position, null, 0);
+            Hand.Touch(page, S.Shredder);
+            Assert.Equal(start, page.transform.position);
+
+            OrderIs(100, 0);
+            ShipFirstOrder(new[] { 0 });
+            Hand.Drag(page, S.Shredder.transform.position, null, 0);
+            Hand.Touch(page, S.Shredder);
+            Engine.Seconds(1.1f);
+            Assert.True(page == null);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void P9_TrashedBoxesPayOutAtTheRecycleBin()
+        {
+            NewRun();
+            BoxController box = Packer.TakeBox(S, Packer.Packing);
+            Hand.Drag(box, S.TrashCan.transform.position, null, 0);
+            Hand.Touch(box, S.TrashCan);
+            Engine.Seconds(0.7f);
+            Assert.True(box == null);
+            Assert.Equal("x1", S.RecycleBin.amountText.text);
+
+            Hand.Click(S.RecycleBin);
+            Assert.Equal(5, S.Run.currentMoney);
+            Assert.Equal(0, S.RecycleBin.currentAmount);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void P9_OnDayThreeTheCatJumpsIntoANewBox()
+        {
+            S = GameScene.LoadRun(3);
+            BoxController box = Packer.TakeBox(S, Packer.Packing);
+            Engine.Seconds(0.6f);
+
+            Assert.True(box.hasCat);
+            Assert.Same(box.insidesCollider.transform, S.Cat.transform.parent);
+            Hand.Click(box.lids[0]);
+            Assert.True(box.lids[0].isOpen);
+            GeneralItemController item = Packer.ItemOnTable(S, 0, Packer.Table);
+            Packer.MoveItem(item, box, box.transform.position);
+            Assert.Empty(box.itemsInside);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void P9_ACoffeeDrinkWaitsOnTheDeskAndTellsItsBonus()
+        {
+            NewRun();
+            S.Coffee.GetRandomBonus();
+            S.Run.StartCoroutine(S.Run.moveCamera(0));
+            Engine.Seconds(1.1f);
+            DrinkOnDeskMovement drink = S.Coffee.drinkController.drink;
+            Assert.True(drink.gameObject.activeSelf);
+            Assert.Equal(S.Coffee.currentBonus, drink.drinkId);
+
+            Hand.Send<UnityEngine.EventSystems.IPointerEnterHandler>(drink.gameObject, h => h.OnPointerEnter(Hand.Pointer()));
+            Assert.Equal("bonus " + S.Coffee.currentBonus, drink.drinkBonus.text);
+            Assert.Equal("Coffee " + S.Coffee.currentBonus, S.Cursor.hoverItemName.text);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void P9_TheEasterTreePaysOnTheTenthQuickTap()
+        {
+            NewRun();
+            for (int i = 0; i < 11; i++)
+            {
+                Hand.Click(S.EasterTree);
+                Engine.Seconds(0.2f);
+            }
+            Assert.Equal(100, S.Run.currentMoney);
+            Assert.True(S.Challenges.treeAnnoyed);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void P9_TutorialStepsShowOnceAndThePostItReplaysTheLast()
+        {
+            NewRun(tutorial: true);
+            TutorialsController tutorials = S.Tutorials;
+            Assert.True(tutorials.tutorials[0].activeSelf);
+            Assert.False(S.Run.canCountdown);
+            Engine.Seconds(2.1f);
+            Hand.Click(tutorials.tutorials[0].GetComponent<TutorialTextsController>().checkMark);
+            Assert.False(tutorials.tutorials[0].activeSelf);
+            Assert.True(tutorials.postit.activeSelf);
+            Assert.True(S.Run.canCountdown);
+
+            Hand.Click(S.PrinterButton);
+            Assert.True(tutorials.tutorials[2].activeSelf);
+            Engine.Seconds(2.1f);
+            Hand.Click(tutorials.tutorials[2].GetComponent<TutorialTextsController>().checkMark);
+            Hand.Click(tutorials.postit);
+            Assert.True(tutorials.tutorials[2].activeSelf);
+            Assert.True(tutorials.shade.activeSelf);
+            Assert.Empty(Engine.Errors);
+        }
     }
 }
