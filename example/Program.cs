@@ -1,5 +1,5 @@
 // The start: builds the packing game's main menu on the engine stand-in, starts a new run as a
-// player would and prints what happened.
+// player would, prints the orders the desk's printer gives and what else happened.
 using System;
 using System.IO;
 using UnityEngine;
@@ -18,6 +18,7 @@ namespace Example
             Engine.Reset();
             SceneManager.SetBuildScenes("MainMenu", "Game");
             SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[example] scene loaded: " + scene.name);
+            GameScene.BuildOnLoad();
 
             MainMenuScene menu = MainMenuScene.Build();
             Engine.Frames(5);
@@ -34,6 +35,21 @@ namespace Example
             foreach (string file in Directory.GetFiles(data))
                 Console.WriteLine("[example] wrote " + Path.GetFileName(file) + ": " + File.ReadAllText(file).Length + " bytes");
             Console.WriteLine("[example] difficulty saved: " + PlayerPrefs.GetInt("Difficulty"));
+            PrintOrders(GameScene.Current);
+        }
+
+        /// <summary>At the packing desk: presses the printer button as a player would and prints the orders.</summary>
+        static void PrintOrders(GameScene desk)
+        {
+            Packer.Print(desk);
+            foreach (GameObject page in desk.Printer.orderPageObjs)
+            {
+                OrderPage order = page.GetComponent<OrderPage>();
+                Console.WriteLine("[example] order to address " + order.orderIndex.text + ": " + order.orderText.text.Trim().Replace("\n", ", "));
+            }
+            foreach (GameObject box in desk.Belt.boxes)
+                Console.WriteLine("[example] item box on the belt holds " + box.GetComponent<BoxController>().itemsInside.Count + " items");
+            Console.WriteLine("[example] orders done: " + desk.Run.ordersText.text + ", errors: " + Engine.Errors.Count);
         }
     }
 }
