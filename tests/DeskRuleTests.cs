@@ -93,6 +93,25 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void P5_CancellingTheAddressGivesTheStampBackUnlessItWasFree(bool coffee)
+        {
+            NewRun();
+            BoxController box = Packed(new[] { 0 });
+            S.Coffee.bonusControls[4] = coffee;
+            Stamp stamp = Packer.StampOn(box, S.Stickers[0]);
+            Assert.Equal(coffee ? 10 : 9, S.Stickers[0].remainingAmount);
+            Assert.False(box.GetComponent<ObjectMovement>().canMove);
+            Packer.Type("\b");
+
+            Assert.True(stamp == null);
+            Assert.Equal(10, S.Stickers[0].remainingAmount);
+            Assert.True(box.GetComponent<ObjectMovement>().canMove);
+            Assert.Empty(Engine.Errors);
+        }
+
         // ---- P7: order matching, pay, penalties, the fail cut, refunds ---------------------------
 
         [Theory]

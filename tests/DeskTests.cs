@@ -158,6 +158,15 @@ namespace Tests
             Packer.MoveItem(second, box, box.transform.position + new Vector3(1.8f, 0, 0));
             Assert.Contains(second, itemBox.itemsInside);
             Assert.Same(itemBox.insidesCollider.transform, second.transform.parent);
+            Hand.Drag(second, first.transform.position, () =>
+            {
+                Hand.Touch(second, itemBox.insidesCollider, "Exit");
+                Hand.Touch(second.overlapCollider, first.overlapCollider);
+            }, 0);
+            Hand.Touch(second, box.insidesCollider);
+            Engine.Seconds(0.2f);
+            Assert.Contains(second, itemBox.itemsInside);
+            Assert.Single(box.itemsInside);
 
             Hand.Click(box.lids[2]);
             Assert.True(box.lids[2].isOpen);
