@@ -88,25 +88,8 @@ namespace Example
         public PauseManager Pause;
         public GameObject[] PauseScreens;
 
-        /// <summary>The item ids that have a prefab: brand 0's items, the tutorial's, shady, gift and note.</summary>
+        /// <summary>The item ids that have a prefab: Acme's items, the tutorial's, shady, gift and note.</summary>
         public static readonly int[] ItemIdsWithPrefab = { 0, 1, 2, 3, 51, 58, 123, 124, 166, 170, 233, 234 };
-
-        /// <summary>
-        /// Continues a saved run on a later day: a new run's save, changed as the days between would
-        /// leave it, is written and loaded back into a fresh "Game" scene.
-        /// </summary>
-        public static GameScene LoadRun(int day, System.Action<GameSaveData> change = null, int difficulty = 1)
-        {
-            StartNewRun(difficulty);
-            GameSaveData save = Save.instance.Game;
-            save.realDayCounter = day;
-            save.currentDay = day;
-            change?.Invoke(save);
-            save.Save();
-            SceneManager.LoadScene("Game");
-            Engine.Seconds(0.5f);
-            return Current;
-        }
 
         // ---- small builders -------------------------------------------------------------------
 
@@ -191,6 +174,23 @@ namespace Example
             menu.TutorialToggle.isOn = tutorial;
             menu.PlayButton.OnPointerClick(new PointerEventData(EventSystem.current));
             menu.DifficultyButtons[difficulty].OnPointerClick(new PointerEventData(EventSystem.current));
+            Engine.Seconds(0.5f);
+            return Current;
+        }
+
+        /// <summary>
+        /// Continues a saved run on a later day: a new run's save, changed as the days between would
+        /// leave it, is written and loaded back into a fresh "Game" scene.
+        /// </summary>
+        public static GameScene LoadRun(int day, System.Action<GameSaveData> change = null, int difficulty = 1)
+        {
+            StartNewRun(difficulty);
+            GameSaveData save = Save.instance.Game;
+            save.realDayCounter = day;
+            save.currentDay = day;
+            change?.Invoke(save);
+            save.Save();
+            SceneManager.LoadScene("Game");
             Engine.Seconds(0.5f);
             return Current;
         }
