@@ -156,9 +156,20 @@ namespace UnityEngine.InputSystem
             else if (old != 0) Cancel();
         }
 
-        void Start() { m_StartedFrame = Time.frameCount; phase = InputActionPhase.Started; started?.Invoke(new CallbackContext(this, phase)); }
-        void Perform() { m_PerformedFrame = Time.frameCount; phase = InputActionPhase.Performed; performed?.Invoke(new CallbackContext(this, phase)); }
-        void Cancel() { m_CanceledFrame = Time.frameCount; phase = InputActionPhase.Canceled; canceled?.Invoke(new CallbackContext(this, phase)); phase = InputActionPhase.Waiting; }
+        void Start() { m_StartedFrame = Time.frameCount; phase = InputActionPhase.Started; Raise(started); }
+        void Perform() { m_PerformedFrame = Time.frameCount; phase = InputActionPhase.Performed; Raise(performed); }
+        void Cancel() { m_CanceledFrame = Time.frameCount; phase = InputActionPhase.Canceled; Raise(canceled); phase = InputActionPhase.Waiting; }
+
+        // As the package does, an exception in a callback is logged and the other callbacks still run.
+        void Raise(Action<CallbackContext> callbacks)
+        {
+            if (callbacks == null) return;
+            foreach (Action<CallbackContext> callback in callbacks.GetInvocationList())
+            {
+                try { callback(new CallbackContext(this, phase)); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
+        }
 
         internal float value => m_Value;
 
