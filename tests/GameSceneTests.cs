@@ -9,9 +9,9 @@ namespace Tests
     public class GameSceneTests : GameTest
     {
         [Fact]
-        public void GameScene_NewAndLoadedRunsRunFiveSecondsWithoutErrors()
+        public void S2_ANewAndALoadedRunOpenTheDeskAndRunFiveSecondsWithoutErrors()
         {
-            GameScene scene = GameScene.StartNewRun();
+            GameScene scene = GameScene.StartNewRun(tutorial: true);
             Assert.NotNull(scene);
             Assert.Equal("Game", SceneManager.GetActiveScene().name);
             Engine.Seconds(5f);
