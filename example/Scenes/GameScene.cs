@@ -13,7 +13,7 @@ using static Example.Host;
 
 namespace Example
 {
-    public class GameScene
+    public partial class GameScene
     {
         // Roots
         public GameObject Managers, PackingArea, Desk, TruckArea, Map, Canvas, MenuCanvas;
@@ -222,7 +222,7 @@ namespace Example
             CoffeeTable.bonuses = Filled(7, i => new CoffeeBonusConfigs { EffectId = i, DescEn = "Coffee " + i + ": bonus " + i });
 
             ChallengeTable = ScriptableObject.CreateInstance<ChallengeLibrary>();
-            ChallengeTable.allChallenges = Filled(45, i => new Challenges { ChallengeId = i, RewardAmount = 100, AchievementEn = "Challenge " + i, DescEn = "Do " + i });
+            ChallengeTable.allChallenges = Filled(49, i => new Challenges { ChallengeId = i, RewardAmount = 100, AchievementEn = "Challenge " + i, DescEn = "Do " + i });
 
             // Bill ids are list positions: 0 groceries, 1 rent, 2-26 the other days' bills.
             Payments = ScriptableObject.CreateInstance<AllPayments>();
@@ -317,8 +317,8 @@ namespace Example
 
             GameObject challenges = Child(Managers, "ChallengeManager");
             Challenges = Add<ChallengeManager>(challenges, ("challengeLibrary", ChallengeTable),
-                ("challengesProgress", Filled(45, i => 0)), ("challengesTarget", Filled(45, i => 10)),
-                ("challengePrizesGet", Filled(45, i => 0)), ("shadyManLocations", Filled(8, i => false)),
+                ("challengesProgress", Filled(49, i => 0)), ("challengesTarget", Filled(49, i => 10)),
+                ("challengePrizesGet", Filled(49, i => 0)), ("shadyManLocations", Filled(8, i => false)),
                 ("tapeColors", Filled(8, i => false)), ("peanutColors", Filled(8, i => false)),
                 ("buildingsVisited", Filled(8, i => false)));
 
@@ -748,7 +748,8 @@ namespace Example
             var slots = new Transform[9];
             for (int i = 0; i < 9; i++) slots[i] = At(Child(TruckArea, "Slot" + i), -160 + 2 * i, 145).transform;
             Truck = Add<TruckAreaController>(TruckArea, ("boxSpawnAreas", slots), ("boxParent", Child(TruckArea, "Boxes").transform),
-                ("truckObj", truck), ("truckPos", Child(TruckArea, "TruckPos").transform), ("summaryPanel", Summary));
+                ("truckObj", truck), ("truckPos", At(Child(TruckArea, "TruckPos"), -140, 150).transform), ("summaryPanel", Summary));
+            BuildTruckParts(truck);
         }
 
         // ---- the map and its buildings -----------------------------------------------------------
@@ -760,16 +761,16 @@ namespace Example
             var areas = new GameObject[7];
             for (int i = 0; i < 7; i++) areas[i] = At(Child(Map, "Area" + i), 100 + 20 * i, 150);
 
-            GameObject bauhaus = At(Child(Map, "Bauhaus", false), 300, 150);
+            GameObject bauhaus = At(Child(Map, "Bauhaus"), 300, 150);
             GameObject restock = Child(bauhaus, "RestockAll", false);
             Bauhaus = Add<BauhausGeneralController>(bauhaus, ("shopTexts", ShopTexts), ("moneyText", Text3d(bauhaus, "Money")),
                 ("allShopItems", new ShopItems[0]), ("returnTransform", areas[2].transform), ("areas", new[] { Child(bauhaus, "Shelf0") }),
                 ("restockAll", restock), ("restockButton", Child(restock, "Button").AddComponent<RestockButton>()),
                 ("restockCostText", Text3d(restock, "Cost")), ("restockItems", new ShopItems[0]), ("buyText", Text3d(restock, "Buy")));
-            GameObject stationary = At(Child(Map, "Stationary", false), 400, 150);
+            GameObject stationary = At(Child(Map, "Stationary"), 400, 150);
             Stationary = Add<StationaryGeneralController>(stationary, ("shopTexts", ShopTexts), ("moneyText", Text3d(stationary, "Money")),
                 ("allShopItems", new ShopItems[0]), ("returnTransform", areas[3].transform), ("areas", new[] { Child(stationary, "Shelf0") }));
-            GameObject blackMarket = At(Child(Map, "BlackMarket", false), 500, 150);
+            GameObject blackMarket = At(Child(Map, "BlackMarket"), 500, 150);
             BlackMarket = Add<BlackMarketArea>(blackMarket, ("returnTransform", areas[4].transform), ("area", Child(blackMarket, "Area")),
                 ("itemsSpawnArea", Child(blackMarket, "Spawn")));
             LeftoversBox.blackMarket = BlackMarket;
@@ -809,6 +810,7 @@ namespace Example
             Stationary.map = MapControl;
             PaymentUI.mapController = MapControl;
             Summary.mapController = MapControl;
+            BuildBuildings();
         }
 
         // ---- RunManager: joins the sections ------------------------------------------------------
@@ -830,7 +832,7 @@ namespace Example
                 ("UiAnimator", Animated(uiAnimator, ("Win", 1f))), ("orders", Orders), ("orderPartsAmount", 1), ("minOrderAmount", 1),
                 ("maxOrderAmount", 1), ("truckAreaController", Truck), ("cameraController", Camera), ("conveyorBelt", Belt),
                 ("Curtain", Curtain), ("curtainCloseTime", 0.5f), ("bauhaus", Bauhaus), ("stationary", Stationary),
-                ("mapController", MapControl), ("blackMarketGuys", new GameObject[0]), ("generalBoxGiver", BoxGivers),
+                ("mapController", MapControl), ("blackMarketGuys", System.Array.ConvertAll(BlackMarketGuys, guy => guy.gameObject)), ("generalBoxGiver", BoxGivers),
                 ("moneyMultiplier", new[] { 1.5f, 1f, 1f }), ("clock", clock), ("defaultBaseTimer", 60f), ("baseTimeForPerOrder", 20f),
                 ("HardTimeDecrease", 1f), ("HardTimeDecOften", 3), ("HardTimeDecCap", 10f), ("HardBatchIncreaseOften", 5),
                 ("miniGameTip", Localized(miniGameTip, Configurator.ConfigType.UIText, 601)),

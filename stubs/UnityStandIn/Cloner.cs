@@ -120,6 +120,9 @@ namespace UnityStandIn
                 foreach (object item in (IList)value) list.Add(Keep(item, CloneValue(item, type.GetGenericArguments()[0], map, depth + 1)));
                 return list;
             }
+            // A listener set in the Inspector on a part of the copied hierarchy calls the copy's part.
+            if (value is Delegate d && d.Target is Object target && map.TryGetValue(target, out Object copyTarget))
+                return Delegate.CreateDelegate(d.GetType(), copyTarget, d.Method);
             if (type.IsValueType || value is Delegate) return value;
             if (type.IsDefined(typeof(SerializableAttribute)) && !type.IsGenericType)
             {
