@@ -137,9 +137,9 @@ public class MapController : MonoBehaviour
 
         SoundManager.instance.PlaySound(SoundManager.instance.UiSfsx[0]);
         StartCoroutine(RunManager.instance.dayFadeOut());
-        // Read before resetPayments is called below, so the checks see the bills still left on the
-        // payment screen.
-        int paymentCount = paymentUI.payments.Count;
+        // Read before resetPayments is called below, so the checks see the bills still left unpaid
+        // on the payment screen.
+        int paymentCount = paymentUI.payments.FindAll(bill => !eventPaid[bill.paymentDayId]).Count;
 
         // Having no bills left counts as having paid today.
         if (paymentCount == 0)

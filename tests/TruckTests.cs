@@ -96,5 +96,138 @@ namespace Tests
             Assert.Equal(money + paid, s.Run.currentMoney);
             Assert.Equal(last.itemBroke ? 1 : 0, s.Summary.brokenBoxes);
         }
+
+        /// <summary>The day's last truck left (T1): its summary's button goes to the map.</summary>
+        internal static void GoToMap(GameScene s)
+        {
+            s.Summary.gameObject.SetActive(true);
+            Click(s.GoMapButton);
+            Engine.Seconds(2f);
+        }
+
+        /// <summary>The mailbox lists the bills due; paying the first ones given, then ending the day.</summary>
+        static void PayAndEndDay(GameScene s, int billsToPay)
+        {
+            Tap(s.Mailbox);
+            Engine.Frame();
+            for (int i = 0; i < billsToPay; i++) Click(s.PaymentUI.payments[i].payButton);
+            Click(s.EndDayButton);
+        }
+
+        [Fact]
+        public void T2_TheSummaryGoesToTheMapAndPayingTheBillEndsTheDay()
+        {
+            GameScene s = GameScene.StartNewRun();
+            LoadAndSend(s, ParkAndGoToTruck(s, s.ShippedBox(100, 0)));
+            s.Packing.Unlocks[15] = 1;
+            s.Run.currentMoney = 3500;
+            s.Coffee.GetRandomBonus();
+            Click(s.GoMapButton);
+            Engine.Seconds(2f);
+            Assert.True(s.Camera.InMapArea);
+            Assert.Equal(2500, s.Bank.BalanceMoney);
+            Assert.False(s.Summary.gameObject.activeSelf);
+            Assert.Equal(1000, Save.instance.Game.money);
+
+            Tap(s.Mailbox);
+            Engine.Frame();
+            SinglePaymentObj bill = Assert.Single(s.PaymentUI.payments);
+            Assert.Equal(s.MapControl.paymentEventCost[0], bill.paymentAmount);
+            Click(bill.payButton);
+            Assert.Equal(1000 - bill.paymentAmount, s.Run.currentMoney);
+            Click(s.EndDayButton);
+            Assert.Equal(2625, s.Bank.BalanceMoney);
+            Assert.False(s.Coffee.hasBonus);
+            Assert.False(s.MapControl.isGameOver);
+            Assert.Equal(2, Save.instance.Game.realDayCounter);
+            Assert.Equal(1, s.Challenges.paymentDayChecks);
+            Engine.Seconds(3f);
+            Tap(s.Home);
+            Engine.Seconds(2f);
+            Assert.Equal(new Vector3(0, 5, 0), s.Camera.transform.position);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void T2_BuyingTheHouseSettlesTheBillsAndShowsTheWin()
+        {
+            GameScene s = GameScene.StartNewRun();
+            GoToMap(s);
+            s.Run.currentMoney = 100500;
+            Tap(s.Mailbox);
+            Engine.Frame();
+            int bill = s.PaymentUI.payments[0].paymentAmount;
+            Click(s.PaymentUI.buyHouseButton);
+            Assert.Equal(500 - bill, s.Run.currentMoney);
+            Assert.True(Save.instance.Game.isHouseBought);
+            Assert.True(s.Run.UiAnimator.GetBool("winTrigger"));
+            Click(s.WinContinue);
+            Assert.False(s.Run.UiAnimator.GetBool("winTrigger"));
+            Click(s.WinMainMenu);
+            Engine.Seconds(2f);
+            Assert.Equal("MainMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            Assert.Empty(Engine.Errors);
+        }
+
+        /// <summary>
+        /// Each day's bill stays listed until paid; ending a day with more than three unpaid ends
+        /// the run. Here day 4 lists four bills (days 1-3 ended unpaid).
+        /// </summary>
+        [Theory]
+        [InlineData(0, true)]
+        [InlineData(1, false)]
+        [InlineData(4, false)]
+        public void T2_GameOverPastThreeUnpaidBills(int billsPaid, bool gameOver)
+        {
+            GameScene s = GameScene.StartNewRun();
+            GoToMap(s);
+            s.MapControl.currentDay = 4;
+            s.Run.currentMoney = 5000;
+            PayAndEndDay(s, billsPaid);
+            Assert.Equal(gameOver, s.MapControl.isGameOver);
+            Assert.Equal(gameOver, s.Run.gameOverScreen.activeSelf);
+        }
+
+        /// <summary>
+        /// A month of 30 days: groceries (bill 0) on days 7, 14, 21 and 28, rent (bill 1) on day 30,
+        /// every other day a different bill from 2 up, priced from CostMin up to below CostMax;
+        /// ending day 30 starts the next month.
+        /// </summary>
+        [Fact]
+        public void T2_MonthlyBillSchedule()
+        {
+            GameScene s = GameScene.StartNewRun();
+            int[] bills = s.MapControl.paymentEvents;
+            for (int day = 1; day <= 30; day++)
+            {
+                int expected = day % 7 == 0 ? 0 : day == 30 ? 1 : -1;
+                if (expected >= 0) Assert.Equal(expected, bills[day - 1]);
+                else Assert.True(bills[day - 1] >= 2 && System.Array.IndexOf(bills, bills[day - 1]) == day - 1);
+                PaymentTypes bill = s.Payments.payments[bills[day - 1]];
+                Assert.InRange(s.MapControl.paymentEventCost[day - 1], bill.CostMin, bill.CostMax - 1);
+            }
+            GoToMap(s);
+            s.MapControl.currentDay = 30;
+            for (int day = 0; day < 30; day++) s.MapControl.eventPaid[day] = true;
+            PayAndEndDay(s, 0);
+            Assert.Equal(1, s.MapControl.currentDay);
+            Assert.DoesNotContain(true, s.MapControl.eventPaid);
+        }
+
+        /// <summary>Interest at the day's end: 5 % of a positive balance, 10 % with unlock 20, capped at 800,000,000.</summary>
+        [Theory]
+        [InlineData(1000, 0, 1050)]
+        [InlineData(1234, 1, 1357)]
+        [InlineData(799990000, 0, 800000000)]
+        [InlineData(-500, 0, -500)]
+        public void T2_BankInterestAndItsCap(int balance, int unlock, int expected)
+        {
+            GameScene s = GameScene.StartNewRun();
+            GoToMap(s);
+            s.Packing.Unlocks[20] = unlock;
+            s.Bank.BalanceMoney = balance;
+            PayAndEndDay(s, 0);
+            Assert.Equal(expected, s.Bank.BalanceMoney);
+        }
     }
 }

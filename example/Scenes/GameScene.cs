@@ -788,7 +788,8 @@ namespace Example
             PaymentUI = Add<GeneralPaymentController>(paymentUi, ("paymentShowUI", MakeUI("List", paymentUi)), ("warnings", new GameObject[0]),
                 ("buyHouseButton", MakeUI("BuyHouse", paymentUi).AddComponent<Button>()), ("housePriceText", TextUI(paymentUi, "HousePrice")),
                 ("currentMoneyText", TextUI(paymentUi, "Money")), ("housePrice", 100000));
-            Win = Add<WinSceneController>(MakeUI("WinScene", Canvas, false), ("menu", PauseMenu));
+            // The win screen stays out of view until UiAnimator's "winTrigger" slides it in.
+            Win = Add<WinSceneController>(MakeUI("WinScene", Canvas), ("menu", PauseMenu));
 
             GameObject board = Child(Map, "ChallengesBoard");
             MapChallangesBoard challengesBoard = Add<MapChallangesBoard>(board, ("warning", Child(board, "Warning", false)));
