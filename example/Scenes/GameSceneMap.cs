@@ -114,6 +114,8 @@ namespace Example
                 BlackMarketGuys[i].blackMarketPosId = i;
                 BlackMarketGuys[i].blackMarketItemAmount = Text3d(BlackMarketGuys[i].gameObject, "Amount");
             }
+            MapControl.MoveLeftButtonObject.AddComponent<Button>().onClick.AddListener(MapControl.moveLeft);
+            MapControl.MoveRightButtonObject.AddComponent<Button>().onClick.AddListener(MapControl.moveRight);
             LeaveTruckArea.mapController = MapControl;
             GoMapButton = ButtonUI(Summary.gameObject, "GoMap", Summary.goMap);
 
