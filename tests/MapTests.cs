@@ -84,5 +84,111 @@ namespace Tests
             Assert.True(s.MapControl.eventPaid[billFour]);
             Assert.Empty(Engine.Errors);
         }
+
+        [Fact]
+        public void M3_BauhausSellsAndRestocksAllAndTheStationerySells()
+        {
+            GameScene s = OnMap(1000);
+            s.MapControl.realDayCounter = 5;
+            Tap(s.BauhausDoor);
+            Engine.Seconds(2f);
+            ShopItems boxes = s.BauhausItems[0];
+            Assert.Equal("5/20", boxes.amountText.text);
+            Click(boxes.buyButton);
+            Assert.Equal(6, s.Packing.boxAmounts[0]);
+            Assert.Equal(990, s.Run.currentMoney);
+            Assert.Equal("$140", s.Bauhaus.restockCostText.text);
+            Click(s.Bauhaus.restockButton);
+            Assert.Equal(20, s.Packing.boxAmounts[0]);
+            Assert.Equal(850, s.Run.currentMoney);
+            Assert.Equal(20, Save.instance.Game.boxAmounts[0]);
+            Click(s.Bauhaus.GetComponentInChildren<BauhausExitButton>());
+            Engine.Seconds(2f);
+
+            Tap(s.StationaryDoor);
+            Engine.Seconds(2f);
+            Click(s.StationaryItems[1].buyButton);
+            Assert.Equal(1, s.Packing.Unlocks[24]);
+            Assert.Equal(650, s.Run.currentMoney);
+            Assert.False(s.StationaryItems[1].buyButton.canClick);
+            Assert.Empty(Engine.Errors);
+        }
+
+        /// <summary>
+        /// An upgrade's price follows its level (Cost[level], then sold out) and raises the stock's
+        /// cap by its Amount; restocking all costs the first price for each unit missing, and is
+        /// offered only when there is something to buy and the money for it.
+        /// </summary>
+        [Theory]
+        [InlineData(0, 1000, "$100", "Box shelf", 20, "$150", true)]
+        [InlineData(1, 1000, "$250", "Box shelf 2", 25, "$200", true)]
+        [InlineData(2, 1000, "-", "Box shelf 3", 30, "$250", true)]
+        [InlineData(0, 149, "$100", "Box shelf", 20, "$150", false)]
+        public void M3_ShopPricesByLevelAndRestockCost(int upgrades, int money, string price, string name, int cap, string restock, bool canRestock)
+        {
+            GameScene s = OnMap(1000);
+            s.MapControl.realDayCounter = 5;
+            Tap(s.BauhausDoor);
+            Engine.Seconds(2f);
+            ShopItems shelf = s.BauhausItems[1];
+            for (int i = 0; i < upgrades; i++) Click(shelf.buyButton);
+            s.Run.currentMoney = money;
+            s.Bauhaus.updateAllItemStatus();
+            Assert.Equal(price, shelf.priceText.text);
+            Assert.Equal(name, shelf.nameText.text);
+            Assert.Equal(cap, s.Packing.consumableMaxCapacityControls[0]);
+            Assert.Equal(restock, s.Bauhaus.restockCostText.text);
+            Assert.Equal(canRestock, s.Bauhaus.restockButton.canClick);
+        }
+
+        [Fact]
+        public void M4_LeftoversGoToTheBlackMarketAndSellThere()
+        {
+            GameScene s = GameScene.StartNewRun();
+            GameObject leftover = UnityEngine.Object.Instantiate(s.ItemPrefabs[3], s.Desk.transform);
+            s.Run.orders.SpawnedItemObjs.Add(leftover);
+            s.Run.WorkStarted = s.Run.allOrdersDone = true;
+            Call(s.BeltEnd, "OnTriggerEnter2D", s.ShippedBox(100, 0).GetComponent<Collider2D>());
+            Engine.Seconds(1f);
+            Assert.Equal(s.LeftoversBox.ActivePos, s.LeftoversBox.transform.position);
+            Drag(leftover.GetComponent<ObjectMovement>(), s.LeftoversBox.transform.position);
+            Call(s.LeftoversBox, "OnTriggerStay2D", leftover.GetComponent<Collider2D>());
+            Click(s.PrinterButton);
+            Engine.Seconds(1.5f);
+            Assert.Equal(new[] { 3 }, s.BlackMarket.marketItems);
+
+            s.MapControl.realDayCounter = 2;
+            UnityEngine.Random.InitState(1);
+            TruckTests.GoToMap(s);
+            MapInteractibles guy = Array.Find(s.BlackMarketGuys, g => g.gameObject.activeSelf);
+            Assert.Equal("x1", guy.blackMarketItemAmount.text);
+            Tap(guy);
+            Engine.Seconds(2f);
+            GeneralItemController shown = Assert.Single(s.BlackMarket.itemsInBlackMarket);
+            int money = s.Run.currentMoney;
+            Drag(shown.GetComponent<ObjectMovement>(), s.Suitcase.transform.position);
+            Call(s.Suitcase, "OnTriggerStay2D", shown.GetComponent<Collider2D>());
+            Assert.Equal(money + 100, s.Run.currentMoney);
+            Assert.Empty(s.BlackMarket.marketItems);
+            Assert.Equal(1, s.Challenges.challengesProgress[27]);
+            Assert.Empty(Engine.Errors);
+        }
+
+        /// <summary>The black market pays a quarter of the item's value, rounded down.</summary>
+        [Theory]
+        [InlineData(3, 100)]
+        [InlineData(1, 50)]
+        [InlineData(51, 12)]
+        public void M4_BlackMarketPrice(int itemId, int paid)
+        {
+            GameScene s = OnMap(0);
+            s.BlackMarket.addItem(itemId);
+            HostInput.Press(KeyCode.LeftShift);
+            HostInput.Tap(KeyCode.U);
+            Engine.Seconds(2f);
+            GeneralItemController shown = s.BlackMarket.itemsInBlackMarket[0];
+            Call(s.Suitcase, "OnTriggerStay2D", shown.GetComponent<Collider2D>());
+            Assert.Equal(paid, s.Run.currentMoney);
+        }
     }
 }
