@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -189,6 +190,41 @@ namespace Tests
             GeneralItemController shown = s.BlackMarket.itemsInBlackMarket[0];
             Call(s.Suitcase, "OnTriggerStay2D", shown.GetComponent<Collider2D>());
             Assert.Equal(paid, s.Run.currentMoney);
+        }
+
+        [Fact]
+        public void M5_CoffeeGivesOneBonusADayAndBubblePopPaysATriple()
+        {
+            GameScene s = OnMap(500);
+            Tap(s.CoffeeMachine);
+            Assert.True(s.Coffee.hasBonus);
+            Assert.True(s.Coffee.bonusControls[s.Coffee.currentBonus]);
+            Assert.StartsWith("Coffee " + s.Coffee.currentBonus + "<br>", s.Coffee.bonusText.GetComponent<TMPro.TMP_Text>().text);
+            Tap(s.CoffeeMachine);
+            Assert.Equal(480, s.Run.currentMoney);
+            Assert.True(s.CoffeeMachine.warning.transform.parent.gameObject.activeSelf);
+
+            Tap(s.BubbleStand);
+            Assert.False(s.BubblePop.gameObject.activeSelf);
+            s.BubbleStand.canPlay = true;
+            Tap(s.BubbleStand);
+            Assert.True(s.BubblePop.gameObject.activeSelf);
+            Assert.Equal(450, s.Run.currentMoney);
+            int prize = s.BubblePop.prizePool.Find(id => s.BubblePop.prizePool.FindAll(other => other == id).Count == 3);
+            int stock = s.Packing.usableAmounts.Sum() + s.Packing.stickersAmount.Sum();
+            for (int i = 0; i < 12; i++)
+                if (s.BubblePop.prizePool[i] == prize) Click(s.Bubbles[i]);
+            Assert.False(s.Bubbles[0].interactable);
+            Assert.Equal(1, s.Challenges.challengesProgress[21]);
+            // Prizes 0-2 pay 10, 50 and 100, 3-12 give five of a stamp or usable, 13 pays 5000.
+            int[] cash = { 10, 50, 100 };
+            Assert.Equal(450 + (prize < 3 ? cash[prize] : prize == 13 ? 5000 : 0), s.Run.currentMoney);
+            Assert.Equal(stock + (prize >= 3 && prize <= 12 ? 5 : 0), s.Packing.usableAmounts.Sum() + s.Packing.stickersAmount.Sum());
+            Engine.Seconds(3f);
+            Click(s.BubblePopClose);
+            Assert.False(s.BubblePop.gameObject.activeSelf);
+            Assert.Empty(s.BubblePop.prizePool);
+            Assert.Empty(Engine.Errors);
         }
     }
 }

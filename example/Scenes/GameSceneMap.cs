@@ -30,6 +30,7 @@ namespace Example
         public BubblePopStandController BubbleStand;
         public BubblePopMiniGame BubblePop;
         public Button[] Bubbles;
+        public Button BubblePopClose;
         // Tablet
         public BrandStatusControl[] BrandTiles;
         public Button AcceptBrand;
@@ -260,7 +261,7 @@ namespace Example
                 BubblePop.nonPopped[i] = Bubbles[i].gameObject;
                 BubblePop.popped[i] = MakeUI("Popped" + i, board, false);
             }
-            ButtonUI(board, "Close", BubblePop.closeMiniGame);
+            BubblePopClose = ButtonUI(board, "Close", BubblePop.closeMiniGame);
             MiniGames.bubblePopMiniGame = BubblePop;
         }
 
