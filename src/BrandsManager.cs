@@ -66,7 +66,8 @@ public class BrandsManager : MonoBehaviour
         BrandLevelUpUI.SetBool("brandLvlUp", false);
     }
     /// <summary>
-    /// If several brands share a name, the last match wins. Each delivered item gives 50 XP.
+    /// If several brands share a name, the last match wins. Each delivered item gives 50 XP, except
+    /// items 233 and 234, which give none.
     /// </summary>
     public void controlItemForXp(int itemId)
     {
@@ -79,7 +80,7 @@ public class BrandsManager : MonoBehaviour
                 brandId = i;
             }
         }
-        if(brandId != 233 && brandId != 234)
+        if(itemId != 233 && itemId != 234)
         {
             getXP(brandId, 50);
         }

@@ -226,5 +226,53 @@ namespace Tests
             Assert.Empty(s.BubblePop.prizePool);
             Assert.Empty(Engine.Errors);
         }
+
+        [Fact]
+        public void M6_AChallengeReachedOnTheMapIsClaimedOnTheBoard()
+        {
+            GameScene s = OnMap(0);
+            s.Challenges.challengesProgress[36] = 8;
+            Tap(s.BankBuilding);
+            Tap(s.BankBuilding);
+            Assert.Equal(9, s.Challenges.challengesProgress[36]);
+            Tap(s.LawFirmDoor);
+            Assert.True(Steamworks.SteamUserStats.GetAchievement("ach36", out bool achieved) && achieved);
+            Assert.True(s.Challenges.mapChallangeBoard.warning.activeSelf);
+
+            Tap(s.Challenges.mapChallangeBoard);
+            ChallengeUIPrefab row = s.Challenges.challengeList[36].GetComponent<ChallengeUIPrefab>();
+            Assert.Equal(0, row.transform.GetSiblingIndex());
+            Assert.Equal("10/10", row.progressNumbers.text);
+            Click(row.prizeButton);
+            Assert.Equal(100, s.Run.currentMoney);
+            Assert.Equal(1, Save.instance.Game.challengePrizesGet[36]);
+            Assert.False(s.Challenges.mapChallangeBoard.warning.activeSelf);
+            Assert.True(row.tickObject.activeSelf);
+            Assert.Empty(Engine.Errors);
+        }
+
+        /// <summary>
+        /// A row can be claimed once its progress reaches the target; only reward 0 pays money; a
+        /// secret challenge hides its text until reached.
+        /// </summary>
+        [Theory]
+        [InlineData(10, 0, false, true, "Challenge 4", 100)]
+        [InlineData(12, 1, true, true, "Challenge 4", 0)]
+        [InlineData(9, 0, false, false, "Challenge 4", 0)]
+        [InlineData(9, 0, true, false, "?????", 0)]
+        public void M6_ChallengeProgressAndClaims(int progress, int reward, bool secret, bool claimable, string name, int paid)
+        {
+            GameScene s = OnMap(0);
+            s.ChallengeTable.allChallenges[4].RewardId = reward;
+            s.ChallengeTable.allChallenges[4].IsSecret = secret;
+            s.Challenges.challengesProgress[4] = progress;
+            Tap(s.Challenges.mapChallangeBoard);
+            ChallengeUIPrefab row = s.Challenges.challengeList[4].GetComponent<ChallengeUIPrefab>();
+            Assert.Equal(name, row.challengeName.GetComponent<TMPro.TMP_Text>().text);
+            Assert.Equal(claimable, row.prizeButton.interactable);
+            Click(row.prizeButton);
+            Assert.Equal(paid, s.Run.currentMoney);
+            Assert.Equal(claimable ? 1 : 0, s.Challenges.challengePrizesGet[4]);
+        }
     }
 }
