@@ -40,6 +40,7 @@ namespace UnityStandIn
             s_TimedDestroy.Clear(); s_Coroutines.Clear(); s_Invokes.Clear(); Errors.Clear();
             BeforeFrame = null;
             Time.ResetClock();
+            UnityEngine.Random.InitState(0);
             Input.ResetState();
             UnityEngine.InputSystem.InputSystem.ResetState();
             SceneManager.ResetState();
