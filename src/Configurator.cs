@@ -13,8 +13,8 @@ public class Configurator : MonoBehaviour
     /// <summary>
     /// Unity serializes an enum field as its integer value. Inserting or reordering entries
     /// therefore shifts the Type already set on existing objects, so new entries belong at the end.
-    /// Item, Note, Tool, NameTag and HumanMessage have no branch in Configurate, so on those types
-    /// the call changes nothing.
+    /// Item, Note, Tool and NameTag have no branch in Configurate, so on those types the call
+    /// changes nothing.
     /// </summary>
     public enum ConfigType 
     { 
@@ -806,6 +806,56 @@ public class Configurator : MonoBehaviour
                     text0 = text0.Replace("/n", "<br>");
 
                     GetComponent<TextMeshPro>().text = text0;
+
+                    return;
+                }
+            }
+        }
+        else if (Type == ConfigType.HumanMessage)
+        {
+            // DialogueConfigList keyed by Id, written to Human.Message, which Human.Arrived splits
+            // on '#' around the wanted item's name.
+            foreach (var item in LocalizeManager.Instance.DialogueConfigList.Dialogues)
+            {
+                if (item.Id == Id)
+                {
+                    string text0;
+                    if (language == 1)
+                        text0 = item.DialogueG;
+                    else if (language == 2)
+                        text0 = item.DialogueS;
+                    else if (language == 3)
+                        text0 = item.DialogueF;
+                    else if (language == 4)
+                        text0 = item.DialogueSc;
+                    else if (language == 5)
+                        text0 = item.DialogueTc;
+                    else if (language == 6)
+                        text0 = item.DialogueJ;
+                    else if (language == 7)
+                        text0 = item.DialogueK;
+                    else if (language == 8)
+                        text0 = item.DialogueTr;
+                    else if (language == 9)
+                        text0 = item.DialogueP;
+                    else if (language == 10)
+                        text0 = item.DialogueR;
+                    else if (language == 11)
+                        text0 = item.DialoguePl;
+                    else
+                        text0 = item.DialogueEn;
+
+                    text0 = text0.Replace("：", ":");
+                    text0 = text0.Replace("！", "!");
+                    text0 = text0.Replace("？", "?");
+                    text0 = text0.Replace("（", "(");
+                    text0 = text0.Replace("）", ")");
+                    text0 = text0.Replace("；", ",");
+                    text0 = text0.Replace(";", ",");
+                    text0 = text0.Replace("/z", ",");
+                    text0 = text0.Replace("/n", "<br>");
+
+                    GetComponent<Human>().Message = text0;
 
                     return;
                 }

@@ -76,6 +76,8 @@ namespace UnityEngine
         public void CrossFade(string stateName, float duration, int layer = -1) => Play(stateName);
         public void Rebind() { m_Params.Clear(); m_Triggers.Clear(); m_State = null; }
         public void Update(float deltaTime) { }
+        // As Unity does, a disabled Animator starts over in its default state when enabled again.
+        void OnDisable() { if (!keepAnimatorStateOnDisable) m_State = null; }
 
         AnimationClip Clip(string state) => runtimeAnimatorController?.animationClips.FirstOrDefault(c => c.name == state);
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
