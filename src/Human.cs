@@ -241,6 +241,9 @@ public class Human : ItemCollecter
             // Marks this Order slot as occupied. The achievement needs exactly three slots, all
             // filled.
             GameManager.Instance.IsHumans[Order] = true;
+            // Unserved, the customer leaves after StandbyTime, as the other visitors do.
+            StartCoroutine(SetSlider(StandbyTime));
+            Invoke("Leave", StandbyTime);
             if(GameManager.Instance.IsHumans.Length == 3 && GameManager.Instance.IsHumans[0] && GameManager.Instance.IsHumans[1] && GameManager.Instance.IsHumans[2])
             {
                 AchievementControl(22);

@@ -260,11 +260,12 @@ public class Item : MonoBehaviour
     }
     
     /// <summary>
-    /// index must be within Variations. TakenVariation is not updated here, and a null entry leaves
-    /// the sprite unchanged.
+    /// index must be within Variations. TakenVariation records it for the next save, and a null
+    /// entry leaves the sprite unchanged.
     /// </summary>
     public void ForceVariation(int index)
     {
+        TakenVariation = index;
         Sprite groups = Variations[index];
         if(groups != null)
         {

@@ -166,7 +166,7 @@ public class Tool : MonoBehaviour
         // Handed stays true only until CloseHanded runs 0.1 s after release.
         Handed = true;
         mouseDrag = false;
-        CancelInvoke("Handed");
+        CancelInvoke("CloseHanded");
         Invoke("CloseHanded", 0.1f);
 
         transform.localScale = realScale;

@@ -19,22 +19,42 @@ namespace Tests
         {
             tune?.Invoke(CounterGame.Tuning);
             CounterGame.Open(1);
-            Engine.Seconds(0.5f);
+            Engine.Seconds(0.6f);
             return Day;
         }
 
-        /// <summary>Plays ticks, unloading every delivery onto the table, until a customer has arrived at the counter.</summary>
-        protected static Human NextCustomer()
+        /// <summary>Continues a saved day with these catalogue items on the table.</summary>
+        protected static CounterDayScene StartDay(GameData save, Action<CounterSettings> tune = null)
+        {
+            tune?.Invoke(CounterGame.Tuning);
+            CounterGame.ContinueDay(save);
+            Engine.Seconds(0.6f);
+            return Day;
+        }
+
+        /// <summary>Plays ticks (unloading every delivery onto the table if asked) until a customer waits at the counter.</summary>
+        protected static Human NextCustomer(bool unload = true)
         {
             for (int i = 0; i < 20; i++)
             {
                 Human waiting = CounterDayScene.Present().FirstOrDefault(h => h.MessageBox.activeSelf);
                 if (waiting != null) return waiting;
                 Engine.Seconds(0.5f);
-                Day.UnloadIncoming();
+                if (unload) Day.UnloadIncoming();
             }
             throw new InvalidOperationException("no customer came");
         }
+
+        /// <summary>Plays to the day's end, opens the journal with a right click and presses End Day.</summary>
+        protected static void EndTheDay()
+        {
+            while (Day.Timer.TotalSecond > 0) Engine.Seconds(0.5f);
+            CounterHand.Click(Day.Journal, 1);
+            Click(Day.EndDayButton);
+        }
+
+        protected static void Click(UnityEngine.UI.Button button) =>
+            button.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
 
         protected static Item TableItem(int id) => Day.Table.First(i => i.ItemId == id);
         protected static Item OtherItem(int id) => Day.Table.First(i => i.ItemId != id);
@@ -42,8 +62,8 @@ namespace Tests
         /// <summary>Drags a table item onto a customer and lets it go there, as the hand-over does.</summary>
         protected static void Hand(Item item, Component to)
         {
-            CounterDayScene.Drag(item, to.transform.position);
-            CounterDayScene.Touch(item, to);
+            CounterHand.Drag(item, to.transform.position);
+            CounterHand.Touch(item, to);
         }
     }
 
@@ -66,6 +86,108 @@ namespace Tests
             Assert.True(day.Journal.Mark.activeSelf);
             Assert.Equal("00:00", day.Timer.transform.GetChild(1).GetComponent<TMPro.TextMeshPro>().text);
             Assert.Empty(Engine.Errors);
+        }
+    
+        [Fact]
+        public void C2_TheRightItemPaysAndPleasesTheWrongOneCosts()
+        {
+            CounterDayScene day = StartDay(CounterGame.SaveWith(2, 6, 7));
+            CounterDayScene.CollectCoins();
+            Assert.Equal(300, day.Game.Money);
+            Human first = NextCustomer(false);
+            Item wanted = TableItem(first.TargetItem.ItemId);
+            Hand(wanted, first);
+            Assert.Equal(0.4f, day.Game.Satisfaction, 3);
+            Assert.Equal(1, day.Statistics.TrueItem);
+            PayMoney coin = Assert.Single(UnityEngine.Object.FindObjectsOfType<PayMoney>());
+            Assert.Equal((int)wanted.ItemValue, coin.Amount);
+            CounterDayScene.CollectCoins();
+            Assert.Equal(300 + wanted.ItemValue, day.Game.Money);
+            Assert.DoesNotContain(wanted, day.Table);
+            Engine.Seconds(0.2f);
+            Assert.False(first.gameObject.activeSelf);
+
+            Human second = NextCustomer(false);
+            Item wrong = OtherItem(second.TargetItem.ItemId);
+            Hand(wrong, second);
+            Assert.Equal(300 + wanted.ItemValue - wrong.ItemValue, day.Game.Money);
+            Assert.Equal(0.6f, day.Game.Satisfaction, 3);
+            Assert.Equal(1, day.Statistics.FalseItem);
+            Assert.Empty(Engine.Errors);
+        }
+    
+        [Fact]
+        public void C2_ACustomerWhoWaitsTooLongLeavesUnserved()
+        {
+            CounterDayScene day = StartDay(CounterGame.SaveWith(7), t => t.StandbyTime = 3);
+            Human customer = NextCustomer(false);
+            Engine.Seconds(2.9f);
+            Assert.True(customer.MessageBox.activeSelf);
+            Engine.Seconds(0.2f);
+            Assert.False(customer.MessageBox.activeSelf);
+            Assert.False(day.Game.IsHumans[customer.Order]);
+            Assert.Equal(0.6f, day.Game.Satisfaction, 3);
+            Assert.Equal(0f, customer.Slider.fillAmount);
+        }
+
+        [Theory]
+        [InlineData(50, 0, false, 0.6f, 1f)]
+        [InlineData(50, 0, true, 0.4f, 1f)]
+        [InlineData(100, 100, true, 0.4f, 1.5f)]
+        public void C2_GainsAreScaledLossesAreNotAndATipPaysHalfMore(float multiplier, float tip, bool right, float satisfaction, float pay)
+        {
+            CounterDayScene day = StartDay(CounterGame.SaveWith(6, 7), t => { t.SatisfactionMultiplier = multiplier; t.TipPossibility = tip; });
+            Human customer = NextCustomer(false);
+            Hand(right ? TableItem(customer.TargetItem.ItemId) : OtherItem(customer.TargetItem.ItemId), customer);
+            Assert.Equal(satisfaction, day.Game.Satisfaction, 3);
+            if (right) Assert.Equal((int)(customer.TargetItem.ItemValue * pay), UnityEngine.Object.FindObjectsOfType<PayMoney>().Single(c => c.Amount != 200).Amount);
+        }
+
+        [Fact]
+        public void C2_AnUncleanItemPaysNothingYetPleases()
+        {
+            GameData save = CounterGame.SaveWith(5);
+            save.MinigameSituations[0] = 1;
+            CounterDayScene day = StartDay(save);
+            CounterDayScene.CollectCoins();
+            Human customer = NextCustomer(false);
+            Hand(TableItem(5), customer);
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<PayMoney>());
+            Assert.Equal(0, day.Statistics.TrueItem);
+            Assert.Equal(0.4f, day.Game.Satisfaction, 3);
+        }
+
+        [Fact]
+        public void C2_AToolDroppedTwiceQuicklyIsStillHandedAfterTheSecondDrop()
+        {
+            GameData save = CounterGame.SaveWith(7);
+            save.PurchasedTools = new[] { 3 };
+            save.PurchasedToolDays = new[] { 0 };
+            save.ToolPositionsX = new[] { -4f };
+            save.ToolPositionsY = new[] { 1f };
+            save.ToolRotationsZ = new[] { 0f };
+            StartDay(save);
+            Tool radio = UnityEngine.Object.FindObjectsOfType<Tool>().Single();
+            radio.gameObject.SendMessage("OnMouseDown");
+            radio.gameObject.SendMessage("OnMouseUp");
+            Engine.Frames(4);
+            radio.gameObject.SendMessage("OnMouseDown");
+            radio.gameObject.SendMessage("OnMouseUp");
+            Engine.Frames(3);
+            Assert.True(radio.Handed);
+            Engine.Frames(4);
+            Assert.False(radio.Handed);
+        }
+
+        [Fact]
+        public void C2_ALoadedItemKeepsItsVariationInTheNextSave()
+        {
+            GameData save = CounterGame.SaveWith(6);
+            save.ItemVariations[0] = 1;
+            StartDay(save, t => t.DayLength = 2);
+            Assert.Equal("Scarf blue", TableItem(6).GetComponent<SpriteRenderer>().sprite.name);
+            EndTheDay();
+            Assert.Equal(1, CounterGame.ReadSave().ItemVariations[0]);
         }
     }
 }

@@ -204,7 +204,7 @@ namespace Example
             GameObject manager = Make("GameManager");
             roots.Add(manager);
             s.Game = Add<GameManager>(manager, ("Tutorial", tutorial), ("MaxHumanCount", 3), ("HumanCount", 3), ("Satisfaction", settings.Satisfaction),
-                ("TipPossibility", 0f), ("SatisfactionMultiplier", 100f), ("MoneyMultiplier", 100f), ("WaitMultiplier", 1f),
+                ("TipPossibility", settings.TipPossibility), ("SatisfactionMultiplier", settings.SatisfactionMultiplier), ("MoneyMultiplier", 100f), ("WaitMultiplier", 1f),
                 ("ItemConfigList", common.Tables.ItemConfigList),
                 ("Categorizer", catalogue), ("SecurityItemCategorizer", security), ("BlackMarketItemCategorizer", blackMarket),
                 ("AvmCategorizer", ToolPrefabs(0)), ("SecurityCategorizer", ToolPrefabs(1)), ("BlackMarketCategorizer", ToolPrefabs(2)),
@@ -410,59 +410,13 @@ namespace Example
         public List<Item> Table => Game.ItemsOnTable;
         public static Human[] Present() => Object.FindObjectsOfType<Human>();
 
-        /// <summary>Presses the mouse on a world object, drags it to a world point over a few frames and lets go.</summary>
-        public static void Drag(Component thing, Vector3 to, bool release = true)
-        {
-            Camera camera = Camera.main;
-            HostInput.MousePosition = camera.WorldToScreenPoint(thing.transform.position);
-            HostInput.MouseButton(0, true);
-            Engine.Frame();
-            thing.gameObject.SendMessage("OnMouseDown");
-            HostInput.MousePosition = camera.WorldToScreenPoint(to);
-            for (int i = 0; i < 10; i++)
-            {
-                if (thing == null) return;
-                thing.gameObject.SendMessage("OnMouseDrag");
-                Engine.Frame();
-            }
-            if (!release) return;
-            HostInput.MouseButton(0, false);
-            thing.gameObject.SendMessage("OnMouseUp");
-        }
-
-        /// <summary>Clicks a world object (OnMouseDown then OnMouseUp), as the mouse over its collider would.</summary>
-        public static void Click(Component thing, int button = 0)
-        {
-            HostInput.MousePosition = Camera.main.WorldToScreenPoint(thing.transform.position);
-            HostInput.MouseButton(button, true);
-            Engine.Frame();
-            thing.gameObject.SendMessage("OnMouseOver");
-            if (button == 0) thing.gameObject.SendMessage("OnMouseDown");
-            HostInput.MouseButton(button, false);
-            Engine.Frame();
-            if (thing != null && button == 0) thing.gameObject.SendMessage("OnMouseUp");
-        }
-
-        /// <summary>The physics' trigger messages between two bodies that now overlap, sent to both.</summary>
-        public static void Touch(Component a, Component b)
-        {
-            a.gameObject.SendMessage("OnTriggerEnter2D", b.GetComponent<Collider2D>());
-            if (a != null && b != null) b.gameObject.SendMessage("OnTriggerEnter2D", a.GetComponent<Collider2D>());
-        }
-
-        public static void Part(Component a, Component b)
-        {
-            a.gameObject.SendMessage("OnTriggerExit2D", b.GetComponent<Collider2D>());
-            b.gameObject.SendMessage("OnTriggerExit2D", a.GetComponent<Collider2D>());
-        }
-
         /// <summary>Takes every item out of the incoming box onto the table, as a player drags them out.</summary>
         public void UnloadIncoming()
         {
             foreach (Item item in Incoming.Items.ToArray())
             {
-                Drag(item, new Vector3(-10 + 3 * (Table.Count % 7), -1, 0));
-                Part(item, Incoming);
+                CounterHand.Drag(item, new Vector3(-10 + 3 * (Table.Count % 8), -1 - 2 * (Table.Count / 8 % 3), 0));
+                CounterHand.Part(item, Incoming);
             }
         }
 

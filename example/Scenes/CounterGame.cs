@@ -20,6 +20,7 @@ namespace Example
         public float[] NewHumanTimes = { 2, 3, 4 };
         public float StandbyTime = 20, StartMoney = 200;
         public float ThiefPossibility = -1, BlackMarketeerPossibility, TroublePossibility, HomelessPossibility, SpecialHumanPossibility;
+        public float SatisfactionMultiplier = 100, TipPossibility;
         public float Satisfaction = 0.5f, NoItemSatisfaction = 0.1f, FalseItemSatisfaction = 0.2f, TrueItemSatisfaction = -0.1f;
         public float HouseMoney = 100, HouseMoneyIncrease = 20, MaxHouseMoney = 300, DebtMoney = 5000;
     }
@@ -30,17 +31,25 @@ namespace Example
     public static class CounterGame
     {
         public static readonly string[] Scenes = { "MainMenu", "Day", "Shop", "Map" };
-        public static readonly (int id, string name, string category, int value, CounterMinigame game)[] Catalogue =
+        /// <summary>The lost-and-found catalogue: eight kinds of things, then 32 plain souvenirs (ids 8 to 39).</summary>
+        public static readonly (int id, string name, string category, int value, CounterMinigame game)[] Catalogue = Things();
+
+        static (int, string, string, int, CounterMinigame)[] Things()
         {
-            (0, "Boarding Pass", "Boarding Pass", 20, CounterMinigame.Signature),
-            (1, "Phone", "Electronic", 120, CounterMinigame.Phone),
-            (2, "Wallet", "Personal", 60, CounterMinigame.Wallet),
-            (3, "Suitcase", "Item", 80, CounterMinigame.Suitcase),
-            (4, "Toolbox", "Item", 90, CounterMinigame.Bomb),
-            (5, "Sunglasses", "Accesories", 40, CounterMinigame.Cleaning),
-            (6, "Scarf", "Clothing", 30, CounterMinigame.None),
-            (7, "Pills", "Pharmacy", 15, CounterMinigame.None),
-        };
+            var list = new List<(int, string, string, int, CounterMinigame)>
+            {
+                (0, "Boarding Pass", "Boarding Pass", 20, CounterMinigame.Signature),
+                (1, "Phone", "Electronic", 120, CounterMinigame.Phone),
+                (2, "Wallet", "Personal", 60, CounterMinigame.Wallet),
+                (3, "Suitcase", "Item", 80, CounterMinigame.Suitcase),
+                (4, "Toolbox", "Item", 90, CounterMinigame.Bomb),
+                (5, "Sunglasses", "Accesories", 40, CounterMinigame.Cleaning),
+                (6, "Scarf", "Clothing", 30, CounterMinigame.None),
+                (7, "Pills", "Pharmacy", 15, CounterMinigame.None),
+            };
+            for (int id = 8; id < 40; id++) list.Add((id, "Souvenir " + id, "Item", 10 + id, CounterMinigame.None));
+            return list.ToArray();
+        }
         /// <summary>Tools of the three shops: id, name, value; the second of each is the upgrade of the first.</summary>
         public static readonly (int id, string name, int value)[][] ToolShops =
         {
@@ -79,6 +88,37 @@ namespace Example
             else if (index == 1) Day = CounterDayScene.Build();
             else if (index == 2) Shop = CounterShopScene.Build();
             else if (index == 3) Map = CounterMapScene.Build();
+        }
+
+        /// <summary>
+        /// A save as GameManager.SaveGame leaves it after a day: these catalogue items on the table in a
+        /// row (their minigames closed), the desk's objects at their places, 100 in the till.
+        /// </summary>
+        public static GameData SaveWith(params int[] itemIds)
+        {
+            int n = itemIds.Length;
+            var data = new GameData
+            {
+                Money = 100, Satisfaction = Tuning.Satisfaction,
+                ObjectPositionsX = new float[] { 0, 0, -12, -14, -10, 8 }, ObjectPositionsY = new float[] { 0, -9, -6, -9, 0, -8 }, ObjectRotationsZ = new float[6],
+                ItemIds = itemIds, ItemVariations = new int[n], MinigameSituations = new int[n], ItemPositionsX = new float[n], ItemPositionsY = new float[n], ItemRotationsZ = new float[n],
+            };
+            for (int i = 0; i < n; i++)
+            {
+                data.ItemVariations[i] = -1;
+                data.MinigameSituations[i] = Catalogue[itemIds[i]].game == CounterMinigame.None ? -1 : 0;
+                data.ItemPositionsX[i] = -10 + 3 * (i % 8);
+                data.ItemPositionsY[i] = -1 - 2 * (i / 8);
+            }
+            return data;
+        }
+
+        /// <summary>Continues from this save: the day scene loads it, as after the map's Yes or No.</summary>
+        public static void ContinueDay(GameData data)
+        {
+            WriteSave(data);
+            PlayerPrefs.SetInt("LoadGame", 1);
+            Open(1);
         }
 
         /// <summary>Writes save.dat as SaveManager does.</summary>
