@@ -907,7 +907,7 @@ public class GameManager : MonoBehaviour
 
             GameObject humanObject = Instantiate(HumanGenerator.HumanPrefab, HumanPoints[HumanOrders[i]].transform.position, Quaternion.identity);
             humanObject.transform.SetParent(HumanPoints[HumanOrders[i]].transform);
-            humanObject.transform.position = Vector3.zero;
+            humanObject.transform.localPosition = Vector3.zero;
             humanObject.GetComponent<Human>().Id = i;
             humanObject.GetComponent<Human>().DownloadData();
             SummonedHumans.Add(humanObject);

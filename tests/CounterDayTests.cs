@@ -189,5 +189,96 @@ namespace Tests
             EndTheDay();
             Assert.Equal(1, CounterGame.ReadSave().ItemVariations[0]);
         }
+    
+        [Theory]
+        [InlineData(1, 1)]
+        [InlineData(2, 2)]
+        [InlineData(3, 3)]
+        public void C1_EachSlotFillsOnItsOwnTickOnlyWithMoreTableItemsThanItsIndex(int items, int customers)
+        {
+            StartDay(CounterGame.SaveWith(new[] { 6, 7, 8 }.Take(items).ToArray()));
+            Engine.Seconds(4.5f);
+            Assert.Equal(Enumerable.Range(0, customers), CounterDayScene.Present().Select(h => h.Order).OrderBy(o => o));
+        }
+
+        [Theory]
+        [InlineData(4, Human.CharacterType.SecurityGuard)]
+        [InlineData(3, Human.CharacterType.BlackMarketeer)]
+        [InlineData(6, Human.CharacterType.Normal)]
+        public void C1_ASpecialCustomerComesForAnItemOfHisCategorizer(int item, Human.CharacterType type)
+        {
+            CounterDayScene day = StartDay(CounterGame.SaveWith(item), t => t.SpecialHumanPossibility = 100);
+            Human customer = NextCustomer(false);
+            Assert.Equal(type, customer.CharType);
+            Assert.Equal(type == Human.CharacterType.Normal, customer.BoxButton.activeSelf);
+            Assert.Equal(type == Human.CharacterType.Normal ? 1 : 0, day.Game.SummonedHumans.Count);
+            Hand(TableItem(item), customer);
+            Assert.Equal(type == Human.CharacterType.SecurityGuard ? 1 : 0, day.Statistics.SecurityScore);
+            Assert.Equal(type == Human.CharacterType.BlackMarketeer ? 1 : 0, day.Statistics.BlackMarketScore);
+            Assert.Equal(type == Human.CharacterType.Normal ? 0.4f : 0.5f, day.Game.Satisfaction, 3);
+        }
+
+        [Fact]
+        public void C1_LeftoversInTheIncomingBoxAreChargedWhenTheNextBatchIsDue()
+        {
+            CounterDayScene day = StartDay(CounterGame.SaveWith(), t => t.BasicMode = false);
+            CounterDayScene.CollectCoins();
+            Item[] leftovers = day.Incoming.Items.ToArray();
+            Assert.Equal(3, leftovers.Length);
+            Engine.Seconds(1);
+            Assert.Equal(300 - leftovers.Sum(i => i.ItemValue), day.Game.Money);
+            Assert.Equal(3, day.Statistics.DeletedItem);
+            Engine.Seconds(0.8f);
+            Assert.All(leftovers, i => Assert.True(i == null));
+            Assert.Equal(3, day.Incoming.Items.Count);
+        }
+
+        [Fact]
+        public void C1_AYesterdaysCustomerCalledBackComesToHisOwnPoint()
+        {
+            GameData save = CounterGame.SaveWith(6, 7);
+            save.PhoneNumbers = new[] { "53-817" };
+            save.HumanOrders = new[] { 1 };
+            save.HumanMessageIndex = new[] { 1 };
+            save.HumanItemIndex = new[] { 6 };
+            save.HumanSpriteIndex = new[] { 20 };
+            save.HumanSoundIndex = new[] { 0 };
+            CounterDayScene day = StartDay(save);
+            GameObject yesterday = Assert.Single(day.Game.SummonedHumans);
+            Assert.False(yesterday.activeSelf);
+            foreach (string key in new[] { "5", "3", "8", "1", "7" }) CounterHand.Click(day.PhoneKeys[key]);
+            Assert.Equal("Calling", day.Phone.Text.text);
+            Engine.Seconds(4);
+            Human customer = yesterday.GetComponent<Human>();
+            Assert.True(customer.MessageBox.activeSelf);
+            Assert.Equal(day.Game.HumanPoints[1].transform.position, yesterday.transform.position);
+            Assert.Equal("Have you seen my\nScarf?", customer.MessageText.text);
+            Assert.Equal("-", day.Game.HumanPhoneNumbers[0]);
+        }
+
+        [Fact]
+        public void C3_ACustomerLeavesANumberAndComesBackWhenCalled()
+        {
+            CounterDayScene day = StartDay(CounterGame.SaveWith(7), t => t.NewHumanTimes = new float[] { 4, 4, 4 });
+            Human customer = NextCustomer(false);
+            CounterHand.Click(customer.BoxButton.GetComponent<HumanButton>());
+            Note note = UnityEngine.Object.FindObjectsOfType<Note>().Single();
+            Assert.Matches(@"^5\d-\d{3}$", note.Text);
+            Assert.Equal(note.Text, note.transform.GetChild(0).GetComponent<TMPro.TextMeshPro>().text);
+            Assert.Equal("Pills", note.GetComponent<NameTag>().Name);
+            Assert.Equal(day.NotePosition.transform.position, note.transform.position);
+            Assert.False(customer.MessageBox.activeSelf);
+            Assert.Equal(0.7f, day.Game.Satisfaction, 3);
+
+            foreach (char digit in note.Text.Replace("-", "")) CounterHand.Click(day.PhoneKeys[digit.ToString()]);
+            Engine.Seconds(1.2f);
+            Assert.False(customer.gameObject.activeSelf);
+            Engine.Seconds(3);
+            Assert.True(customer.gameObject.activeSelf);
+            Assert.True(customer.MessageBox.activeSelf);
+            Assert.Equal(7, customer.TargetItem.ItemId);
+            Assert.Single(day.Game.SummonedHumans);
+            Assert.Equal(1, day.Statistics.PhoneNumberCount);
+        }
     }
 }
