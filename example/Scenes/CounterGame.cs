@@ -113,11 +113,11 @@ namespace Example
             return data;
         }
 
-        /// <summary>Continues from this save: the day scene loads it, as after the map's Yes or No.</summary>
-        public static void ContinueDay(GameData data)
+        /// <summary>Continues from this save: the day scene loads it, as after the map's Yes or No (2: a tool was bought).</summary>
+        public static void ContinueDay(GameData data, int loadGame = 1)
         {
             WriteSave(data);
-            PlayerPrefs.SetInt("LoadGame", 1);
+            PlayerPrefs.SetInt("LoadGame", loadGame);
             Open(1);
         }
 
