@@ -9,12 +9,13 @@ public class PhoneMinigame : MonoBehaviour
 
     private void Update()
     {
-        // The first click lets gravity act on the bird and hides Mark.
+        // The first click lets gravity act on the bird and hides Mark; the round is played once.
         if(!playOnce && !IsPlaying && Input.GetMouseButtonDown(0))
         {
             Bird.GetComponent<Rigidbody2D>().isKinematic = false;
             Mark.SetActive(false);
             IsPlaying = true;
+            playOnce = true;
         }
     }
 

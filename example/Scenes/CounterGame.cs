@@ -73,6 +73,7 @@ namespace Example
             SceneManager.SetBuildScenes(Scenes);
             SceneManager.sceneLoaded += (scene, mode) => Build(scene.buildIndex);
             CounterAnimations.Install();
+            CounterHand.Install();
         }
 
         /// <summary>Starts the player on a scene, as pressing Play in that scene does.</summary>

@@ -14,17 +14,16 @@ namespace Example
         static CounterHand s_Hand;
         readonly Queue<Action> m_Next = new Queue<Action>();
 
-        /// <summary>Runs this during the next frame, before the scripts' Update.</summary>
-        public static void Next(Action action)
+        /// <summary>The hand comes first, so its messages reach the game before any script's Update.</summary>
+        public static void Install()
         {
-            if (s_Hand == null)
-            {
-                var go = new GameObject("Hand");
-                DontDestroyOnLoad(go);
-                s_Hand = go.AddComponent<CounterHand>();
-            }
-            s_Hand.m_Next.Enqueue(action);
+            var go = new GameObject("Hand");
+            DontDestroyOnLoad(go);
+            s_Hand = go.AddComponent<CounterHand>();
         }
+
+        /// <summary>Runs this during the next frame, before the scripts' Update.</summary>
+        public static void Next(Action action) => s_Hand.m_Next.Enqueue(action);
 
         void Update()
         {
@@ -63,7 +62,12 @@ namespace Example
                 Next(() => Send(thing, "OnMouseDrag"));
                 Engine.Frame();
             }
-            if (!release) return;
+            if (release) Drop(thing);
+        }
+
+        /// <summary>Lets go of what the mouse holds.</summary>
+        public static void Drop(Component thing)
+        {
             HostInput.MouseButton(0, false);
             Next(() => Send(thing, "OnMouseUp"));
             Engine.Frame();
