@@ -57,7 +57,7 @@ public class GameData
     #endregion
 
     #region Tools in Player's Room
-    public int[] PurchasedTools;
+    public int[] PurchasedTools = new int[0];
     public int[] PurchasedToolDays;
     public float[] ToolPositionsX;
     public float[] ToolPositionsY;

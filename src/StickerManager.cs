@@ -87,7 +87,7 @@ public class StickerManager : MonoBehaviour
                 int starID = 0;
                 if (Stckr.Rarities[i + startIndex] <= 10) starID = 1;
 
-                // Under 50 copies earns one star, 50 to 99 earns two, and 200 or more earns three.
+                // Under 50 copies earns one star, 50 to 99 earns two, and 100 or more earns three.
                 if (count < 50)
                 {
                     Stats[i].transform.GetChild(2).GetChild(0).GetComponent<Image>().sprite = OtherSprites[2];
@@ -100,7 +100,7 @@ public class StickerManager : MonoBehaviour
                     Stats[i].transform.GetChild(2).GetChild(1).GetComponent<Image>().sprite = OtherSprites[2];
                     Stats[i].transform.GetChild(2).GetChild(2).GetComponent<Image>().sprite = OtherSprites[starID];
                 }
-                else if (count >= 200)
+                else
                 {
                     Stats[i].transform.GetChild(2).GetChild(0).GetComponent<Image>().sprite = OtherSprites[2];
                     Stats[i].transform.GetChild(2).GetChild(1).GetComponent<Image>().sprite = OtherSprites[2];

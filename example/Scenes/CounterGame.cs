@@ -76,11 +76,11 @@ namespace Example
             CounterHand.Install();
         }
 
-        /// <summary>Starts the player on a scene, as pressing Play in that scene does.</summary>
+        /// <summary>Loads a scene (the first one, as pressing Play in it does) and runs its first frame.</summary>
         public static void Open(int index)
         {
-            SceneManager.StartAt(index);
-            Build(index);
+            SceneManager.LoadScene(index);
+            UnityStandIn.Engine.Frame();
         }
 
         static void Build(int index)
