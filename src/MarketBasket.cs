@@ -54,7 +54,7 @@ public class MarketBasket : MonoBehaviour
             {
                 ShopManager.Instance.Money += shopItem.ItemValue / 5;
             }
-            PrintManager.Instance.Print("+$" + (shopItem.ItemValue / 5).ToString("N0"), 1, new Vector3(transform.position.x, transform.position.y, -7), Color.green, 2, 20, true);
+            PrintManager.Instance.Print("+$" + (soldItemAmount < 3 ? shopItem.ItemValue : shopItem.ItemValue / 5).ToString("N0"), 1, new Vector3(transform.position.x, transform.position.y, -7), Color.green, 2, 20, true);
             StartCoroutine(shopItem.Delete(transform.position));
         }
 

@@ -200,7 +200,7 @@ namespace Example
             translate.Translates = new List<TranslateConfig>();
             foreach (var (id, text) in new[] { (9, "You ran out of money."), (10, "The customers had enough."), (11, "You were caught stealing."),
                 (112, "The bomb went off."), (1113, "You left your family without money too long."), (15, "Not enough money!"), (34, "You were here today."),
-                (134, "One tool a day."), (40, "Locked"), (45, "Page 1"), (46, "Page 2"), (47, "Page 3") })
+                (134, "One tool a day."), (40, "Locked"), (41, "Locked: the guards don't know you yet."), (42, "Locked: the black market doesn't know you yet."), (45, "Page 1"), (46, "Page 2"), (47, "Page 3") })
                 translate.Translates.Add(new TranslateConfig { Id = id, TranslationEn = text });
             var dialogues = ScriptableObject.CreateInstance<DialogueConfigList>();
             dialogues.Dialogues = new List<DialogueConfig>();
@@ -218,8 +218,10 @@ namespace Example
             tools.Tools = new List<ToolConfig>();
             foreach (var shop in ToolShops)
                 foreach (var t in shop) tools.Tools.Add(new ToolConfig { Id = t.id, Cost = t.value, NameEn = t.name });
+            var shopTexts = ScriptableObject.CreateInstance<ShopTexts>();
+            shopTexts.items = new List<ShopItemVariables>();
             return Add<LocalizeManager>(holder, ("TranslateConfigList", translate), ("DialogueConfigList", dialogues), ("NoteConfigList", notes),
-                ("ItemConfigList", items), ("ToolConfigList", tools));
+                ("ItemConfigList", items), ("ToolConfigList", tools), ("shopItems", shopTexts));
         }
 
         /// <summary>An animator controller whose clips have these names and lengths.</summary>
@@ -266,6 +268,7 @@ namespace Example
                 var c = Catalogue[i];
                 GameObject item = Body(c.name);
                 item.AddComponent<CircleCollider2D>().isTrigger = true;
+                Add<Configurator>(item, ("Type", Configurator.ConfigType.Item), ("Id", c.id));
                 var component = Add<Item>(item, ("ItemId", c.id), ("ItemName", c.name), ("ItemCategory", c.category), ("ItemValue", (float)c.value),
                     ("Variations", new[] { Sprite.Blank(c.name + " red"), Sprite.Blank(c.name + " blue") }));
                 GameObject indicator = Make("Indicator", item);
