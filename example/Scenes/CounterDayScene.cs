@@ -386,7 +386,7 @@ namespace Example
             GameObject bubble = Make("Bubble", tutorial, false);
             GameObject text = Make("Text", bubble);
             text.AddComponent<TextMeshPro>();
-            s.OkButton = MakeUI("Ok", common.Canvas, false).AddComponent<Button>();
+            s.OkButton = MakeUI("Ok", common.Canvas).AddComponent<Button>();
             GameObject guard = Make("Security", tutorial, false);
             guard.AddComponent<Animator>();
             GameObject items = Make("Items", tutorial, false);

@@ -15,6 +15,8 @@ namespace Example
     /// <summary>Values the Inspector and the assets hold; a test changes them before a scene is built.</summary>
     public class CounterSettings
     {
+        /// <summary>The day scene holds the tutorial instead of a day's work.</summary>
+        public bool Tutorial;
         public int DayLength = 30;
         public bool BasicMode = true, TrashPunishment = true;
         public float[] NewHumanTimes = { 2, 3, 4 };
@@ -86,7 +88,7 @@ namespace Example
         static void Build(int index)
         {
             if (index == 0) Menu = CounterMenuScene.Build();
-            else if (index == 1) Day = CounterDayScene.Build();
+            else if (index == 1) Day = CounterDayScene.Build(Tuning.Tutorial);
             else if (index == 2) Shop = CounterShopScene.Build();
             else if (index == 3) Map = CounterMapScene.Build();
         }
