@@ -12,6 +12,7 @@ namespace Example
     {
         public static void Main(string[] args)
         {
+            if (args.Length > 0 && args[0] == "counter") { CounterExample.Run(); return; }
             string data = Path.Combine(Path.GetTempPath(), "packing-example");
             if (Directory.Exists(data)) Directory.Delete(data, true);
             Application.persistentDataPath = data;
