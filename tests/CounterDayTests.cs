@@ -265,7 +265,7 @@ namespace Tests
             Note note = UnityEngine.Object.FindObjectsOfType<Note>().Single();
             Assert.Matches(@"^5\d-\d{3}$", note.Text);
             Assert.Equal(note.Text, note.transform.GetChild(0).GetComponent<TMPro.TextMeshPro>().text);
-            Assert.Equal("Pills", note.GetComponent<NameTag>().Name);
+            Assert.Equal(7, note.GetComponent<Configurator>().Id);
             Assert.Equal(day.NotePosition.transform.position, note.transform.position);
             Assert.False(customer.MessageBox.activeSelf);
             Assert.Equal(0.7f, day.Game.Satisfaction, 3);
@@ -279,6 +279,24 @@ namespace Tests
             Assert.Equal(7, customer.TargetItem.ItemId);
             Assert.Single(day.Game.SummonedHumans);
             Assert.Equal(1, day.Statistics.PhoneNumberCount);
+        }
+    
+        [Fact]
+        public void C2_AHeldItemTurnsWithTheKeysAndTabStraightensIt()
+        {
+            CounterDayScene day = StartDay(CounterGame.SaveWith(7));
+            Item pills = TableItem(7);
+            CounterHand.Drag(pills, pills.transform.position, false);
+            HostInput.Press(KeyCode.E);
+            Engine.Frames(6);
+            HostInput.Release(KeyCode.E);
+            Engine.Frame();
+            Assert.Equal(330f, pills.transform.eulerAngles.z, 0);
+            HostInput.Tap(KeyCode.Tab);
+            Engine.Frame();
+            Assert.Equal(0f, pills.transform.eulerAngles.z);
+            Assert.Equal(1, day.Statistics.RotationReseted);
+            CounterHand.Drop(pills);
         }
     }
 }
