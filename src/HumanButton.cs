@@ -72,8 +72,8 @@ public class HumanButton: MonoBehaviour
                     }
                 }
             }
-            // HumanTurn is 1-based here and must be at least 1.
-            GameManager.Instance.HumanPhoneNumbers[GameManager.Instance.HumanTurn-1] = targetPhoneNumber;
+            // Kept under this customer's Id, the index of every per-customer list.
+            GameManager.Instance.HumanPhoneNumbers[transform.parent.parent.GetComponent<Human>().Id] = targetPhoneNumber;
         return targetPhoneNumber;
     }
 }

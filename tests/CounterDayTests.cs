@@ -298,5 +298,20 @@ namespace Tests
             Assert.Equal(1, day.Statistics.RotationReseted);
             CounterHand.Drop(pills);
         }
+    
+        [Fact]
+        public void C3_TheCustomerWhoLeftTheNumberIsTheOneCalledBack()
+        {
+            CounterDayScene day = StartDay(CounterGame.SaveWith(6, 7), t => t.NewHumanTimes = new float[] { 2, 3, 9 });
+            while (CounterDayScene.Present().Count(h => h.MessageBox.activeSelf) < 2) Engine.Seconds(0.2f);
+            Human first = CounterDayScene.Present().Single(h => h.Order == 0);
+            CounterHand.Click(first.BoxButton.GetComponent<HumanButton>());
+            string number = UnityEngine.Object.FindObjectsOfType<Note>().Single().Text;
+            Assert.Equal(number, day.Game.HumanPhoneNumbers[first.Id]);
+            foreach (char digit in number.Replace("-", "")) CounterHand.Click(day.PhoneKeys[digit.ToString()]);
+            Engine.Seconds(4);
+            Assert.True(first.gameObject.activeSelf);
+            Assert.True(first.MessageBox.activeSelf);
+        }
     }
 }
