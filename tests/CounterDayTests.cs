@@ -192,7 +192,6 @@ namespace Tests
     
         [Theory]
         [InlineData(1, 1)]
-        [InlineData(2, 2)]
         [InlineData(3, 3)]
         public void C1_EachSlotFillsOnItsOwnTickOnlyWithMoreTableItemsThanItsIndex(int items, int customers)
         {

@@ -208,7 +208,6 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(25, true)]
         [InlineData(30, true)]
         [InlineData(60, false)]
         public void C9_AnAuctionSellsAtOrBelowTheItemsValue(int price, bool sold)

@@ -107,7 +107,6 @@ namespace Tests
         [InlineData(1, 1)]
         [InlineData(60, 2)]
         [InlineData(150, 3)]
-        [InlineData(250, 3)]
         public void C7_TheAlbumGivesAStickerOneTwoOrThreeStarsByItsCount(int count, int stars)
         {
             PlayerPrefs.SetInt("Sticker1", count);

@@ -21,13 +21,17 @@ namespace Example
         public bool BasicMode = true, TrashPunishment = true;
         public float[] NewHumanTimes = { 2, 3, 4 };
         public float StandbyTime = 20, StartMoney = 200;
+        /// <summary>
+        /// Percent chances per free slot and tick. GameManager lets a thief come on a roll below
+        /// ThiefPossibility + 1, so 0 still brings one in a hundred; -1 keeps him away unless asked for.
+        /// </summary>
         public float ThiefPossibility = -1, BlackMarketeerPossibility, TroublePossibility, HomelessPossibility, SpecialHumanPossibility;
         public float SatisfactionMultiplier = 100, TipPossibility;
         public float Satisfaction = 0.5f, NoItemSatisfaction = 0.1f, FalseItemSatisfaction = 0.2f, TrueItemSatisfaction = -0.1f;
         public float HouseMoney = 100, HouseMoneyIncrease = 20, MaxHouseMoney = 300, DebtMoney = 5000;
     }
 
-    /// <summary>One catalogue entry: an item prefab and the minigame it may carry.</summary>
+    /// <summary>The minigame a catalogue item may carry.</summary>
     public enum CounterMinigame { None, Bomb, Cleaning, Phone, Wallet, Signature, Suitcase }
 
     public static class CounterGame
