@@ -114,6 +114,10 @@ namespace Tests
             Assert.Equal("4,321", map.FinalScoreText.text);
             Assert.Equal(family ? "EndScreenAnim_1" : "EndScreenAnim_2", map.Map.EndAnimation.GetComponent<Animator>().CurrentState);
             Assert.False(File.Exists(CounterGame.SavePath));
+            Click(map.MenuButton);
+            Engine.Frames(2);
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.False(CounterGame.Menu.LoadButton.interactable);
         }
 
         [Fact]
