@@ -76,4 +76,18 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
     }
+
+    public class SteamCounterTests : CounterTest
+    {
+        /// <summary>In the counter game, changing the radio station asks SteamAchievementManager for achievement 10 (GameManager.AchievementControl).</summary>
+        [Fact]
+        public void S7_CounterRadioUnlocksItsSteamAchievement()
+        {
+            SteamScene.BuildPersistent();
+            CounterDayScene day = StartDay(CounterGame.SaveWith(7));
+            day.RadioButtons[1].OnPointerClick(new PointerEventData(EventSystem.current));
+            Assert.True(SteamStandIn.IsAchievementStored("NEW_ACHIEVEMENT_1_10"));
+            Assert.Empty(Engine.Errors);
+        }
+    }
 }
