@@ -948,6 +948,8 @@ public class GameManager : MonoBehaviour
         nextDayMoney += Mathf.Clamp((3 - StatisticManager.Instance.DeletedItem) * 5, 0, 15);
         nextDayMoney += Mathf.Clamp((3 - StatisticManager.Instance.TrashItem) * 5, 0, 15);
         gameData.NextDayMoney = nextDayMoney;
+        // Each end-of-day save counts one more day played, so the first day's save holds day 1.
+        gameData.Day++;
         //Temel Veriler
         gameData.TableMode = TableMode;
         gameData.Money = Money;

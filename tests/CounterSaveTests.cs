@@ -30,6 +30,7 @@ namespace Tests
             Assert.Equal(day.Game.Money, saved.Money);
             Assert.Equal(day.Table.Select(i => i.ItemId), saved.ItemIds);
             Assert.Equal(1, saved.TrueItem);
+            Assert.Equal(1, saved.Day);
             Engine.Seconds(1.1f);
             Assert.Equal("Map", SceneManager.GetActiveScene().name);
             Engine.Frames(2);
