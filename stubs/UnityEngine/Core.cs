@@ -96,8 +96,8 @@ namespace UnityEngine
         }
         public static string dataPath => AppContext.BaseDirectory;
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-        /// <summary>From STANDIN_VERSION, else "1.0"; the host (a test) may set it.</summary>
-        public static string version = Environment.GetEnvironmentVariable("STANDIN_VERSION") ?? "1.0";
+        /// <summary>"1.0" unless a test sets it.</summary>
+        public static string version = "1.0";
         public static string productName = "Game";
         public static string companyName = "";
         public static bool isEditor => false;
