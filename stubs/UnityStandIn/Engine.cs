@@ -46,6 +46,7 @@ namespace UnityStandIn
             SceneManager.ResetState();
             PlayerPrefs.Reload();
             Application.OpenedUrls.Clear();
+            Application.ResetQuit();
             UnityEngine.EventSystems.EventSystem.current = null;
         }
 
