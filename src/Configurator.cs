@@ -13,8 +13,8 @@ public class Configurator : MonoBehaviour
     /// <summary>
     /// Unity serializes an enum field as its integer value. Inserting or reordering entries
     /// therefore shifts the Type already set on existing objects, so new entries belong at the end.
-    /// Item, Note, Tool and NameTag have no branch in Configurate, so on those types the call
-    /// changes nothing.
+    /// Item, Tool and NameTag have no branch in Configurate, so on those types the call changes
+    /// nothing. Note writes the configured item name into the note's NameTag.
     /// </summary>
     public enum ConfigType 
     { 
@@ -69,8 +69,7 @@ public class Configurator : MonoBehaviour
 
     /// <summary>
     /// Returns the item name from ItemConfigList in the current language, and copies that entry's
-    /// Id and Value into the Item component on this GameObject. That component must be present,
-    /// because GetComponent returns null when it is missing and the assignment would then throw.
+    /// Id and Value into the Item component on this GameObject when it has one (a note has none).
     /// When no entry has the given id, the method returns "!" and leaves Item untouched. Unlike
     /// Configurate, this method applies no punctuation or line-break replacement to the name.
     /// </summary>
@@ -84,8 +83,11 @@ public class Configurator : MonoBehaviour
         {
             if (item.Id == id)
             { 
-                GetComponent<Item>().ItemId = item.Id;
-                GetComponent<Item>().ItemValue = item.Value;
+                if (TryGetComponent<Item>(out _))
+                {
+                    GetComponent<Item>().ItemId = item.Id;
+                    GetComponent<Item>().ItemValue = item.Value;
+                }
 
                 // The code-to-field mapping here must stay the same as in every branch of
                 // Configurate. Otherwise a code would show one language in names and another in
@@ -1304,6 +1306,11 @@ public class Configurator : MonoBehaviour
                     return;
                 }
             }
+        }
+        else if (Type == ConfigType.Note)
+        {
+            // The customer's note names the item he asked for. An Id with no entry shows "!".
+            GetComponent<NameTag>().Name = GiveItemName(Id);
         }
         else if (Type == ConfigType.OrderPage)
         {

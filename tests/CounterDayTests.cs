@@ -56,6 +56,14 @@ namespace Tests
         protected static void Click(UnityEngine.UI.Button button) =>
             button.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
 
+        /// <summary>Points at a world object, as Unity's OnMouseEnter does, and reads the tooltip the next frame shows.</summary>
+        protected static string Hover(Component thing)
+        {
+            CounterHand.Next(() => thing.SendMessage("OnMouseEnter"));
+            Engine.Frame();
+            return GameObject.Find("Tooltip Display").transform.GetChild(1).GetComponent<TMPro.TextMeshProUGUI>().text;
+        }
+
         protected static Item TableItem(int id) => Day.Table.First(i => i.ItemId == id);
         protected static Item OtherItem(int id) => Day.Table.First(i => i.ItemId != id);
 
@@ -265,6 +273,7 @@ namespace Tests
             Assert.Matches(@"^5\d-\d{3}$", note.Text);
             Assert.Equal(note.Text, note.transform.GetChild(0).GetComponent<TMPro.TextMeshPro>().text);
             Assert.Equal(7, note.GetComponent<Configurator>().Id);
+            Assert.Equal("Pills", Hover(note));
             Assert.Equal(day.NotePosition.transform.position, note.transform.position);
             Assert.False(customer.MessageBox.activeSelf);
             Assert.Equal(0.7f, day.Game.Satisfaction, 3);
