@@ -222,6 +222,8 @@ public class Human : ItemCollecter
     /// </summary>
     public void DownloadData(){// do datas right before arrive on shop
         StartSettings(0);
+        // A called-back customer starts his new visit unserved, not with the "f" of his last one.
+        itemStat = "";
 
         Order = GameManager.Instance.HumanOrders[Id];
 

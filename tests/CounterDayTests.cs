@@ -266,7 +266,7 @@ namespace Tests
         [Fact]
         public void C3_ACustomerLeavesANumberAndComesBackWhenCalled()
         {
-            CounterDayScene day = StartDay(CounterGame.SaveWith(7), t => t.NewHumanTimes = new float[] { 4, 4, 4 });
+            CounterDayScene day = StartDay(CounterGame.SaveWith(7), t => { t.NewHumanTimes = new float[] { 4, 4, 4 }; t.StandbyTime = 5; });
             Human customer = NextCustomer(false);
             CounterHand.Click(customer.BoxButton.GetComponent<HumanButton>());
             Note note = UnityEngine.Object.FindObjectsOfType<Note>().Single();
@@ -287,6 +287,11 @@ namespace Tests
             Assert.Equal(7, customer.TargetItem.ItemId);
             Assert.Single(day.Game.SummonedHumans);
             Assert.Equal(1, day.Statistics.PhoneNumberCount);
+
+            // Left unserved this time, he counts as no item, not as the wrong one of his first visit.
+            Engine.Seconds(5);
+            Assert.False(customer.MessageBox.activeSelf);
+            Assert.Equal(0.8f, day.Game.Satisfaction, 3);
         }
     
         [Fact]
