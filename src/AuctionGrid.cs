@@ -60,7 +60,7 @@ public class AuctionGrid : MonoBehaviour
             }
             else
             {
-                StartCoroutine(Item.TurnLastPos());
+                StartCoroutine(component.TurnLastPos());
             }
         }
     }

@@ -236,5 +236,22 @@ namespace Tests
             Assert.Equal(!sold, shop.NotSoldBubble.activeSelf);
             Assert.Equal(sold ? 0 : 1, shop.ShopItems().Count(i => i.transform.parent == shop.Auctions[0].transform));
         }
+
+        [Fact]
+        public void C9_AnItemDroppedOnAFullAuctionCellGoesBack()
+        {
+            CounterShopScene shop = BlackMarket(6, 7);
+            LBFShopItem[] items = shop.ShopItems().OrderBy(i => i.ItemId).ToArray();
+            AuctionGrid cell = shop.Auctions[0];
+            CounterHand.Drag(items[0], cell.transform.position);
+            CounterHand.Touch(items[0], cell);
+            Vector3 held = items[0].transform.position, home = items[1].transform.position;
+            CounterHand.Drag(items[1], cell.transform.position);
+            CounterHand.Touch(items[1], cell);
+            Engine.Seconds(0.5f);
+            Assert.Equal(items[0], cell.Item);
+            Assert.Equal(held, items[0].transform.position);
+            Assert.True(Vector2.Distance(home, items[1].transform.position) <= 0.1f);
+        }
     }
 }
