@@ -300,9 +300,10 @@ public class ShopManager : MonoBehaviour
                             sample2.transform.localPosition = new Vector3(loadedData.CollectedItemPositionsX[i], loadedData.CollectedItemPositionsY[i], -1);
                             sample2.AddComponent<LBFShopItem>();
                             sample2.GetComponent<Configurator>().Type = Configurator.ConfigType.ShopItem;
-                            // The id and value are copied to LBFShopItem before the Item component
-                            // is destroyed, and Type is set before Configurate runs.
+                            // The id, name and value are copied to LBFShopItem before the Item
+                            // component is destroyed, and Type is set before Configurate runs.
                             sample2.GetComponent<LBFShopItem>().ItemId = sample2.GetComponent<Item>().ItemId;
+                            sample2.GetComponent<LBFShopItem>().ItemName = sample2.GetComponent<Item>().ItemName;
                             sample2.GetComponent<LBFShopItem>().ItemValue = sample2.GetComponent<Item>().ItemValue;
                             sample2.GetComponent<Configurator>().Configurate();
                             Destroy(sample2.GetComponent<Item>());
@@ -405,6 +406,7 @@ public class ShopManager : MonoBehaviour
                                 sample.AddComponent<LBFShopItem>();
                                 sample.GetComponent<Configurator>().Type = Configurator.ConfigType.ShopItem;
                                 sample.GetComponent<LBFShopItem>().ItemId = sample.GetComponent<Item>().ItemId;
+                                sample.GetComponent<LBFShopItem>().ItemName = sample.GetComponent<Item>().ItemName;
                                 sample.GetComponent<LBFShopItem>().ItemValue = sample.GetComponent<Item>().ItemValue;
                                 sample.GetComponent<Configurator>().Configurate();
                                 Destroy(sample.GetComponent<Item>());

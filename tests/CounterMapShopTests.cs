@@ -218,6 +218,7 @@ namespace Tests
         {
             CounterShopScene shop = BlackMarket(6);
             LBFShopItem scarf = shop.ShopItems().Single();
+            Assert.Equal("Scarf", Hover(scarf));
             AuctionGrid cell = shop.Auctions[0];
             CounterHand.Drag(scarf, cell.transform.position);
             CounterHand.Touch(scarf, cell);
@@ -234,7 +235,9 @@ namespace Tests
             shop = OpenShop(saved, 2);
             Assert.Equal(sold ? before + price : before, shop.Shop.Money);
             Assert.Equal(!sold, shop.NotSoldBubble.activeSelf);
-            Assert.Equal(sold ? 0 : 1, shop.ShopItems().Count(i => i.transform.parent == shop.Auctions[0].transform));
+            LBFShopItem[] unsold = shop.ShopItems().Where(i => i.transform.parent == shop.Auctions[0].transform).ToArray();
+            Assert.Equal(sold ? 0 : 1, unsold.Length);
+            Assert.All(unsold, i => Assert.Equal("Scarf", Hover(i)));
         }
 
         [Fact]
