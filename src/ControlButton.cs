@@ -10,10 +10,11 @@ public class ControlButton : MonoBehaviour
     public Sprite SteamDeckControlIcon;
 
     /// <summary>
-    /// Shows the keyboard icon on every enable. The other icon sprites are not read here.
+    /// Shows the icon of the saved InputDevice on every enable: 0 keyboard, 1 Xbox, 2 PlayStation,
+    /// 3 Steam Deck, the order of the settings dropdown's options.
     /// </summary>
     public void OnEnable()
     {
-        ControlImage.sprite = KeyboardControlIcon;
+        ControlImage.sprite = new[] { KeyboardControlIcon, XboxControlIcon, PlaystationControlIcon, SteamDeckControlIcon }[Save.instance.PlayerPrefs.GetInt("InputDevice", 0)];
     }
 }

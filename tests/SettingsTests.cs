@@ -92,9 +92,8 @@ namespace Tests
             Assert.True(s.ControlScheme.tabs[1].transform.GetChild(0).gameObject.activeSelf);
             Assert.False(s.ControlScheme.tabs[0].transform.GetChild(0).gameObject.activeSelf);
 
-            s.ControlButton.ControlImage.sprite = null;
             s.InputDevice.value = 1;
-            Assert.Same(s.ControlButton.KeyboardControlIcon, s.ControlButton.ControlImage.sprite);
+            Assert.Same(s.ControlButton.XboxControlIcon, s.ControlButton.ControlImage.sprite);
         }
 
         /// <summary>
