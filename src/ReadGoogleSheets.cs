@@ -95,10 +95,6 @@ public static class ReadGoogleSheets
         {
             return cell.Equals("TRUE", StringComparison.OrdinalIgnoreCase) || cell == "1";
         }
-        if (type.IsEnum)
-        {
-            return Enum.Parse(type, cell, true);
-        }
         return System.Convert.ChangeType(cell, type, CultureInfo.InvariantCulture);
     }
 
