@@ -83,7 +83,6 @@ namespace Tests
         [Fact]
         public void S7_CounterRadioUnlocksItsSteamAchievement()
         {
-            SteamScene.BuildPersistent();
             CounterDayScene day = StartDay(CounterGame.SaveWith(7));
             day.RadioButtons[1].OnPointerClick(new PointerEventData(EventSystem.current));
             Assert.True(SteamStandIn.IsAchievementStored("NEW_ACHIEVEMENT_1_10"));

@@ -134,7 +134,7 @@ namespace Example
 
         // ---- what every scene holds --------------------------------------------------------
 
-        /// <summary>The objects kept across scenes: the preferences, Steam and its leaderboards.</summary>
+        /// <summary>The objects kept across scenes: the preferences, Steam, its achievements and its leaderboards.</summary>
         public static void BuildPersistent()
         {
             if (Save.instance == null)
@@ -142,6 +142,12 @@ namespace Example
                 GameObject save = Make("Save");
                 save.AddComponent<Save>();
                 Activate(save);
+            }
+            if (SteamAchievementManager.Instance == null)
+            {
+                GameObject achievements = Make("SteamAchievementManager");
+                achievements.AddComponent<SteamAchievementManager>();
+                Activate(achievements);
             }
             if (SteamManager.s_instance == null)
             {
