@@ -39,6 +39,28 @@ namespace Tests
             Assert.Equal(0, PlayerPrefs.GetInt("LoadGame"));
         }
 
+        /// <summary>The day's pause menu: Escape opens it and stops time, Escape again resumes; its button goes back to the menu.</summary>
+        [Fact]
+        public void S3_CounterPauseMenuTogglesOnEscapeAndGoesBackToTheMenu()
+        {
+            CounterDayScene day = StartDay(CounterGame.SaveWith(7));
+            HostInput.Tap(KeyCode.Escape);
+            Engine.Frame();
+            Assert.True(day.Pause.Menu.activeSelf);
+            Assert.Equal(0f, Time.timeScale);
+            HostInput.Tap(KeyCode.Escape);
+            Engine.Frame();
+            Assert.False(day.Pause.Menu.activeSelf);
+            Assert.Equal(1f, Time.timeScale);
+
+            HostInput.Tap(KeyCode.Escape);
+            Engine.Frame();
+            Click(day.PauseMenuButton);
+            Engine.Frame();
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        }
+
         [Theory]
         [InlineData(0, "You ran out of money.")]
         [InlineData(1, "The customers had enough.")]

@@ -116,34 +116,5 @@ namespace Tests
             Assert.Equal(5000, LevelManager.instance.exp);
             Assert.Empty(Engine.Errors);
         }
-
-        /// <summary>The counter game's pause menu: Escape opens it and stops time, Escape again resumes; BackToMenu loads scene 0.</summary>
-        [Fact]
-        public void S3_CounterPauseMenuTogglesOnEscapeAndGoesBackToTheMenu()
-        {
-            SceneManager.LoadScene(1);
-            Engine.Frame();
-            GameObject go = Host.Make("PauseMenu");
-            GameObject panel = Host.Make("Menu", go, false);
-            PauseMenu pause = Host.Add<PauseMenu>(go, ("Menu", panel), ("Scene", 1));
-            Host.Activate(go);
-            Engine.Frame();
-
-            HostInput.Tap(KeyCode.Escape);
-            Engine.Frame();
-            Assert.True(panel.activeSelf);
-            Assert.Equal(0f, Time.timeScale);
-            HostInput.Tap(KeyCode.Escape);
-            Engine.Frame();
-            Assert.False(panel.activeSelf);
-            Assert.Equal(1f, Time.timeScale);
-
-            HostInput.Tap(KeyCode.Escape);
-            Engine.Frame();
-            pause.BackToMenu();
-            Engine.Frame();
-            Assert.Equal(1f, Time.timeScale);
-            Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
-        }
     }
 }

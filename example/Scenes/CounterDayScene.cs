@@ -34,7 +34,7 @@ namespace Example
         public GameObject SprayCan, NotePosition, GameOverScreen, SpecialNotePanel;
         public Spray Spray;
         public SpeakerHuman Speaker;
-        public Button EndDayButton, CloseJournalButton, TryAgainButton, MenuButton, CloseNoteButton, OkButton;
+        public Button EndDayButton, CloseJournalButton, TryAgainButton, MenuButton, CloseNoteButton, OkButton, PauseMenuButton;
         public Button[] RadioButtons;
         public TextMeshProUGUI GameOverReason, ScoreText, SpecialNoteText;
         public MusicManager Music;
@@ -200,6 +200,8 @@ namespace Example
             s.Minigames = Add<MinigameManagerLBFold>(minigames, ("MinigameArea", area), ("Panel", MakeUI("MinigamePanel", canvas, false)),
                 ("MinigameObjects", CounterMinigames.Prefabs()));
             s.Pause = Add<PauseMenu>(minigames, ("Menu", common.PauseMenu), ("Scene", 0));
+            s.PauseMenuButton = MakeUI("BackToMenu", common.PauseMenu).AddComponent<Button>();
+            s.PauseMenuButton.onClick.AddListener(s.Pause.BackToMenu);
 
             GameObject manager = Make("GameManager");
             roots.Add(manager);
