@@ -113,11 +113,19 @@ namespace Tests
             PlayerPrefs.SetInt("Sticker1", count);
             CounterDayScene day = StartDay(CounterGame.SaveWith(7));
             CounterHand.Click(day.Journal, 1);
+            Click(day.StickerTab);
+            Assert.True(day.Journal.StickerPanel.activeSelf);
+            Assert.False(day.Journal.StatisticPanel.activeSelf);
             Transform row = day.Stickers.Stats[1].transform;
             Assert.Equal("x" + count, row.GetChild(1).GetComponent<TMPro.TextMeshProUGUI>().text);
             Sprite earned = day.Stickers.OtherSprites[2];
             Assert.Equal(stars, row.GetChild(2).GetComponentsInChildren<UnityEngine.UI.Image>(true).Count(i => i.sprite == earned));
             Assert.Equal("1/12", day.Stickers.ProgressText.text);
+            Click(day.PageButtons[6]);
+            Assert.Equal("Page 7", day.Stickers.NameText.text);
+            Assert.Equal("0/12", day.Stickers.ProgressText.text);
+            Click(day.StatisticTab);
+            Assert.True(day.Journal.StatisticPanel.activeSelf);
         }
     }
 }

@@ -34,8 +34,8 @@ namespace Example
         public GameObject SprayCan, NotePosition, GameOverScreen, SpecialNotePanel;
         public Spray Spray;
         public SpeakerHuman Speaker;
-        public Button EndDayButton, CloseJournalButton, TryAgainButton, MenuButton, CloseNoteButton, OkButton, PauseMenuButton;
-        public Button[] RadioButtons;
+        public Button EndDayButton, CloseJournalButton, TryAgainButton, MenuButton, CloseNoteButton, OkButton, PauseMenuButton, StatisticTab, StickerTab;
+        public Button[] RadioButtons, PageButtons;
         public TextMeshProUGUI GameOverReason, ScoreText, SpecialNoteText;
         public MusicManager Music;
 
@@ -109,7 +109,7 @@ namespace Example
             Collider<BoxCollider2D>(spray, true);
             s.Spray = Add<Spray>(spray, ("SprayAnimator", Make("Mist", spray, false)));
 
-            // The journal: statistics, the sticker album and the end-of-day button.
+            // The journal: statistics, the sticker album with its seven pages, their tabs and the end-of-day button.
             GameObject journal = Body("Journal", desk);
             journal.transform.position = new Vector3(8, -8, 0);
             Make("Page", journal).AddComponent<AudioSource>();
@@ -124,6 +124,17 @@ namespace Example
                 ("Sounds", new[] { AudioClip.Blank("Open", 0.3f), AudioClip.Blank("Close", 0.3f) }));
             s.EndDayButton.onClick.AddListener(s.Journal.EndDay);
             s.CloseJournalButton.onClick.AddListener(s.Journal.CloseJournal);
+            s.StatisticTab = MakeUI("StatisticTab", panel).AddComponent<Button>();
+            s.StatisticTab.onClick.AddListener(s.Journal.OpenStatistic);
+            s.StickerTab = MakeUI("StickerTab", panel).AddComponent<Button>();
+            s.StickerTab.onClick.AddListener(s.Journal.OpenSticker);
+            s.PageButtons = new Button[7];
+            for (int i = 0; i < s.PageButtons.Length; i++)
+            {
+                int page = i;
+                s.PageButtons[i] = MakeUI("Page" + i, stickerPanel).AddComponent<Button>();
+                s.PageButtons[i].onClick.AddListener(() => s.Journal.OpenPage(page));
+            }
             var texts = new TextMeshProUGUI[15];
             for (int i = 0; i < texts.Length; i++) texts[i] = Text<TextMeshProUGUI>(statisticPanel, "Stat" + i);
             s.Statistics = Add<StatisticManager>(journal, ("TotalScoreText", texts[0]), ("MnyErnText", texts[1]), ("CstmrCntText", texts[2]),

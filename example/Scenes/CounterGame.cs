@@ -212,7 +212,8 @@ namespace Example
             translate.Translates = new List<TranslateConfig>();
             foreach (var (id, text) in new[] { (9, "You ran out of money."), (10, "The customers had enough."), (11, "You were caught stealing."),
                 (112, "The bomb went off."), (1113, "You left your family without money too long."), (15, "Not enough money!"), (34, "You were here today."),
-                (134, "One tool a day."), (40, "Locked"), (41, "Locked: the guards don't know you yet."), (42, "Locked: the black market doesn't know you yet."), (45, "Page 1"), (46, "Page 2"), (47, "Page 3") })
+                (134, "One tool a day."), (40, "Locked"), (41, "Locked: the guards don't know you yet."), (42, "Locked: the black market doesn't know you yet."), (45, "Page 1"), (46, "Page 2"), (47, "Page 3"),
+                (48, "Page 4"), (49, "Page 5"), (50, "Page 6"), (51, "Page 7") })
                 translate.Translates.Add(new TranslateConfig { Id = id, TranslationEn = text });
             var dialogues = ScriptableObject.CreateInstance<DialogueConfigList>();
             dialogues.Dialogues = new List<DialogueConfig>();
