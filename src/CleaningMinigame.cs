@@ -47,6 +47,13 @@ public class CleaningMinigame : MonoBehaviour
                 }
             }
 
+            // The counter game's round cleans no packing item: its own manager pays and closes it.
+            if (cleaningObj == null)
+            {
+                MinigameManagerLBFold.Instance.CloseAllMinigames(true);
+                return;
+            }
+
             SoundManager.instance.PlaySound(SoundManager.instance.orderSfxs[0]);
             int value = 0;
             value = RunManager.instance.orders.returnItemValue(cleaningObj.ItemId);

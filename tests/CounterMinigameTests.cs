@@ -149,6 +149,19 @@ namespace Tests
         }
 
         [Fact]
+        public void C5_TheSpongeWipingEveryDirtCleansTheItem()
+        {
+            CleaningMinigame game = Open<CleaningMinigame>(5);
+            Example.Hand.Drag(game.Sponge, game.dirts[0].transform.position, () =>
+            {
+                foreach (GameObject dirt in game.dirts) Example.Hand.Meet(game.Sponge.transform, dirt.transform);
+            });
+            Assert.True(TableItem(5).GetComponent<CleaningMinigameTrigger>().IsClean);
+            AssertWon();
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
         public void C5_TheSignatureIsSignedWhenEveryMarkIsTraced()
         {
             SignatureMinigame game = Open<SignatureMinigame>(0);

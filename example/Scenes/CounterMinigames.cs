@@ -51,11 +51,28 @@ namespace Example
             return root;
         }
 
-        /// <summary>
-        /// The counter's cleaning round: no class of the counter game plays it any more (CleaningMinigame
-        /// is the packing desk's, fed by MiniGameManager), so the panel opens on an empty round.
-        /// </summary>
-        static GameObject Cleaning() => Prefab("CleaningMinigame");
+        /// <summary>Three dirt pieces on the item and the sponge that wipes them.</summary>
+        static GameObject Cleaning()
+        {
+            GameObject root = Prefab("CleaningMinigame");
+            GameObject controller = Make("Controller", root);
+            controller.AddComponent<Animator>().runtimeAnimatorController = Clips(("Cleaning Finish", 1f));
+            GameObject sponge = Part("Sponge", root);
+            sponge.transform.localPosition = new Vector3(-6, 0, 0);
+            Add<CleaningMinigameSponge>(sponge, ("anim", sponge.AddComponent<Animator>()));
+            GameObject item = Part("Item", root, false);
+            GameObject bubble = Prefab("CleaningBubble");
+            var dirts = new GameObject[3];
+            for (int i = 0; i < dirts.Length; i++)
+            {
+                dirts[i] = Make("Dirt" + i, item);
+                dirts[i].transform.localPosition = new Vector3(-1 + i, 0, 0);
+                Collider<BoxCollider2D>(dirts[i], true);
+                Add<CleaningMinigameDirt>(dirts[i], ("Bubble", bubble));
+            }
+            Add<CleaningMinigame>(root, ("controller", controller), ("Sponge", sponge), ("Shine", Make("Shine", root, false)), ("item", item), ("dirts", dirts));
+            return root;
+        }
 
         /// <summary>A bird between pipes, flying to the finish line.</summary>
         static GameObject Phone()
