@@ -14,6 +14,9 @@ public class SpeakerHuman: MonoBehaviour
     }
     public void Leaved(){
         if(!GameManager.Instance.Tutorial) GameManager.Instance.SetTimerActive();
+        // Once he has said his lines, GameManager lets the black marketeer, troublemaker and
+        // homeless man come.
+        PlayerPrefs.SetInt("Speaker", 1);
         gameObject.SetActive(false);
     }
 

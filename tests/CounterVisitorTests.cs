@@ -121,11 +121,10 @@ namespace Tests
         }
 
         [Fact]
-        public void C4_TheSpeakerTalksLineByLineThenStartsTheClock()
+        public void C4_TheSpeakerTalksLineByLineThenStartsTheClockAndLetsTheOtherVisitorsCome()
         {
             CounterGame.ContinueDay(CounterGame.SaveWith(7), 2);
             CounterDayScene day = CounterGame.Day;
-            day.Speaker.gameObject.SetActive(true);
             Engine.Seconds(1.1f);
             var line = day.Speaker.TextBox.GetComponent<TMPro.TextMeshPro>();
             Assert.Equal("Good day, counter keeper.", line.text);
@@ -136,9 +135,11 @@ namespace Tests
             Assert.False(day.Timer.Active);
             CounterHand.Click(next);
             Assert.False(line.transform.parent.gameObject.activeSelf);
+            Assert.Equal(0, PlayerPrefs.GetInt("Speaker"));
             Engine.Seconds(1.1f);
             Assert.False(day.Speaker.gameObject.activeSelf);
             Assert.True(day.Timer.Active);
+            Assert.Equal(1, PlayerPrefs.GetInt("Speaker"));
         }
     }
 }

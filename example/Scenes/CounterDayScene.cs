@@ -242,8 +242,8 @@ namespace Example
                 s.RadioButtons[i].onClick.AddListener(() => game.ChangeSound(station));
             }
 
-            // The speaking visitor waits off stage until the scene sends him in.
-            GameObject speaker = Make("Speaker", desk, false);
+            // The speaking visitor arrives at the day's start; his button takes him through his lines.
+            GameObject speaker = Make("Speaker", desk);
             speaker.transform.position = new Vector3(0, 6, 0);
             speaker.AddComponent<Animator>();
             GameObject bubble = Make("Bubble", speaker);
