@@ -130,6 +130,79 @@ namespace Tests
             Assert.Equal(3, day.Tutorial.Step);
             Assert.Equal("Tutorial step 3", bubble.text);
             Assert.True(day.OkButton.gameObject.activeSelf);
+
+            // 4: turn a held item; 6: hand the first customer the scarf.
+            Click(day.OkButton);
+            CounterHand.Drag(items[1], items[1].transform.position, false);
+            HostInput.Tap(KeyCode.E);
+            Engine.Frame();
+            CounterHand.Drop(items[1]);
+            Engine.Seconds(1.1f);
+            Assert.Equal(5, day.Tutorial.Step);
+            Click(day.OkButton);
+            Engine.Seconds(5.1f);
+            Hand(items[1], day.Tutorial.HumanObj.GetComponent<Human>());
+            Engine.Seconds(1.1f);
+            Assert.Equal(7, day.Tutorial.Step);
+
+            // 8: the second customer leaves the tutorial's number, which the phone calls; 9: he comes back for the souvenir.
+            Click(day.OkButton);
+            Engine.Seconds(6.1f);
+            CounterHand.Click(day.Tutorial.HumanObj2.GetComponentInChildren<HumanButton>());
+            Engine.Seconds(2.1f);
+            foreach (char digit in "55017") CounterHand.Click(day.PhoneKeys[digit.ToString()]);
+            Assert.Equal(9, day.Tutorial.Step);
+            Engine.Seconds(5.1f);
+            Hand(day.Tutorial.Items2.transform.GetChild(1).GetComponent<Item>(), day.Tutorial.HumanObj3.GetComponent<Human>());
+            Engine.Seconds(1.1f);
+            Assert.Equal(10, day.Tutorial.Step);
+
+            // 10: take the coins; 12: pepper-spray the thief.
+            CounterDayScene.CollectCoins();
+            Assert.Equal(11, day.Tutorial.Step);
+            Click(day.OkButton);
+            Engine.Seconds(5.1f);
+            Thief thief = day.Tutorial.Thief.GetComponent<Thief>();
+            CounterHand.Drag(day.SprayCan.GetComponent<GeneralMovement>(), thief.transform.position, false);
+            for (int i = 0; i < 40; i++)
+            {
+                CounterHand.Next(() => day.Spray.gameObject.SendMessage("OnTriggerStay2D", thief.GetComponent<Collider2D>()));
+                Engine.Frame();
+            }
+            CounterHand.Drop(day.SprayCan.GetComponent<GeneralMovement>());
+            Engine.Seconds(1.2f);
+            Assert.Equal(13, day.Tutorial.Step);
+
+            // 14: wipe the sunglasses clean.
+            Click(day.OkButton);
+            Engine.Seconds(2.1f);
+            CounterHand.Click(items[0], 1);
+            CleaningMinigame cleaning = day.Minigames.MinigameArea.GetComponentInChildren<CleaningMinigame>();
+            Example.Hand.Drag(cleaning.Sponge, cleaning.dirts[0].transform.position, () =>
+            {
+                foreach (GameObject dirt in cleaning.dirts) Example.Hand.Meet(cleaning.Sponge.transform, dirt.transform);
+            });
+            Assert.True(day.Tutorial.CleaningDone);
+            Assert.Equal(15, day.Tutorial.Step);
+
+            // 18: stick the suitcase's stickers; 21: the journal calls the marketeer, who brings the box.
+            for (int i = 0; i < 3; i++) Click(day.OkButton);
+            Engine.Seconds(2.1f);
+            CounterHand.Click(day.Tutorial.StickerTrigger.GetComponent<SuitcaseMinigameTrigger>(), 1);
+            SuitcaseMinigame suitcase = day.Minigames.MinigameArea.GetComponentInChildren<SuitcaseMinigame>();
+            SuitcaseMinigameSticker[] stickers = suitcase.StickerParents[0].GetComponentsInChildren<SuitcaseMinigameSticker>();
+            foreach (SuitcaseMinigameArea place in suitcase.Suitcases[0].GetComponentsInChildren<SuitcaseMinigameArea>())
+                CounterHand.Drag(stickers.First(s => s != null), place.transform.position);
+            Assert.Equal(19, day.Tutorial.Step);
+            Click(day.OkButton);
+            Click(day.OkButton);
+            CounterHand.Click(day.Journal, 1);
+            Engine.Seconds(4.6f);
+            Assert.True(day.CollectionBag.isActiveAndEnabled);
+            Click(day.OkButton);
+            Assert.Equal(22, day.Tutorial.Step);
+            Assert.Equal("Leaving", day.Tutorial.Marketeer.GetComponent<Animator>().CurrentState);
+            Assert.Empty(Engine.Errors);
         }
 
         [Fact]

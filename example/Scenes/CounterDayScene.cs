@@ -164,7 +164,7 @@ namespace Example
             for (int i = 0; i < musicClips.Length; i++) s.RadioButtons[i] = MakeUI("Station" + i, radio).AddComponent<Button>();
 
             // The phone, the trash can, the steal bag and the collection bag.
-            GameObject phone = Make("SmartPhone", desk);
+            GameObject phone = Make("SmartPhone", desk, !tutorial);
             phone.transform.position = new Vector3(10, 8, 0);
             phone.AddComponent<Animator>();
             Collider<BoxCollider2D>(phone);
@@ -191,7 +191,7 @@ namespace Example
             stealBag.AddComponent<AudioSource>();
             Collider<BoxCollider2D>(stealBag, true);
             s.StealBag = stealBag.AddComponent<StealBag>();
-            GameObject block = Make("CollectionBoxBlock", desk);
+            GameObject block = Make("CollectionBoxBlock", desk, !tutorial);
             GameObject bag = Make("CollectionBag", block);
             bag.transform.position = new Vector3(-14, 6, 0);
             bag.AddComponent<Animator>();
@@ -402,17 +402,38 @@ namespace Example
             s.OkButton = MakeUI("Ok", common.Canvas).AddComponent<Button>();
             GameObject guard = Make("Security", tutorial, false);
             guard.AddComponent<Animator>();
+            // Sunglasses to clean, a scarf and pills come first; a suitcase and a souvenir after the phone call.
             GameObject items = Make("Items", tutorial, false);
-            for (int i = 0; i < 3; i++)
+            GameObject items2 = Make("Items2", tutorial, false);
+            int[] ids = { 5, 6, 7, 3, 8 };
+            for (int i = 0; i < ids.Length; i++)
             {
-                GameObject item = Object.Instantiate(catalogue.Items[5 + i], items.transform);
-                item.transform.position = new Vector3(10 + 2 * i, -6, 0);
+                GameObject item = Object.Instantiate(catalogue.Items[ids[i]], (i < 3 ? items : items2).transform);
+                item.transform.position = new Vector3(10 + 2 * (i % 3), -6, 0);
             }
+            // The first customer wants the scarf; the second leaves the tutorial's number and comes
+            // back as the third for the souvenir. The phone and the collection box wait for their steps.
+            var humans = new GameObject[3];
+            for (int i = 0; i < humans.Length; i++)
+            {
+                humans[i] = Object.Instantiate(s.Game.HumanGenerator.HumanPrefab, s.Game.HumanPoints[i].transform.position, Quaternion.identity, tutorial.transform);
+                humans[i].SetActive(false);
+                Human human = humans[i].GetComponent<Human>();
+                human.Order = i;
+                human.TargetItem = catalogue.Items[i == 0 ? 6 : 8].GetComponent<Item>();
+                human.GetComponent<Configurator>().Id = 100 + i;
+                human.BoxButton.GetComponent<HumanButton>().Id = 3;
+                human.BoxButton.SetActive(i == 1);
+            }
+            GameObject thief = Object.Instantiate(s.Game.ThiefPrefab, s.Game.HumanPoints[1].transform.position, Quaternion.identity, tutorial.transform);
+            thief.SetActive(false);
+            GameObject marketeer = Make("Marketeer", tutorial, false);
+            marketeer.AddComponent<Animator>();
             var manager = Add<TutorialManager>(tutorial, ("Active", true), ("Bubble", bubble), ("OkButton", s.OkButton.gameObject),
-                ("Text", Add<Configurator>(text, ("Type", Configurator.ConfigType.TutorialDescription))), ("Security", guard),
-                ("Items", items), ("Items2", Make("Items2", tutorial, false)), ("HumanObj", Make("Human1", tutorial, false)),
-                ("HumanObj2", Make("Human2", tutorial, false)), ("HumanObj3", Make("Human3", tutorial, false)), ("Phone", Make("Phone", tutorial, false)),
-                ("Thief", Make("Thief", tutorial, false)), ("JournalObj", s.Journal.gameObject));
+                ("Text", Add<Configurator>(text, ("Type", Configurator.ConfigType.TutorialDescription))), ("Security", guard), ("Marketeer", marketeer),
+                ("Items", items), ("Items2", items2), ("HumanObj", humans[0]), ("HumanObj2", humans[1]), ("HumanObj3", humans[2]),
+                ("Phone", s.Phone.gameObject), ("Thief", thief), ("CleaningTrigger", items.transform.GetChild(0).gameObject),
+                ("StickerTrigger", items2.transform.GetChild(0).gameObject), ("JournalObj", s.Journal.gameObject), ("Box", s.CollectionBag.transform.parent.gameObject));
             s.OkButton.onClick.AddListener(manager.StepControl);
             return manager;
         }
