@@ -20,11 +20,14 @@ namespace Tests
             throw new System.InvalidOperationException("no " + typeof(T).Name + " came");
         }
 
-        /// <summary>A save with this many plain souvenirs on the table, and the visitors the speaker announced.</summary>
-        static GameData Crowded(int items, params int[] more)
+        /// <summary>A saved day with this many plain souvenirs on the table, whose speaker says his lines, so the other visitors may come.</summary>
+        static CounterDayScene Crowded(System.Action<CounterSettings> tune, int items, params int[] more)
         {
-            PlayerPrefs.SetInt("Speaker", 1);
-            return CounterGame.SaveWith(more.Concat(Enumerable.Range(8, items)).ToArray());
+            CounterDayScene day = StartDay(CounterGame.SaveWith(more.Concat(Enumerable.Range(8, items)).ToArray()), tune);
+            HumanButton next = day.Speaker.GetComponentInChildren<HumanButton>();
+            for (int i = 0; i < day.Speaker.Dialogues.Length; i++) CounterHand.Click(next);
+            Engine.Seconds(1.1f);
+            return day;
         }
 
         [Fact]
@@ -74,7 +77,7 @@ namespace Tests
         [InlineData(false)]
         public void C4_ATroublemakerScattersTheDeskUnlessHandedAThingHeLikes(bool gift)
         {
-            CounterDayScene day = StartDay(Crowded(30, 6), t => { t.TroublePossibility = 100; t.StandbyTime = 3; });
+            CounterDayScene day = Crowded(t => { t.TroublePossibility = 100; t.StandbyTime = 3; }, 30, 6);
             Trouble trouble = Arrived<Trouble>();
             if (gift) Hand(TableItem(6), trouble);
             else Engine.Seconds(3);
@@ -89,7 +92,7 @@ namespace Tests
         [Fact]
         public void C4_TheBlackMarketeerPaysFiftyOnceForWhatHeTakes()
         {
-            CounterDayScene day = StartDay(Crowded(21), t => { t.BlackMarketeerPossibility = 100; t.StandbyTime = 3; });
+            CounterDayScene day = Crowded(t => { t.BlackMarketeerPossibility = 100; t.StandbyTime = 3; }, 21);
             CounterDayScene.CollectCoins();
             BlackMarketeer dealer = Arrived<BlackMarketeer>();
             Hand(day.Table[0], dealer);
@@ -105,7 +108,7 @@ namespace Tests
         [Fact]
         public void C4_TheHomelessManLeavesASpecialNoteForAGift()
         {
-            CounterDayScene day = StartDay(Crowded(1, 7), t => t.HomelessPossibility = 100);
+            CounterDayScene day = Crowded(t => t.HomelessPossibility = 100, 1, 7);
             HomelessMan man = Arrived<HomelessMan>();
             Hand(TableItem(7), man);
             Assert.False(man.MessageBox.activeSelf);
