@@ -34,8 +34,8 @@ namespace Example
         public GameObject SprayCan, NotePosition, GameOverScreen, SpecialNotePanel;
         public Spray Spray;
         public SpeakerHuman Speaker;
-        public Button EndDayButton, CloseJournalButton, TryAgainButton, MenuButton, CloseNoteButton, OkButton;
-        public Button[] RadioButtons;
+        public Button EndDayButton, CloseJournalButton, TryAgainButton, MenuButton, CloseNoteButton, OkButton, PauseMenuButton, StatisticTab, StickerTab;
+        public Button[] RadioButtons, PageButtons;
         public TextMeshProUGUI GameOverReason, ScoreText, SpecialNoteText;
         public MusicManager Music;
 
@@ -109,7 +109,7 @@ namespace Example
             Collider<BoxCollider2D>(spray, true);
             s.Spray = Add<Spray>(spray, ("SprayAnimator", Make("Mist", spray, false)));
 
-            // The journal: statistics, the sticker album and the end-of-day button.
+            // The journal: statistics, the sticker album with its seven pages, their tabs and the end-of-day button.
             GameObject journal = Body("Journal", desk);
             journal.transform.position = new Vector3(8, -8, 0);
             Make("Page", journal).AddComponent<AudioSource>();
@@ -124,6 +124,17 @@ namespace Example
                 ("Sounds", new[] { AudioClip.Blank("Open", 0.3f), AudioClip.Blank("Close", 0.3f) }));
             s.EndDayButton.onClick.AddListener(s.Journal.EndDay);
             s.CloseJournalButton.onClick.AddListener(s.Journal.CloseJournal);
+            s.StatisticTab = MakeUI("StatisticTab", panel).AddComponent<Button>();
+            s.StatisticTab.onClick.AddListener(s.Journal.OpenStatistic);
+            s.StickerTab = MakeUI("StickerTab", panel).AddComponent<Button>();
+            s.StickerTab.onClick.AddListener(s.Journal.OpenSticker);
+            s.PageButtons = new Button[7];
+            for (int i = 0; i < s.PageButtons.Length; i++)
+            {
+                int page = i;
+                s.PageButtons[i] = MakeUI("Page" + i, stickerPanel).AddComponent<Button>();
+                s.PageButtons[i].onClick.AddListener(() => s.Journal.OpenPage(page));
+            }
             var texts = new TextMeshProUGUI[15];
             for (int i = 0; i < texts.Length; i++) texts[i] = Text<TextMeshProUGUI>(statisticPanel, "Stat" + i);
             s.Statistics = Add<StatisticManager>(journal, ("TotalScoreText", texts[0]), ("MnyErnText", texts[1]), ("CstmrCntText", texts[2]),
@@ -153,7 +164,7 @@ namespace Example
             for (int i = 0; i < musicClips.Length; i++) s.RadioButtons[i] = MakeUI("Station" + i, radio).AddComponent<Button>();
 
             // The phone, the trash can, the steal bag and the collection bag.
-            GameObject phone = Make("SmartPhone", desk);
+            GameObject phone = Make("SmartPhone", desk, !tutorial);
             phone.transform.position = new Vector3(10, 8, 0);
             phone.AddComponent<Animator>();
             Collider<BoxCollider2D>(phone);
@@ -180,7 +191,7 @@ namespace Example
             stealBag.AddComponent<AudioSource>();
             Collider<BoxCollider2D>(stealBag, true);
             s.StealBag = stealBag.AddComponent<StealBag>();
-            GameObject block = Make("CollectionBoxBlock", desk);
+            GameObject block = Make("CollectionBoxBlock", desk, !tutorial);
             GameObject bag = Make("CollectionBag", block);
             bag.transform.position = new Vector3(-14, 6, 0);
             bag.AddComponent<Animator>();
@@ -200,6 +211,8 @@ namespace Example
             s.Minigames = Add<MinigameManagerLBFold>(minigames, ("MinigameArea", area), ("Panel", MakeUI("MinigamePanel", canvas, false)),
                 ("MinigameObjects", CounterMinigames.Prefabs()));
             s.Pause = Add<PauseMenu>(minigames, ("Menu", common.PauseMenu), ("Scene", 0));
+            s.PauseMenuButton = MakeUI("BackToMenu", common.PauseMenu).AddComponent<Button>();
+            s.PauseMenuButton.onClick.AddListener(s.Pause.BackToMenu);
 
             GameObject manager = Make("GameManager");
             roots.Add(manager);
@@ -229,8 +242,8 @@ namespace Example
                 s.RadioButtons[i].onClick.AddListener(() => game.ChangeSound(station));
             }
 
-            // The speaking visitor waits off stage until the scene sends him in.
-            GameObject speaker = Make("Speaker", desk, false);
+            // The speaking visitor arrives at the day's start; his button takes him through his lines.
+            GameObject speaker = Make("Speaker", desk);
             speaker.transform.position = new Vector3(0, 6, 0);
             speaker.AddComponent<Animator>();
             GameObject bubble = Make("Bubble", speaker);
@@ -389,17 +402,38 @@ namespace Example
             s.OkButton = MakeUI("Ok", common.Canvas).AddComponent<Button>();
             GameObject guard = Make("Security", tutorial, false);
             guard.AddComponent<Animator>();
+            // Sunglasses to clean, a scarf and pills come first; a suitcase and a souvenir after the phone call.
             GameObject items = Make("Items", tutorial, false);
-            for (int i = 0; i < 3; i++)
+            GameObject items2 = Make("Items2", tutorial, false);
+            int[] ids = { 5, 6, 7, 3, 8 };
+            for (int i = 0; i < ids.Length; i++)
             {
-                GameObject item = Object.Instantiate(catalogue.Items[5 + i], items.transform);
-                item.transform.position = new Vector3(10 + 2 * i, -6, 0);
+                GameObject item = Object.Instantiate(catalogue.Items[ids[i]], (i < 3 ? items : items2).transform);
+                item.transform.position = new Vector3(10 + 2 * (i % 3), -6, 0);
             }
+            // The first customer wants the scarf; the second leaves the tutorial's number and comes
+            // back as the third for the souvenir. The phone and the collection box wait for their steps.
+            var humans = new GameObject[3];
+            for (int i = 0; i < humans.Length; i++)
+            {
+                humans[i] = Object.Instantiate(s.Game.HumanGenerator.HumanPrefab, s.Game.HumanPoints[i].transform.position, Quaternion.identity, tutorial.transform);
+                humans[i].SetActive(false);
+                Human human = humans[i].GetComponent<Human>();
+                human.Order = i;
+                human.TargetItem = catalogue.Items[i == 0 ? 6 : 8].GetComponent<Item>();
+                human.GetComponent<Configurator>().Id = 100 + i;
+                human.BoxButton.GetComponent<HumanButton>().Id = 3;
+                human.BoxButton.SetActive(i == 1);
+            }
+            GameObject thief = Object.Instantiate(s.Game.ThiefPrefab, s.Game.HumanPoints[1].transform.position, Quaternion.identity, tutorial.transform);
+            thief.SetActive(false);
+            GameObject marketeer = Make("Marketeer", tutorial, false);
+            marketeer.AddComponent<Animator>();
             var manager = Add<TutorialManager>(tutorial, ("Active", true), ("Bubble", bubble), ("OkButton", s.OkButton.gameObject),
-                ("Text", Add<Configurator>(text, ("Type", Configurator.ConfigType.TutorialDescription))), ("Security", guard),
-                ("Items", items), ("Items2", Make("Items2", tutorial, false)), ("HumanObj", Make("Human1", tutorial, false)),
-                ("HumanObj2", Make("Human2", tutorial, false)), ("HumanObj3", Make("Human3", tutorial, false)), ("Phone", Make("Phone", tutorial, false)),
-                ("Thief", Make("Thief", tutorial, false)), ("JournalObj", s.Journal.gameObject));
+                ("Text", Add<Configurator>(text, ("Type", Configurator.ConfigType.TutorialDescription))), ("Security", guard), ("Marketeer", marketeer),
+                ("Items", items), ("Items2", items2), ("HumanObj", humans[0]), ("HumanObj2", humans[1]), ("HumanObj3", humans[2]),
+                ("Phone", s.Phone.gameObject), ("Thief", thief), ("CleaningTrigger", items.transform.GetChild(0).gameObject),
+                ("StickerTrigger", items2.transform.GetChild(0).gameObject), ("JournalObj", s.Journal.gameObject), ("Box", s.CollectionBag.transform.parent.gameObject));
             s.OkButton.onClick.AddListener(manager.StepControl);
             return manager;
         }
