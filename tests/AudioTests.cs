@@ -10,11 +10,11 @@ namespace Tests
     public class AudioTests : GameTest
     {
         /// <summary>
-        /// The music starts on a work track at master × track volume; the radio steps to the next
-        /// track and wraps; a sound button plays its UI clip once at master × effects volume.
+        /// The music starts on a work track at master × track volume; a sound button plays its UI
+        /// clip once at master × effects volume.
         /// </summary>
         [Fact]
-        public void S8_MusicRadioAndSoundsPlayAtTheSavedVolumes()
+        public void S8_MusicAndSoundsPlayAtTheSavedVolumes()
         {
             AudioScene a = AudioScene.Build();
             MainMenuScene menu = MainMenuScene.Build();
@@ -22,17 +22,6 @@ namespace Tests
             Assert.True(a.Music.player.isPlaying);
             Assert.Equal(0.5f, a.Music.player.volume);
             int track = a.Music.currentWorkTrack;
-            Assert.Same(a.Music.workMusics[track], a.Music.player.clip);
-
-            for (int i = 1; i <= 3; i++)
-            {
-                a.Radio.OnPointerClick(new PointerEventData(EventSystem.current));
-                Assert.Same(a.Music.workMusics[(track + i) % 3], a.Music.player.clip);
-            }
-            // While the radio is carried (as a drag sets it) a click changes nothing.
-            a.Radio.GetComponent<ObjectMovement>().inHand = true;
-            a.Radio.OnPointerClick(new PointerEventData(EventSystem.current));
-            a.Radio.GetComponent<ObjectMovement>().inHand = false;
             Assert.Same(a.Music.workMusics[track], a.Music.player.clip);
 
             a.ClickSound.OnPointerClick(new PointerEventData(EventSystem.current));
@@ -64,14 +53,24 @@ namespace Tests
             if (slider == "MasterVolume" || slider == "TrackVolume") Assert.Equal(music, a.Ambient.volume);
         }
 
-        /// <summary>At the end of the day the map plays an overworld track with its ambience; the desk plays work tracks.</summary>
+        /// <summary>
+        /// The desk plays work tracks, which its radio (once bought) steps through and wraps, but not
+        /// while carried; at the end of the day the map plays an overworld track with its ambience.
+        /// </summary>
         [Fact]
-        public void S8_TheMapPlaysOverworldMusicWithItsAmbience()
+        public void S8_TheDeskRadioChangesTheWorkTrackAndTheMapPlaysOverworldMusic()
         {
-            GameScene s = GameScene.StartNewRun();
-            Engine.Frames(2);
-            Assert.Contains(s.Music.player.clip, s.Music.workMusics);
+            GameScene s = GameScene.LoadRun(2, save => save.Unlocks[12] = 1);
+            int track = s.Music.currentWorkTrack;
+            Assert.Same(s.Music.workMusics[track], s.Music.player.clip);
             Assert.False(s.Music.mapAmbient.activeSelf);
+            for (int i = 1; i <= 3; i++)
+            {
+                Hand.Click(s.Radio);
+                Assert.Same(s.Music.workMusics[(track + i) % 3], s.Music.player.clip);
+            }
+            Hand.Drag(s.Radio, s.Radio.transform.position, () => Hand.Click(s.Radio));
+            Assert.Same(s.Music.workMusics[track], s.Music.player.clip);
 
             s.Summary.gameObject.SetActive(true);
             s.Summary.goMap();

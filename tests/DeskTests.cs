@@ -144,7 +144,7 @@ namespace Tests
         // ---- P3 move things -----------------------------------------------------------------------
 
         [Fact]
-        public void P3_ItemsGoFromTheItemBoxIntoABoxWholeAndItsFlapsCloseInOrder()
+        public void P3_ItemsGoFromTheItemBoxIntoABoxWholeNotOffTheDeskAndItsFlapsCloseInOrder()
         {
             NewRun();
             Packer.Print(S);
@@ -167,6 +167,13 @@ namespace Tests
             Engine.Seconds(0.2f);
             Assert.Contains(second, itemBox.itemsInside);
             Assert.Single(box.itemsInside);
+
+            // Dropped off the desk's edge, an item is sent back.
+            GeneralItemController loose = Packer.ItemOnTable(S, 0, Packer.Table);
+            Transform edge = S.Desk.transform.Find("OutOfDeskBarrier");
+            Hand.Drag(loose, edge.position, () => Hand.Touch(loose, edge), 0);
+            Engine.Seconds(0.2f);
+            Assert.Equal(Packer.Table, loose.transform.position);
 
             Hand.Click(box.lids[2]);
             Assert.True(box.lids[2].isOpen);
@@ -273,7 +280,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P5_TheBarcodeReaderPrintsTheAddressOfAScannedPage()
+        public void P5_TheBarcodeReaderPrintsTheAddressOfAScannedPageAndASpareGoesBack()
         {
             S = GameScene.LoadRun(2, save => save.Unlocks[13] = 1);
             Packer.Print(S);
@@ -288,6 +295,16 @@ namespace Tests
             Hand.Drag(stamp, box.transform.position, null, 0);
             Hand.Touch(stamp, box.lids[0]);
             Assert.Equal(0, box.orderIndex);
+            Assert.Equal(9, S.Stickers[0].remainingAmount);
+
+            // A spare stamp put back on its box is refunded.
+            Hand.Drag(reader, page.transform.position, () => Hand.Meet(S.BarcodeReader, page.transform.Find("Barcode")));
+            Stamp spare = S.BarcodeReader.spawnPos.GetComponentInChildren<Stamp>();
+            Assert.Equal(8, S.Stickers[0].remainingAmount);
+            Hand.Drag(spare, S.Stickers[0].transform.position, null, 0);
+            Hand.Touch(spare, S.Stickers[0]);
+            Engine.Frame();
+            Assert.True(spare == null);
             Assert.Equal(9, S.Stickers[0].remainingAmount);
             Assert.Empty(Engine.Errors);
         }
@@ -316,10 +333,16 @@ namespace Tests
 
         // ---- P6 bubble wrap -------------------------------------------------------------------------
 
+        /// <summary>Held still, the roll lays no second piece on the spot it covered; rolled across, it wraps the item.</summary>
         [Fact]
         public void P6_RollingTheWrapOverAFragileItemProtectsIt()
         {
             NewRun();
+            GeneralItemController still = Packer.ItemOnTable(S, 1, Packer.Packing);
+            Packer.Wrap(S, still, 0);
+            Assert.Single(still.GetComponentsInChildren<SpriteMask>());
+            Assert.False(still.isProtected);
+
             GeneralItemController item = Packer.ItemOnTable(S, 1, Packer.Table);
             Assert.True(item.stickerWarnings.stickers[0].activeSelf);
             Packer.Wrap(S, item);
@@ -348,7 +371,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P7_APenaltyPrintsAWarningSlipThatListsIt()
+        public void P7_APenaltyPrintsAWarningSlipThatListsItUntilClosed()
         {
             NewRun();
             Packer.Print(S);
@@ -362,6 +385,15 @@ namespace Tests
             var rows = S.WarningPaper.penaltyArea.GetComponentsInChildren<WarningPaperPenalties>();
             Assert.Equal(new[] { "Text 503", "Text 507", "Text 508" }, rows.Select(r => r.penaltyText.GetComponent<TMPro.TextMeshProUGUI>().text));
             Assert.All(rows, r => Assert.Equal("$1", r.chargeText.text));
+
+            // Its normal X only hides it; its side X also takes the rows off.
+            Hand.Click(S.WarningPaper.transform.Find("NormalX"));
+            Assert.False(S.WarningPaper.gameObject.activeSelf);
+            Hand.Click(slip, right: true);
+            Hand.Click(S.WarningPaper.transform.Find("SideX"));
+            Engine.Frame();
+            Assert.False(S.WarningPaper.gameObject.activeSelf);
+            Assert.Equal(0, S.WarningPaper.penaltyArea.childCount);
             Assert.Empty(Engine.Errors);
         }
 
@@ -470,7 +502,8 @@ namespace Tests
             Hand.Click(figureItem, right: true);
             CollectibleShelfController shelf = S.MiniGames.GetComponentInChildren<CollectibleShelfController>();
             CollectibleShelfItem figure = shelf.item.GetComponent<CollectibleShelfItem>();
-            figure.activateMovement();
+            Engine.Seconds(1.1f);
+            Assert.True(figure.canMove);
             Vector3 start = figure.transform.position;
             Hand.Drag(figure, shelf.areas[0].transform.position, null, 0);
             Hand.Touch(figure, shelf.areas[0].transform);

@@ -128,13 +128,11 @@ namespace Tests
         {
             SaveLanguage(1);
             GameScene s = GameScene.StartNewRun();
-            GameMenuParts parts = GameMenuParts.Build(s);
-            Engine.Frames(2);
             s.Win.gameObject.SetActive(true);
-            parts.Credits.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+            s.MenuParts.Credits.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
             Engine.Frames(3);
             Assert.True(s.PauseScreens[2].activeSelf);
-            Assert.Equal("Mitwirkende", parts.CreditsTitle.text);
+            Assert.Equal("Mitwirkende", s.MenuParts.CreditsTitle.text);
             Assert.Empty(Engine.Errors);
         }
     }

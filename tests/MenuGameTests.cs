@@ -18,9 +18,7 @@ namespace Tests
         static (GameScene, GameMenuParts) StartRun()
         {
             GameScene s = GameScene.StartNewRun();
-            GameMenuParts parts = GameMenuParts.Build(s);
-            Engine.Frames(2);
-            return (s, parts);
+            return (s, s.MenuParts);
         }
 
         static void Escape()
@@ -89,7 +87,10 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
-        /// <summary>The pause menu's and the credits' buttons: which scene follows and whether the run survives.</summary>
+        /// <summary>
+        /// The pause menu's and the credits' buttons: which scene follows and whether the run
+        /// survives, which the main menu built by the load shows by offering Continue.
+        /// </summary>
         [Theory]
         [InlineData("MainMenu", "MainMenu", true)]
         [InlineData("SuccessReturn", "MainMenu", false)]
@@ -113,6 +114,8 @@ namespace Tests
             Assert.Equal(scene, SceneManager.GetActiveScene().name);
             Assert.Equal(1f, Time.timeScale);
             Assert.Equal(runKept, File.Exists(Path.Combine(DataPath, "FullGame.json")));
+            Assert.Same(Menu.instance, MainMenuScene.Current.Menu);
+            Assert.Equal(runKept, MainMenuScene.Current.ContinueButton.gameObject.activeSelf);
             Assert.Empty(Engine.Errors);
         }
 

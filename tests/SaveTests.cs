@@ -20,14 +20,12 @@ namespace Tests
         public void V1_ASavedRunComesBackAfterARestart()
         {
             GameScene s = GameScene.StartNewRun(2);
-            GameMenuParts parts = GameMenuParts.Build(s);
-            Engine.Frames(2);
             s.Run.updateMoney(800);
             s.Packing.matColorId = 2;
             s.Brands.BrandsXP[0] = 40f;
             s.Challenges.challengesProgress[5] = 3;
-            parts.BankBuilding.OnPointerDown(Pointer());
-            parts.BankBuilding.OnPointerUp(Pointer());
+            s.BankBuilding.OnPointerDown(Pointer());
+            s.BankBuilding.OnPointerUp(Pointer());
             s.Bank.moneySlider.value = 300;
             s.Bank.doneButton();
             string[] files = System.Array.ConvertAll(Directory.GetFiles(DataPath), Path.GetFileName);
@@ -36,7 +34,7 @@ namespace Tests
 
             HostInput.Tap(KeyCode.Escape);
             Engine.Frame();
-            parts.Quit.OnPointerClick(Pointer());
+            s.MenuParts.Quit.OnPointerClick(Pointer());
             Assert.True(Application.QuitRequested);
 
             Engine.Reset();

@@ -83,7 +83,7 @@ namespace Tests
         {
             MainMenuScene s = MainMenuScene.Build();
             Engine.Frames(2);
-            s.Menu.OpenPanel(3);
+            s.SettingsButton.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
             Engine.Frame();
             Assert.True(s.ControlScheme.contents[0].activeSelf);
 
@@ -108,8 +108,7 @@ namespace Tests
             prefs.SetFloat("CameraSensitivity", 0.8f);
             prefs.SetInt("CameraMode", 1);
             GameScene game = GameScene.StartNewRun();
-            GameMenuParts parts = GameMenuParts.Build(game);
-            Engine.Frames(2);
+            GameMenuParts parts = game.MenuParts;
             Assert.False(game.Camera.FreeformCamera);
 
             HostInput.Tap(KeyCode.Escape);

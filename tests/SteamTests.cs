@@ -62,13 +62,11 @@ namespace Tests
         {
             SteamStandIn.Available = steam;
             GameScene s = GameScene.StartNewRun();
-            GameMenuParts parts = GameMenuParts.Build(s);
-            Engine.Frames(2);
             s.Challenges.challengesProgress[36] = 9;
             System.IO.File.Delete(System.IO.Path.Combine(DataPath, "FullGame.json"));
 
-            parts.BankBuilding.OnPointerDown(new PointerEventData(EventSystem.current));
-            parts.BankBuilding.OnPointerUp(new PointerEventData(EventSystem.current));
+            s.BankBuilding.OnPointerDown(new PointerEventData(EventSystem.current));
+            s.BankBuilding.OnPointerUp(new PointerEventData(EventSystem.current));
             Assert.True(s.Bank.gameObject.activeSelf);
             Assert.Equal(10, s.Challenges.challengesProgress[36]);
             Assert.Equal(steam, SteamStandIn.IsAchievementStored("ach36"));

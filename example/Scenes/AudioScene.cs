@@ -1,5 +1,5 @@
-// The host's part: the audio objects of a scene on their own (music with its map ambience, the
-// desk radio, a clicking button, a looping sound and a speaking voice), with blank clips.
+// The host's part: the audio objects of a scene on their own (music with its map ambience, a
+// clicking button, a looping sound and a speaking voice), with blank clips.
 using UnityEngine;
 using static Example.Host;
 
@@ -9,7 +9,6 @@ namespace Example
     {
         public MusicManager Music;
         public AudioSource Ambient, Looping, Voice;
-        public RadioController Radio;
         public SfxMaker ClickSound;
 
         public static AudioScene Build()
@@ -22,10 +21,6 @@ namespace Example
                 ("workMusics", new[] { AudioClip.Blank("Work0", 120f), AudioClip.Blank("Work1", 120f), AudioClip.Blank("Work2", 120f) }),
                 ("overWorldMusics", new[] { AudioClip.Blank("Overworld0", 90f) }));
 
-            GameObject radio = Make("Radio");
-            radio.AddComponent<ObjectMovement>();
-            scene.Radio = radio.AddComponent<RadioController>();
-
             GameObject button = MakeUI("SoundButton");
             scene.ClickSound = Add<SfxMaker>(button, ("sfxIds", new[] { 0 }));
 
@@ -37,7 +32,7 @@ namespace Example
             scene.Voice = voice.AddComponent<AudioSource>();
             voice.AddComponent<Speech>();
 
-            Activate(music, radio, button, loop, voice);
+            Activate(music, button, loop, voice);
             return scene;
         }
     }

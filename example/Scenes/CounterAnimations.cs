@@ -65,7 +65,7 @@ namespace Example
             if (Due(visitor, "Leaving", Leave, "Leaved")) Messages.Send(visitor, "Leaved", null);
         }
 
-        static bool Due(Component c, string state, float at, string evt)
+        internal static bool Due(Component c, string state, float at, string evt)
         {
             Animator animator = c as Animator ?? c.GetComponent<Animator>();
             if (animator == null || !animator.isActiveAndEnabled) return false;

@@ -1,7 +1,6 @@
-// The host's part: the pieces of the "Game" scene that GameScene leaves out and the menu, saving
-// and Steam jobs use, added to a built GameScene: the pause screen's buttons and hold-to-restart,
-// the gave-up panel, the settings screen (with the camera), the win screen's way to the credits
-// and back to the main menu, and the bank building on the map.
+// The host's part: the pieces of the "Game" scene's menus, built with GameScene: the pause screen's
+// buttons and hold-to-restart, the gave-up panel, the settings screen (with the camera), and the
+// win screen's way to the credits and back to the main menu.
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,7 +13,6 @@ namespace Example
         public Button Continue, GiveUp, MainMenu, Quit, Settings, GaveUpReturn, Credits, SuccessReturn;
         public GameObject GaveUpPanel, HoldIndicator;
         public ResetScene Restart;
-        public BankOnMap BankBuilding;
         public Slider RestartSlider;
         public TextMeshProUGUI CreditsTitle;
         /// <summary>The pause menu's settings controls (only the Settings fields are used).</summary>
@@ -64,9 +62,6 @@ namespace Example
             Set(parts.Controls.Settings, "Controller", s.Camera);
             Set(menu, "DefaultSettingsTab", tabs[0].GetComponent<Button>());
             Set(menu, "SettingsTabs", tabs);
-
-            GameObject bank = Make("BankBuilding", s.Map);
-            parts.BankBuilding = bank.AddComponent<BankOnMap>();
             return parts;
         }
     }

@@ -1,7 +1,8 @@
 // The host's part: the packing game's "Game" scene, built in code as the scene file would hold it.
 // Sections: tables, managers (audio, camera, curtain), the packing desk, the truck area, the map and
 // its buildings, the UI (game canvas, cursor, tutorials, pause menu), then RunManager, which joins
-// them. Each main object is a public field, so other builders can extend a section.
+// them, and the menus' parts (GameMenuParts). Each main object is a public field, so other builders
+// can extend a section.
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
@@ -58,6 +59,7 @@ namespace Example
         public Calendar Calendar;
         public TabletObjController Tablet;
         public TabletUIController TabletUI;
+        public RadioController Radio;
         public Cat Cat;
         public BlackMarketItemBox LeftoversBox;
         public MiniGameManager MiniGames;
@@ -87,6 +89,7 @@ namespace Example
         public Menu PauseMenu;
         public PauseManager Pause;
         public GameObject[] PauseScreens;
+        public GameMenuParts MenuParts;
 
         /// <summary>The item ids that have a prefab: Acme's items, the tutorial's, shady, gift and note.</summary>
         public static readonly int[] ItemIdsWithPrefab = { 0, 1, 2, 3, 51, 58, 123, 124, 166, 170, 233, 234 };
@@ -156,12 +159,21 @@ namespace Example
         /// <summary>The scene built by the latest load of "Game".</summary>
         public static GameScene Current;
 
-        /// <summary>Answers every load of "Game" by building the scene, as Unity loads its file.</summary>
+        /// <summary>
+        /// Answers every load of "Game" and "MainMenu" by building the scene, as Unity loads its file,
+        /// and fires the collectible figure's appear-clip event as CounterAnimations fires the counter game's.
+        /// </summary>
         public static void BuildOnLoad()
         {
             SceneManager.sceneLoaded += (scene, mode) =>
             {
                 if (scene.name == "Game") Current = Build();
+                else if (scene.name == "MainMenu") MainMenuScene.Current = MainMenuScene.Build();
+            };
+            Engine.BeforeFrame += () =>
+            {
+                foreach (CollectibleShelfItem figure in Object.FindObjectsOfType<CollectibleShelfItem>())
+                    if (CounterAnimations.Due(figure, null, 1f, "activateMovement")) Messages.Send(figure, "activateMovement", null);
             };
         }
 
@@ -206,6 +218,7 @@ namespace Example
             s.BuildTruckArea();
             s.BuildMap();
             s.BuildRunManager();
+            s.MenuParts = GameMenuParts.Build(s);
             Activate(s.Managers, s.Map, s.TruckArea, s.PackingArea, s.Canvas);
             return s;
         }
@@ -472,6 +485,7 @@ namespace Example
             {
                 GameObject box = At(Child(stickerShelf, "Sticker" + i, i < 2), -12 + 2 * i, -10);
                 Drawn(box);
+                Collider(box, 1.5f, 1.5f, true);
                 Stickers[i] = Add<StickersAndFillings>(box, ("toolId", 1001), ("stampId", i), ("stampOrFilling", StampPrefab),
                     ("cost", 5), ("textControl", Text3d(box, "Count")));
             }
@@ -491,6 +505,7 @@ namespace Example
             GameObject wrapArea = Child(roll, "WrapCollider");
             Collider(wrapArea, 1, 1, true);
             GameObject mask = Prefab("WrapMask");
+            mask.tag = "BubbleWrapMask";
             Collider(mask, 1, 1, true);
             mask.AddComponent<SpriteMask>();
             BubbleWrap = Add<BubbleWrapRoll>(roll, ("toolId", 1003), ("canMove", true), ("cost", 5), ("textControl", Text3d(roll, "Count")),
@@ -594,6 +609,8 @@ namespace Example
             Add<WarningPaperPenalties>(penaltyUI, ("penaltyText", Localized(TextUI(penaltyUI, "Name"), Configurator.ConfigType.UIText, 503)),
                 ("chargeText", TextUI(penaltyUI, "Charge")));
             WarningPaper = Add<WarningPaperController>(warningPaper, ("warningPenaltyUI", penaltyUI), ("penaltyArea", MakeUI("Penalties", warningPaper).transform));
+            MakeUI("SideX", warningPaper).AddComponent<Button>().onClick.AddListener(WarningPaper.closeWarning);
+            MakeUI("NormalX", warningPaper).AddComponent<Button>().onClick.AddListener(WarningPaper.closeWarningNormal);
             Printer = Add<PrinterController>(printer, ("orderPage", OrderPagePrefab), ("printerButton", printerButton),
                 ("printPos", At(Child(printer, "PrintPos"), -14, 2).transform), ("endPos", At(Child(printer, "EndPos"), -14, 0).transform),
                 ("mask", Child(printer, "Mask")), ("anim", Animated(printer, ("Glow", 1f))), ("paperShredder", Shredder),
@@ -629,7 +646,12 @@ namespace Example
             tablet.AddComponent<Rigidbody2D>();
             Add<ObjectMovement>(tablet, ("canMove", true), ("canRotate", true), ("colliderControls", new GameObject[0]));
             Tablet = Add<TabletObjController>(tablet, ("tabletUI", TabletUI), ("warning", Child(tablet, "Warning", false)));
-            GameObject radio = Child(Desk, "Radio", false);
+            GameObject radio = At(Child(Desk, "Radio", false), -9, -8);
+            Drawn(radio);
+            Collider(radio, 2, 1, true);
+            radio.AddComponent<Rigidbody2D>();
+            Add<ObjectMovement>(radio, ("canMove", true), ("canRotate", true), ("colliderControls", new GameObject[0]));
+            Radio = radio.AddComponent<RadioController>();
             GameObject drink = At(Child(Desk, "Drink", false), 6, -4);
             Drawn(drink);
             GameObject drinkTip = MakeUI("DrinkTip", Canvas, false);
@@ -644,6 +666,16 @@ namespace Example
             TrashCan = Add<TrashCan>(can, ("recycleBin", RecycleBin));
             GameObject tree = At(Child(Desk, "EasterTree"), -16, 4);
             EasterTree = Add<EasterTree>(tree, ("prize", 100), ("tree", Animated(tree, ("Click1", 0.3f), ("Click2", 0.3f))));
+
+            // The desk's tagged edges: a thing dropped on one is sent back (the cork board pins an
+            // order page instead), and a box on the belt's put area takes no items.
+            foreach (var (tag, x, y, w, h) in new[] { ("OutOfDeskBarrier", 0f, -14f, 40f, 2f), ("OutofSceneCollider", 20f, 0f, 2f, 30f),
+                ("CorkBoard", -8f, 12f, 8f, 3f), ("ConveyorAreaBarrier", 0f, 8f, 30f, 3f), ("ItemPutCollider", 0f, 8f, 30f, 3f) })
+            {
+                GameObject edge = At(Child(Desk, tag), x, y);
+                edge.tag = tag;
+                Collider(edge, w, h, true);
+            }
 
             BuildMiniGames();
 

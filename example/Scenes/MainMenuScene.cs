@@ -11,10 +11,12 @@ namespace Example
 {
     public class MainMenuScene
     {
+        /// <summary>The menu built by the latest load of "MainMenu".</summary>
+        public static MainMenuScene Current;
         public Menu Menu;
         public Settings Settings;
         public GameObject[] Screens;
-        public Button PlayButton, ContinueButton;
+        public Button PlayButton, ContinueButton, SettingsButton;
         public Button[] DifficultyButtons;
         public TextMeshProUGUI VersionText;
         public SoundManager Sound;
@@ -109,6 +111,7 @@ namespace Example
             GameObject main = scene.Screens[0];
             scene.PlayButton = Control<Button>(main, "PlayButton");
             scene.ContinueButton = Control<Button>(main, "ContinueButton");
+            scene.SettingsButton = Control<Button>(main, "SettingsButton");
             scene.VersionText = Control<TextMeshProUGUI>(main, "Version");
             scene.Logo = Control<Image>(main, "Logo").gameObject.AddComponent<LogoLocalizer>();
             scene.Logo.logo_eng = Sprite.Blank("logo_eng");
@@ -135,6 +138,7 @@ namespace Example
                 Tab(tabs, 0), Tab(tabs, 1), Tab(tabs, 2) };
             scene.PlayButton.onClick.AddListener(menu.NewGame);
             scene.ContinueButton.onClick.AddListener(menu.Continue);
+            scene.SettingsButton.onClick.AddListener(() => menu.OpenPanel(3));
             for (int i = 0; i < 3; i++)
             {
                 int difficulty = i;

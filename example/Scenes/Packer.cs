@@ -1,7 +1,9 @@
 // The host's part: a player's steps at the packing desk of a built GameScene, each made of the
 // hand's pointer events and the contacts the carried object makes on its way (Hand).
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityStandIn;
 
 namespace Example
@@ -74,16 +76,40 @@ namespace Example
                 MoveItem(items[i], into, into.transform.position + new Vector3(i % 3 - 1, i / 3 % 3 - 1, 0));
         }
 
-        /// <summary>Rolls the bubble wrap over an item until it is covered.</summary>
-        public static void Wrap(GameScene s, GeneralItemController item)
+        /// <summary>
+        /// Rolls the bubble wrap across an item in three steps, which covers it, or holds it still
+        /// over the item when step is 0. After each move and each contact with the item, the wrap
+        /// area touches the pieces laid under it and leaves those it has moved off, as physics
+        /// reports them.
+        /// </summary>
+        public static void Wrap(GameScene s, GeneralItemController item, float step = 1.2f)
         {
-            Hand.Drag(s.BubbleWrap, item.transform.position, () =>
+            Collider2D area = s.BubbleWrap.wrapCollider.GetComponent<Collider2D>();
+            var under = new HashSet<Collider2D>();
+            void Contacts()
+            {
+                foreach (Collider2D piece in item.GetComponentsInChildren<Collider2D>().Where(c => c.CompareTag("BubbleWrapMask")))
+                {
+                    if (area.IsTouching(piece))
+                    {
+                        under.Add(piece);
+                        Hand.Touch(area, piece);
+                    }
+                    else if (under.Remove(piece)) Hand.Touch(area, piece, "Exit");
+                }
+            }
+            Vector3 start = item.transform.position - new Vector3(step, 0, 0);
+            Hand.Drag(s.BubbleWrap, start, () =>
             {
                 Hand.Touch(s.BubbleWrap, item, "Enter");
                 for (int i = 0; i < 3; i++)
                 {
-                    Hand.Touch(s.BubbleWrap, item);
+                    Hand.Aim(start + new Vector3(step * i, 0, 0));
+                    Hand.Send<IDragHandler>(s.BubbleWrap.gameObject, h => h.OnDrag(Hand.Pointer()));
                     Engine.Frame();
+                    Contacts();
+                    Hand.Touch(s.BubbleWrap, item);
+                    Contacts();
                 }
             });
         }
