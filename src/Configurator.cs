@@ -762,59 +762,11 @@ public class Configurator : MonoBehaviour
                 }
             }
         }
-        else if (Type == ConfigType.Dialogue)
+        else if (Type == ConfigType.Dialogue || Type == ConfigType.HumanMessage)
         {
-            // DialogueConfigList keyed by Id. transform.GetComponent and GetComponent reach the
-            // same component here.
-            foreach (var item in LocalizeManager.Instance.DialogueConfigList.Dialogues)
-            {
-                if (item.Id == Id)
-                {
-                    if (language == 1)
-                        transform.GetComponent<TextMeshPro>().text = item.DialogueG;
-                    else if (language == 2)
-                        transform.GetComponent<TextMeshPro>().text = item.DialogueS;
-                    else if (language == 3)
-                        transform.GetComponent<TextMeshPro>().text = item.DialogueF;
-                    else if (language == 4)
-                        transform.GetComponent<TextMeshPro>().text = item.DialogueSc;
-                    else if (language == 5)
-                        transform.GetComponent<TextMeshPro>().text = item.DialogueTc;
-                    else if (language == 6)
-                        transform.GetComponent<TextMeshPro>().text = item.DialogueJ;
-                    else if (language == 7)
-                        transform.GetComponent<TextMeshPro>().text = item.DialogueK;
-                    else if (language == 8)
-                        transform.GetComponent<TextMeshPro>().text = item.DialogueTr;
-                    else if (language == 9)
-                        transform.GetComponent<TextMeshPro>().text = item.DialogueP;
-                    else if (language == 10)
-                        transform.GetComponent<TextMeshPro>().text = item.DialogueR;
-                    else if (language == 11)
-                        transform.GetComponent<TextMeshPro>().text = item.DialoguePl;
-                    else
-                        transform.GetComponent<TextMeshPro>().text = item.DialogueEn;
-
-                    string text0 = GetComponent<TextMeshPro>().text.Replace("：", ":");
-                    text0 = text0.Replace("！", "!");
-                    text0 = text0.Replace("？", "?");
-                    text0 = text0.Replace("（", "(");
-                    text0 = text0.Replace("）", ")");
-                    text0 = text0.Replace("；", ",");
-                    text0 = text0.Replace(";", ",");
-                    text0 = text0.Replace("/z", ",");
-                    text0 = text0.Replace("/n", "<br>");
-
-                    GetComponent<TextMeshPro>().text = text0;
-
-                    return;
-                }
-            }
-        }
-        else if (Type == ConfigType.HumanMessage)
-        {
-            // DialogueConfigList keyed by Id, written to Human.Message, which Human.Arrived splits
-            // on '#' around the wanted item's name.
+            // DialogueConfigList keyed by Id, written to the TextMeshPro of a Dialogue, or to the
+            // Human.Message of a HumanMessage, which Human.Arrived splits on '#' around the wanted
+            // item's name.
             foreach (var item in LocalizeManager.Instance.DialogueConfigList.Dialogues)
             {
                 if (item.Id == Id)
@@ -855,7 +807,10 @@ public class Configurator : MonoBehaviour
                     text0 = text0.Replace("/z", ",");
                     text0 = text0.Replace("/n", "<br>");
 
-                    GetComponent<Human>().Message = text0;
+                    if (Type == ConfigType.HumanMessage)
+                        GetComponent<Human>().Message = text0;
+                    else
+                        GetComponent<TextMeshPro>().text = text0;
 
                     return;
                 }
