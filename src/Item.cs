@@ -170,7 +170,7 @@ public class Item : MonoBehaviour
             if(Input.GetKey(KeyCode.E) || Input.GetKey(KeyCode.R))
             {
                 transform.Rotate(new Vector3(0, 0, rotationSpeed * -1 * Time.deltaTime));
-                if(GameManager.Instance.Tutorial && TutorialManager.Instance.Step == 4)
+                if(GameManager.Instance.Tutorial && TutorialManager.Instance.Step == 4 && !IsInvoking("TutorialRotatetionActive"))
                 {
                     Invoke("TutorialRotatetionActive",1);
                 }
@@ -179,7 +179,7 @@ public class Item : MonoBehaviour
             if(Input.GetKey(KeyCode.Q))
             {
                 transform.Rotate(new Vector3(0, 0, rotationSpeed * Time.deltaTime));
-                if(GameManager.Instance.Tutorial && TutorialManager.Instance.Step == 4)
+                if(GameManager.Instance.Tutorial && TutorialManager.Instance.Step == 4 && !IsInvoking("TutorialRotatetionActive"))
                 {
                     Invoke("TutorialRotatetionActive",1);
                 }
@@ -191,7 +191,7 @@ public class Item : MonoBehaviour
                     // Example: a scroll value of 0.1 at 60 fps turns 15000 × 0.1 / 60 = 25 degrees
                     // in that frame.
                     transform.Rotate(new Vector3(0, 0, wheelRotationSpeed * scroll * Time.deltaTime));
-                    if(GameManager.Instance.Tutorial && TutorialManager.Instance.Step == 4)
+                    if(GameManager.Instance.Tutorial && TutorialManager.Instance.Step == 4 && !IsInvoking("TutorialRotatetionActive"))
                     {
                         Invoke("TutorialRotatetionActive",1);
                     }

@@ -134,11 +134,13 @@ namespace Tests
             // 4: turn a held item; 6: hand the first customer the scarf.
             Click(day.OkButton);
             CounterHand.Drag(items[1], items[1].transform.position, false);
-            HostInput.Tap(KeyCode.E);
-            Engine.Frame();
+            HostInput.Press(KeyCode.E);
+            Engine.Seconds(0.25f);
+            HostInput.Release(KeyCode.E);
             CounterHand.Drop(items[1]);
             Engine.Seconds(1.1f);
             Assert.Equal(5, day.Tutorial.Step);
+            Assert.True(day.OkButton.gameObject.activeSelf);
             Click(day.OkButton);
             Engine.Seconds(5.1f);
             Hand(items[1], day.Tutorial.HumanObj.GetComponent<Human>());
