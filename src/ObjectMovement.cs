@@ -279,10 +279,11 @@ public class ObjectMovement : MonoBehaviour, IBeginDragHandler, IEndDragHandler,
     {
         if (canMove)
         {
-            // Cleared before the pause check, so even a drop during pause recomputes the offset on
-            // the next drag.
+            // Cleared before the check, so the next drag always recomputes the offset. A drop
+            // during pause still undoes its drag, and a drag whose start was skipped while paused
+            // has nothing to undo.
             mouseDrag = false;
-            if (Time.timeScale == 0) return;
+            if (!inHand) return;
             RunManager.instance.shadow.SetActive(false);
             int choosingSfx = UnityEngine.Random.Range(0, SoundManager.instance.picknDropSfx.Length);
             SoundManager.instance.PlaySound(SoundManager.instance.picknDropSfx[choosingSfx]);

@@ -210,6 +210,30 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
+        /// <summary>Let go while the game is paused, a held box is dropped: off the lifted layer and depth, also after a later grab.</summary>
+        [Fact]
+        public void P3_ABoxLetGoWhilePausedIsDropped()
+        {
+            NewRun();
+            BoxController box = Packer.TakeBox(S, Packer.Packing);
+            float z = box.transform.localPosition.z;
+            Hand.Drag(box, Packer.Table, () =>
+            {
+                HostInput.Tap(KeyCode.Escape);
+                Engine.Frame();
+            });
+            HostInput.Tap(KeyCode.Escape);
+            Engine.Frame();
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(box.GetComponent<ObjectMovement>().inHand);
+            Assert.Equal(LayerMask.NameToLayer("Default"), box.gameObject.layer);
+            Assert.Equal(z, box.transform.localPosition.z);
+
+            Hand.Drag(box, Packer.Packing);
+            Assert.Equal(z, box.transform.localPosition.z);
+            Assert.Empty(Engine.Errors);
+        }
+
         // ---- P4 tape and knife ---------------------------------------------------------------------
 
         [Fact]
