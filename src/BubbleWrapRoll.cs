@@ -129,10 +129,10 @@ public class BubbleWrapRoll : MonoBehaviour, IBeginDragHandler, IEndDragHandler,
     {
         if (canMove)
         {
-            // Cleared before the pause check, so the next drag recomputes the grab offset even if
-            // this drop was ignored.
+            // Cleared before the check, so the next drag always recomputes the grab offset. A drop
+            // during pause still ends its drag; one whose start was skipped while paused is ignored.
             mouseDrag = false;
-            if (Time.timeScale == 0)
+            if (!inHand)
             {
                 return;
             }
@@ -320,6 +320,9 @@ public class BubbleWrapRoll : MonoBehaviour, IBeginDragHandler, IEndDragHandler,
                 {
                     if (wrapCollider.canRoll)
                     {
+                        // A release clears the lists, so an item still under the roll when it is
+                        // taken up again is tracked anew; enter does not fire again for it.
+                        OnTriggerEnter2D(collision);
                         CreateMask(item, transform.position);
                     }
 

@@ -378,6 +378,18 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
+        /// <summary>Let go over an item and taken up again without leaving it, the roll goes on laying wrap on it.</summary>
+        [Fact]
+        public void P6_TheRollTakenUpAgainOverAnItemGoesOnWrappingIt()
+        {
+            NewRun();
+            GeneralItemController item = Packer.ItemOnTable(S, 1, Packer.Table);
+            Packer.Wrap(S, item, 0);
+            Hand.Drag(S.BubbleWrap, item.transform.position + new Vector3(1.2f, 0, 0), () => Hand.Touch(S.BubbleWrap, item));
+            Assert.Equal(2, item.GetComponentsInChildren<SpriteMask>().Length);
+            Assert.Empty(Engine.Errors);
+        }
+
         // ---- P7 ship a box ----------------------------------------------------------------------
 
         [Fact]
