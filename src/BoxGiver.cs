@@ -191,7 +191,9 @@ public class BoxGiver : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
     {
         if (isHoldingBox && !Controller.tutorialBlock)
         {
-            if (Time.timeScale == 0)
+            // A release while paused still drops the box its drag took; a drag skipped while
+            // paused took none, so isHoldingBox already keeps its release out.
+            if (!isHoldingBox)
             {
                 return;
             }

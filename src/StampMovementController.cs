@@ -118,9 +118,10 @@ public class StampMovementController : MonoBehaviour, IBeginDragHandler, IEndDra
     {
         if (stamp.isFromBarcodeReader)
         {
-            // Cleared before the pause check, so the next drag always recomputes the offset.
+            // Cleared before the check, so the next drag always recomputes the offset. A drop
+            // during pause still ends its drag; one whose start was skipped while paused is ignored.
             mouseDrag = false;
-            if (Time.timeScale == 0)
+            if (!inHand)
             {
                 return;
             }
