@@ -148,7 +148,7 @@ public class BoxInsidesController : MonoBehaviour
             float y = UnityEngine.Random.Range(insideAreaBounds.min.y, insideAreaBounds.max.y);
 
             float angle = UnityEngine.Random.Range(-45f, 45f);
-            Quaternion rot = Quaternion.Euler(item.transform.rotation.x, item.transform.rotation.y, angle);
+            Quaternion rot = Quaternion.Euler(item.transform.eulerAngles.x, item.transform.eulerAngles.y, angle);
             Vector3 pos = new Vector3(x, y, item.transform.position.z);
 
             item.transform.rotation = rot;
