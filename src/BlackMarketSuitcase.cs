@@ -17,17 +17,18 @@ public class BlackMarketSuitcase : MonoBehaviour
     private void OnTriggerStay2D(Collider2D collision)
     {
         GameObject item = collision.gameObject;
-        // Remembers the last object seen, so the repeated stay callbacks for one object are not
-        // processed twice.
+        // Remembers the last object sold, so the repeated stay callbacks for it before its
+        // destroy are not processed twice. An item still held is not remembered, so it sells
+        // once released.
         if (item!=currentItem)
         {
-            currentItem=item;
             if (item.GetComponent<GeneralItemController>() != null
             &&
             item.GetComponent<GeneralItemController>().inBlackMarket
              &&
             !item.GetComponent<ObjectMovement>().inHand)
             {
+                currentItem=item;
                 value = itemLibrary.returnItemValue(item.GetComponent<GeneralItemController>().ItemId);
                 // List.Remove drops only the first matching id, so one stash entry goes per item
                 // sold.

@@ -167,7 +167,11 @@ namespace Tests
             Engine.Seconds(2f);
             GeneralItemController shown = Assert.Single(s.BlackMarket.itemsInBlackMarket);
             int money = s.Run.currentMoney;
-            Drag(shown.GetComponent<ObjectMovement>(), s.Suitcase.transform.position);
+            // Held over the suitcase it is not sold yet; let go there, it is.
+            Drag(shown.GetComponent<ObjectMovement>(), s.Suitcase.transform.position, release: false);
+            Call(s.Suitcase, "OnTriggerStay2D", shown.GetComponent<Collider2D>());
+            Assert.Equal(money, s.Run.currentMoney);
+            Release(shown.GetComponent<ObjectMovement>());
             Call(s.Suitcase, "OnTriggerStay2D", shown.GetComponent<Collider2D>());
             Assert.Equal(money + 100, s.Run.currentMoney);
             Assert.Empty(s.BlackMarket.marketItems);
