@@ -213,6 +213,7 @@ public class DuctTapeMachine : MonoBehaviour
 					currentTape.GetComponent<DuctTape>().appliedToBox(startingPoint.parentBox, other);
                     tapeTool.SetBool("tapeWorking", false);
                     //stop tape configure process
+                    startingPoint = null;
                 }
             }
             else //starting point

@@ -218,7 +218,7 @@ namespace Tests
             NewRun();
             BoxController box = Packer.TakeBox(S, Packer.Packing);
             Packer.CloseLids(box);
-            Packer.Tape(S, box);
+            Packer.Tape(S, box, carryOff: false);
             Assert.True(box.isSealed);
             Assert.NotNull(box.currentTape);
             Assert.Equal(9, S.TapeMachine.remainingAmount);
@@ -233,6 +233,11 @@ namespace Tests
             Assert.False(box.isSealed);
             Assert.Empty(box.stickersApplied);
             Assert.True(tape == null);
+
+            // The machine left lying on the box tapes it again.
+            Packer.Tape(S, box);
+            Assert.True(box.isSealed);
+            Assert.Equal(8, S.TapeMachine.remainingAmount);
             Assert.Empty(Engine.Errors);
         }
 

@@ -124,8 +124,8 @@ namespace Example
             }
         }
 
-        /// <summary>Carries the tape machine over the box from one tape point to the other.</summary>
-        public static void Tape(GameScene s, BoxController box)
+        /// <summary>Carries the tape machine over the box from one tape point to the other, and off it unless told not to.</summary>
+        public static void Tape(GameScene s, BoxController box, bool carryOff = true)
         {
             DuctTapeMachine machine = s.TapeMachine;
             Hand.Drag(machine.transform.parent.gameObject, box.transform.position, () =>
@@ -135,7 +135,7 @@ namespace Example
                 Engine.Frame();
                 Hand.Meet(machine, box.tapePoints[1].GetComponent<BoxTapePoints>());
             });
-            Hand.Touch(machine, box, "Exit");
+            if (carryOff) Hand.Touch(machine, box, "Exit");
         }
 
         /// <summary>Drags a stamp (or filling) out of its box and onto the box's first flap.</summary>
