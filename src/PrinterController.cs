@@ -112,6 +112,14 @@ public class PrinterController : MonoBehaviour
             yield return null; // Bir sonraki frame'de devam et
         }
 
+        // A page destroyed during its slide gets no order; its count is given back so the button
+        // prints that order again.
+        if (page == null)
+        {
+            printedPages--;
+            yield break;
+        }
+
         // Page data is assigned after the slide, using indexOfPage as it is now, not as it was
         // when printing began.
         page.GetComponent<OrderPage>().pageIndex = indexOfPage;
@@ -149,7 +157,7 @@ public class PrinterController : MonoBehaviour
     public void printWarning(BoxController box)
     {
         SoundManager.instance.PlaySound(SoundManager.instance.toolOnlyOneSfxs[5]);
-        // setWarning reads this field when the slide ends, not when this call is made.
+        // printWarningAnim takes this field when it starts, so a later warning does not change it.
         tempPenaltyList = box.penaltyValues;
         GameObject createdOrderPage = Instantiate(orderPage, printPos.position, Quaternion.identity);
         StartCoroutine(printWarningAnim(createdOrderPage));
@@ -162,6 +170,7 @@ public class PrinterController : MonoBehaviour
 
     IEnumerator printWarningAnim(GameObject page)
     {
+        int[] penalties = tempPenaltyList;
         page.transform.SetParent(mask.transform);
         page.transform.position = printPos.position;
         page.GetComponent<SpriteRenderer>().maskInteraction = SpriteMaskInteraction.VisibleOutsideMask;
@@ -183,10 +192,11 @@ public class PrinterController : MonoBehaviour
 
             yield return null; // Bir sonraki frame'de devam et
         }
+        if (page == null) yield break;
         page.GetComponent<OrderPage>().paperShredder = paperShredder;
         page.GetComponent<OrderPage>().warningPaperController = warningPaperController;
         page.GetComponent<OrderPage>().pageIndex = 5;
-        page.GetComponent<OrderPage>().setWarning(tempPenaltyList);
+        page.GetComponent<OrderPage>().setWarning(penalties);
         yield return new WaitForSeconds(0.3f);
         page.transform.SetParent(printPos.transform);
     }
