@@ -58,7 +58,7 @@ public class BrokenItemPieces : MonoBehaviour, IBeginDragHandler, IEndDragHandle
             return;
         if (Time.timeScale == 0) return;
         inHand = true;
-        if (puzzleController.lastClickedItem == null || puzzleController.lastClickedItem != this.gameObject)
+        if (puzzleController.lastClickedItem == null || puzzleController.lastClickedItem != this)
         {
             puzzleController.lastClickedItem = this;
             // Each new pick lowers the shared counter, so this piece gets a lower z than every
