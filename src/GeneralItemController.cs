@@ -270,6 +270,16 @@ public class GeneralItemController : MonoBehaviour, IPointerEnterHandler,
             GameObject wrapNew = Instantiate(bubbleWrap, this.transform);
             wrapNew.transform.SetParent(this.transform);
         }
+        else
+        {
+            // With the wrap gone a fragile item shows its sticker again and is no longer
+            // protected.
+            if (IsFragile)
+            {
+                stickerWarnings.stickers[0].SetActive(true);
+            }
+            isProtected = false;
+        }
     }
 
 
