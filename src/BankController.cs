@@ -86,12 +86,14 @@ public class BankController : MonoBehaviour
             if (currentJob == 0)
             {
                 BalanceMoney += (int)moneySlider.value;
-                // The cap applies after adding, but cash still loses the full slider amount.
+                // The cap applies after adding, and cash loses only the part that fits under it.
+                int deposited = (int)moneySlider.value;
                 if (BalanceMoney > 800000000)
                 {
+                    deposited -= BalanceMoney - 800000000;
                     BalanceMoney = 800000000;
                 }
-                RunManager.instance.updateMoney(-(int)moneySlider.value);
+                RunManager.instance.updateMoney(-deposited);
                 moneySlider.value = 0;
                 // The maximum is set again from the new cash, so the next deposit is bounded by
                 // what is left.
@@ -153,7 +155,7 @@ public class BankController : MonoBehaviour
 
     /// <summary>
     /// Unlike doneButton, this does not check the amount against cash at hand, so the caller must
-    /// bound it. The cap is applied after the cash is already taken.
+    /// bound it. The cap is applied after the cash is taken, and what is over it goes back to cash.
     /// </summary>
     public void addDepositMoney(int amount)
     {
@@ -161,6 +163,7 @@ public class BankController : MonoBehaviour
         RunManager.instance.updateMoney(-amount);
         if (BalanceMoney > 800000000)
         {
+            RunManager.instance.updateMoney(BalanceMoney - 800000000);
             BalanceMoney = 800000000;
         }
         RunManager.instance.saveCurrents();
