@@ -103,7 +103,7 @@ public class Cat : MonoBehaviour
 
         ChallengeManager.instance.singleAchievementControl(40);
 
-        // The cat stands 2 s after landing.
+        // The cat stands 2 s after landing, unless resetCat comes first.
         StartCoroutine(catStandControl());
     }
 
@@ -118,6 +118,8 @@ public class Cat : MonoBehaviour
     /// </summary>
     public void resetCat()
     {
+        // Drops a stand still pending from catStandControl.
+        StopAllCoroutines();
         cat.SetBool("Stand", false);
         cat.SetBool("Jump", false);
         canHover = false;
