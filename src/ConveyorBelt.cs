@@ -110,9 +110,12 @@ public class ConveyorBelt : MonoBehaviour
             {
                 movementSpeed -= 4f;
                 // The animator speed is stepped by 0.15 and clamped to 0.15..0.6. It is read back
-                // from the animator, which holds 0 while the belt is empty, so a step then starts
-                // from 0.
-                conveyorMovementSpeed = conveyorAnimator.GetFloat("conveyorSpeed");
+                // from the animator only while it runs; an empty belt holds 0 there, so the kept
+                // speed is stepped instead.
+                if (conveyorAnimator.GetFloat("conveyorSpeed") > 0)
+                {
+                    conveyorMovementSpeed = conveyorAnimator.GetFloat("conveyorSpeed");
+                }
                 conveyorMovementSpeed -= 0.15f;
                 if (conveyorMovementSpeed <= 0.15f)
                 {
@@ -126,7 +129,10 @@ public class ConveyorBelt : MonoBehaviour
             if (movementSpeed < 22)
             {
                 movementSpeed += 4f;
-                conveyorMovementSpeed = conveyorAnimator.GetFloat("conveyorSpeed");
+                if (conveyorAnimator.GetFloat("conveyorSpeed") > 0)
+                {
+                    conveyorMovementSpeed = conveyorAnimator.GetFloat("conveyorSpeed");
+                }
                 conveyorMovementSpeed += 0.15f;
                 if (conveyorMovementSpeed >= 0.6f)
                 {
