@@ -147,6 +147,8 @@ public class CameraController : MonoBehaviour
         // targetX matches the new x, so the map Lerp does not pull the camera back toward an old
         // target.
         targetX = 150;
+        // Seeded again so the first delta on the map is not the mouse motion made elsewhere.
+        lastMousePosition = Input.mousePosition;
         Vector3 pos = new Vector3(150, 150, transform.position.z);
         transform.position = pos;
         inMapArea = true;
