@@ -37,7 +37,7 @@ public class GeneralMovement : MonoBehaviour
     void OnMouseDown()
     {
         // Input is ignored while time is stopped, so the matching OnMouseUp changes are skipped
-        // too.
+        // too, unless a drag begun before the stop is being let go.
         if (Time.timeScale == 0)
             return;
         // Layer is swapped only while held. OnMouseUp restores Note or Default, so the two must
@@ -70,7 +70,7 @@ public class GeneralMovement : MonoBehaviour
     }
     public void OnMouseUp()
     {
-        if (Time.timeScale == 0)
+        if (Time.timeScale == 0 && !mouseDrag)
             return;
         mouseDrag = false;
         // Handed stays true for 0.1 s after release, letting triggers tell a fresh drop from a

@@ -98,7 +98,7 @@ public class Item : MonoBehaviour
     }
     private void OnMouseUp()
     {
-        if(Time.timeScale == 0)return;
+        if(Time.timeScale == 0 && !mouseDrag)return;
         ItemSound.Play();
         Handed = true;
         mouseDrag = false;

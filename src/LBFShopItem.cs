@@ -51,6 +51,7 @@ public class LBFShopItem : MonoBehaviour
     /// </summary>
     private void OnMouseDrag()
     {
+        if(Time.timeScale == 0)return;
         Vector3 trans = transform.position;
         Vector3 mousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, trans.z); 
         if(mouseDrag == false)
@@ -64,6 +65,7 @@ public class LBFShopItem : MonoBehaviour
     }
     private void OnMouseUp()
     {
+        if(Time.timeScale == 0 && !mouseDrag)return;
         ItemSound.Play();
         Handed = true;
         mouseDrag = false;

@@ -89,7 +89,7 @@ public class Tool : MonoBehaviour
     void OnMouseDown()
     {
         // A time scale of 0 means paused, so drag input is ignored, as in the other mouse
-        // handlers.
+        // handlers; OnMouseUp still puts down a tool dragged before the pause.
         if (Time.timeScale == 0)
         {
             return;
@@ -145,7 +145,7 @@ public class Tool : MonoBehaviour
 
     void OnMouseUp()
     {
-        if (Time.timeScale == 0)
+        if (Time.timeScale == 0 && !mouseDrag)
         {
             return;
         }

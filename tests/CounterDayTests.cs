@@ -311,6 +311,25 @@ namespace Tests
             Assert.Equal(1, day.Statistics.RotationReseted);
             CounterHand.Drop(pills);
         }
+
+        [Fact]
+        public void C2_AThingLetGoWhileTheGameIsPausedIsPutDown()
+        {
+            CounterDayScene day = StartDay(CounterGame.SaveWith(7));
+            GeneralMovement spray = day.SprayCan.GetComponent<GeneralMovement>();
+            Vector3 scale = spray.transform.localScale;
+            float z = spray.transform.position.z;
+            CounterHand.Drag(spray, spray.transform.position + Vector3.right, false);
+            HostInput.Tap(KeyCode.Escape);
+            Engine.Frame();
+            CounterHand.Drop(spray);
+            HostInput.Tap(KeyCode.Escape);
+            Engine.Frame();
+            Assert.False(spray.mouseDrag);
+            Assert.Equal(scale, spray.transform.localScale);
+            Assert.Equal(z, spray.transform.position.z);
+            Assert.Equal(LayerMask.NameToLayer("Default"), spray.gameObject.layer);
+        }
     
         [Fact]
         public void C3_TheCustomerWhoLeftTheNumberIsTheOneCalledBack()
