@@ -357,9 +357,9 @@ public class ShopManager : MonoBehaviour
                             //Olasılık al
                             float amount = (loadedData.AuctionSalePrices[i] - loadedData.AuctionAmounts[i]);
                             // For a price of 150 and a value of 100: the difference is 50, chance
-                            // is 300 and chance2 is -200, which is raised to 1. The roll then
-                            // passes only on 0 or 1, 2 of the 101 outcomes.
-                            float chance = ((loadedData.AuctionSalePrices[i] / amount) * 100);
+                            // is 50 and chance2 is 50. From twice the value on, chance2 is raised
+                            // to 1, and the roll then passes only on 0 or 1, 2 of the 101 outcomes.
+                            float chance = ((amount / loadedData.AuctionAmounts[i]) * 100);
                             float chance2 = 100 - chance;
                             if (chance2 <= 0)
                             {

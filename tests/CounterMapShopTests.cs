@@ -213,8 +213,9 @@ namespace Tests
 
         [Theory]
         [InlineData(30, true)]
+        [InlineData(40, true)]
         [InlineData(60, false)]
-        public void C9_AnAuctionSellsAtOrBelowTheItemsValue(int price, bool sold)
+        public void C9_AnAuctionSellsAtTheItemsValueAndLessOftenAboveIt(int price, bool sold)
         {
             CounterShopScene shop = BlackMarket(6);
             LBFShopItem scarf = shop.ShopItems().Single();
@@ -230,7 +231,7 @@ namespace Tests
             Assert.Equal((6, 30f, (float)price), (saved.AuctionItemIds[0], saved.AuctionAmounts[0], saved.AuctionSalePrices[0]));
 
             float before = saved.Money;
-            int seed = Enumerable.Range(0, 1000).First(s => { Random.InitState(s); return Random.Range(0, 101) > 1; });
+            int seed = Enumerable.Range(0, 1000).First(s => { Random.InitState(s); return Random.Range(0, 101) is > 1 and <= 50; });
             Random.InitState(seed);
             shop = OpenShop(saved, 2);
             Assert.Equal(sold ? before + price : before, shop.Shop.Money);
