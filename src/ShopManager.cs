@@ -135,8 +135,8 @@ public class ShopManager : MonoBehaviour
                 {
                     // An upgrade is offered only once its OldVersion has been bought and more than
                     // WaitDay days have passed. For example, bought on day 4 with WaitDay 5, it
-                    // appears from day 10.
-                    if (categorizer.Tools[i].GetComponent<Tool>().OldVersion != null && PurchasedTools[k] == categorizer.Tools[i].GetComponent<Tool>().OldVersion.ToolId &&Day > PurchasedToolDays[k] + categorizer.Tools[i].GetComponent<Tool>().WaitDay)
+                    // appears from day 10. It is added once, however often its OldVersion was bought.
+                    if (categorizer.Tools[i].GetComponent<Tool>().OldVersion != null && PurchasedTools[k] == categorizer.Tools[i].GetComponent<Tool>().OldVersion.ToolId &&Day > PurchasedToolDays[k] + categorizer.Tools[i].GetComponent<Tool>().WaitDay && !SpawnableTools.Contains(categorizer.Tools[i]))
                         SpawnableTools.Add(categorizer.Tools[i]);
                 }
             }

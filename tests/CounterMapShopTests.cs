@@ -165,17 +165,18 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(2, false)]
-        [InlineData(3, true)]
-        public void C9_AnUpgradeIsOfferedOnlyWaitDaysAfterItsOldVersion(int day, bool offered)
+        [InlineData(2, false, 1)]
+        [InlineData(3, true, 1)]
+        [InlineData(3, true, 2)]
+        public void C9_AnUpgradeIsOfferedOnlyWaitDaysAfterItsOldVersion(int day, bool offered, int lamps)
         {
             GameData save = CounterGame.SaveWith(7);
             save.Day = day;
-            save.PurchasedTools = new[] { 1 };
-            save.PurchasedToolDays = new[] { 0 };
-            save.ToolPositionsX = new[] { 0f };
-            save.ToolPositionsY = new[] { 0f };
-            save.ToolRotationsZ = new[] { 0f };
+            save.PurchasedTools = Enumerable.Repeat(1, lamps).ToArray();
+            save.PurchasedToolDays = new int[lamps];
+            save.ToolPositionsX = new float[lamps];
+            save.ToolPositionsY = new float[lamps];
+            save.ToolRotationsZ = new float[lamps];
             CounterShopScene shop = OpenShop(save, 0);
             Assert.Equal(offered, shop.ShelfTools().Any(t => t.ToolName == "Better lamp"));
             Assert.DoesNotContain(shop.ShelfTools(), t => t.ToolName == "Lamp");
