@@ -34,8 +34,7 @@ public class Barrier : MonoBehaviour
             }
         }
 
-        // Shop items are also sent back under the Item flag.
-        if (Item)
+        if (ShopItem)
         {
             if (collision.gameObject.TryGetComponent<LBFShopItem>(out var component))
             {
