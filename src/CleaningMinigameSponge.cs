@@ -4,6 +4,7 @@ using UnityEngine.EventSystems;
 public class CleaningMinigameSponge : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDragHandler
 {
     private bool mouseDrag;
+    private Vector3 camOffset;
     public Animator anim;
     private float MasterVolume, SoundEffectVolume;
     public float volumeForSfx;
@@ -17,7 +18,6 @@ public class CleaningMinigameSponge : MonoBehaviour, IBeginDragHandler, IEndDrag
         Vector3 piecePosition = transform.position;
         Vector3 mousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, piecePosition.z);
         Vector3 curPosition;
-        Vector3 camOffset = default;
         if (!mouseDrag)
         {
             camOffset = transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, piecePosition.z));

@@ -5,7 +5,7 @@ public class SuitcaseMinigameSticker : MonoBehaviour
     public int Id;
     public AudioClip Clip;
     private bool mouseDrag;
-    private Vector3 startPos;
+    private Vector3 startPos, offset;
 
     private void Start()
     {
@@ -23,8 +23,6 @@ public class SuitcaseMinigameSticker : MonoBehaviour
         Vector3 position = transform.position;
 
         Vector3 pos3 = new Vector3(Input.mousePosition.x, Input.mousePosition.y, position.z);
-
-        Vector3 offset=default(Vector3);
 
         if (!mouseDrag)
         {
