@@ -118,7 +118,8 @@ public class MinigameManagerLBFold : MonoBehaviour
 
     public void CloseMinigamePanel()
     {
-
+        // A right click that closes early drops the close CloseAllMinigames left pending.
+        CancelInvoke("CloseMinigamePanel");
         BombItem = null;
         CleaningItem = null;
         PhoneItem = null;
