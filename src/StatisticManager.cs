@@ -56,9 +56,9 @@ public class StatisticManager : MonoBehaviour
         // The float money sum is truncated toward zero by the int cast.
         int moneyScore = (int)(MoneyEarned + GameManager.Instance.loadedData.Money);
         int result = itemScore - trashPenalty + dayScore + moneyScore;
-        // A negative total is reported as its positive value.
+        // A negative total is reported as 0.
         if (result < 0)
-            result *= -1;
+            result = 0;
         return result;
     }
 
