@@ -61,6 +61,8 @@ public class Incoming : MonoBehaviour
             // backwards so indices stay valid if items drop out of the list.
             for (int i = Items.Count - 1; i >= 0; i--)
             {
+                // An item destroyed before CleanNulls removed it is skipped, not counted.
+                if (Items[i] == null) continue;
                 StatisticManager.Instance.DeletedItem++;
                 StartCoroutine(Items[i].Delete(Items[i].transform.position));
             }
