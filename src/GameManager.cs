@@ -570,7 +570,7 @@ public class GameManager : MonoBehaviour
         if (SelectedItem != null)
         {
             this.tooltipDisplay.SetActive(true);
-            var size = tooltipDisplay.GetPreferredValues();
+            var size = tooltipDisplay.GetPreferredValues(SelectedItem.ItemName);
             tooltipDisplay.text = SelectedItem.ItemName;
             // The backing image is the text's preferred size plus 20 on each axis.
             this.tooltipDisplay.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(size.x + 20, size.y + 20);
@@ -580,7 +580,7 @@ public class GameManager : MonoBehaviour
         if (SelectedTool != null)
         {
             this.tooltipDisplay.SetActive(true);
-            var size = tooltipDisplay.GetPreferredValues();
+            var size = tooltipDisplay.GetPreferredValues(SelectedTool.ToolName);
             tooltipDisplay.text = SelectedTool.ToolName;
             this.tooltipDisplay.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(size.x + 20, size.y + 20);
             return;
@@ -589,7 +589,7 @@ public class GameManager : MonoBehaviour
         if (SelectedNameTag != null)
         {
             this.tooltipDisplay.SetActive(true);
-            var size = tooltipDisplay.GetPreferredValues();
+            var size = tooltipDisplay.GetPreferredValues(SelectedNameTag.Name);
             tooltipDisplay.text = SelectedNameTag.Name;
             this.tooltipDisplay.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(size.x + 20, size.y + 20);
         }
@@ -1301,6 +1301,12 @@ public class GameManager : MonoBehaviour
         }
     }
     
+    // Start's subscription to the static log event ends with this manager.
+    private void OnDestroy()
+    {
+        Application.logMessageReceived -= WriteLogToFile;
+    }
+
     void WriteLogToFile(string logString, string stackTrace, LogType type)
     {
         // Only errors and exceptions are appended, each followed by its stack trace.

@@ -284,7 +284,7 @@ public class MapManager : MonoBehaviour
         if (SelectedNameTag != null)
         {
             tooltipDisplay.SetActive(true);
-            Vector2 preferredSize = tooltip.GetPreferredValues();
+            Vector2 preferredSize = tooltip.GetPreferredValues(SelectedNameTag.Name);
             tooltip.text = SelectedNameTag.Name;
             tooltipDisplay.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(preferredSize.x + 20, preferredSize.y + 20);
         }

@@ -199,14 +199,14 @@ public class ShopManager : MonoBehaviour
         if (SelectedItem != null)
         {
             tooltipDisplay.SetActive(true);
-            Vector2 size = text.GetPreferredValues();
+            Vector2 size = text.GetPreferredValues(SelectedItem.ItemName);
             text.text = SelectedItem.ItemName;
             tooltipDisplay.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(size.x + 20, size.y + 20);
         }
         else if (SelectedTool != null)
         {
             tooltipDisplay.SetActive(true);
-            Vector2 size = text.GetPreferredValues();
+            Vector2 size = text.GetPreferredValues(SelectedTool.ToolDescription);
             // Tool descriptions are capped at 600 wide before the 20 of padding is added.
             if (size.x > 600) size.x = 600;
             text.text = SelectedTool.ToolDescription;
