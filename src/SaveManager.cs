@@ -144,7 +144,8 @@ public class SaveManager : MonoBehaviour
         if (File.Exists(filePath))
         {
             FileStream stream = new FileStream(filePath, FileMode.Open);
-            StreamReader reader = new StreamReader(stream);
+            // Disposed at the end of this block also when FromJson throws, closing the stream.
+            using StreamReader reader = new StreamReader(stream);
 
             GameData loaded = JsonUtility.FromJson<GameData>(reader.ReadToEnd());
             reader.Close();
