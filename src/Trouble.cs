@@ -28,8 +28,9 @@ public class Trouble : ItemCollecter
     public void Arrived()
     {
         // An empty think means unserved. Any other value makes Leave skip the scatter. It is reset
-        // on each arrival.
+        // on each arrival, as is the id of the item last handed over.
         think = "";
+        takenItemId = -1;
         MessageBox.SetActive(true);
         StartCoroutine(SetSlider());
         Invoke("Leave", StandbyTime);
