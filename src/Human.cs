@@ -145,9 +145,9 @@ public class Human : ItemCollecter
                 GameManager.Instance.HumanSoundIndex.Add(Random.Range(0, GameManager.Instance.HumanGenerator.MaleSounds.Length));
                 audioSource.clip = GameManager.Instance.HumanGenerator.MaleSounds[GameManager.Instance.HumanSoundIndex[Id]];
             }  
-            // Random.Range(0, 100) yields 0 to 99, so a chance of 30 succeeds on 31 of 100 values.
+            // Random.Range(0, 100) yields 0 to 99, so a chance of 30 succeeds on 30 of 100 values.
             // Once enough requests were for items not on the table, a table item is forced.
-            if(GameManager.Instance.NonExistentItemAskCount >= GameManager.Instance.SelectedDifficultyGenerator.MaxNonExistentItemAskCount || Random.Range(0, 100) <= TableItemSelectChance){
+            if(GameManager.Instance.NonExistentItemAskCount >= GameManager.Instance.SelectedDifficultyGenerator.MaxNonExistentItemAskCount || Random.Range(0, 100) < TableItemSelectChance){
                 // With an empty table the code falls through to a catalogue item, which still
                 // counts as a non-existent ask.
                 if(GameManager.Instance.ItemsOnTable.Count > 0){
