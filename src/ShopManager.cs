@@ -135,8 +135,8 @@ public class ShopManager : MonoBehaviour
                 {
                     // An upgrade is offered only once its OldVersion has been bought and more than
                     // WaitDay days have passed. For example, bought on day 4 with WaitDay 5, it
-                    // appears from day 10.
-                    if (categorizer.Tools[i].GetComponent<Tool>().OldVersion != null && PurchasedTools[k] == categorizer.Tools[i].GetComponent<Tool>().OldVersion.ToolId &&Day > PurchasedToolDays[k] + categorizer.Tools[i].GetComponent<Tool>().WaitDay)
+                    // appears from day 10. It is added once, however often its OldVersion was bought.
+                    if (categorizer.Tools[i].GetComponent<Tool>().OldVersion != null && PurchasedTools[k] == categorizer.Tools[i].GetComponent<Tool>().OldVersion.ToolId &&Day > PurchasedToolDays[k] + categorizer.Tools[i].GetComponent<Tool>().WaitDay && !SpawnableTools.Contains(categorizer.Tools[i]))
                         SpawnableTools.Add(categorizer.Tools[i]);
                 }
             }
@@ -199,14 +199,14 @@ public class ShopManager : MonoBehaviour
         if (SelectedItem != null)
         {
             tooltipDisplay.SetActive(true);
-            Vector2 size = text.GetPreferredValues();
+            Vector2 size = text.GetPreferredValues(SelectedItem.ItemName);
             text.text = SelectedItem.ItemName;
             tooltipDisplay.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(size.x + 20, size.y + 20);
         }
         else if (SelectedTool != null)
         {
             tooltipDisplay.SetActive(true);
-            Vector2 size = text.GetPreferredValues();
+            Vector2 size = text.GetPreferredValues(SelectedTool.ToolDescription);
             // Tool descriptions are capped at 600 wide before the 20 of padding is added.
             if (size.x > 600) size.x = 600;
             text.text = SelectedTool.ToolDescription;
@@ -357,9 +357,9 @@ public class ShopManager : MonoBehaviour
                             //Olasılık al
                             float amount = (loadedData.AuctionSalePrices[i] - loadedData.AuctionAmounts[i]);
                             // For a price of 150 and a value of 100: the difference is 50, chance
-                            // is 300 and chance2 is -200, which is raised to 1. The roll then
-                            // passes only on 0 or 1, 2 of the 101 outcomes.
-                            float chance = ((loadedData.AuctionSalePrices[i] / amount) * 100);
+                            // is 50 and chance2 is 50. From twice the value on, chance2 is raised
+                            // to 1, and the roll then passes only on 0 or 1, 2 of the 101 outcomes.
+                            float chance = ((amount / loadedData.AuctionAmounts[i]) * 100);
                             float chance2 = 100 - chance;
                             if (chance2 <= 0)
                             {

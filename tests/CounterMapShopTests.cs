@@ -165,17 +165,18 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(2, false)]
-        [InlineData(3, true)]
-        public void C9_AnUpgradeIsOfferedOnlyWaitDaysAfterItsOldVersion(int day, bool offered)
+        [InlineData(2, false, 1)]
+        [InlineData(3, true, 1)]
+        [InlineData(3, true, 2)]
+        public void C9_AnUpgradeIsOfferedOnlyWaitDaysAfterItsOldVersion(int day, bool offered, int lamps)
         {
             GameData save = CounterGame.SaveWith(7);
             save.Day = day;
-            save.PurchasedTools = new[] { 1 };
-            save.PurchasedToolDays = new[] { 0 };
-            save.ToolPositionsX = new[] { 0f };
-            save.ToolPositionsY = new[] { 0f };
-            save.ToolRotationsZ = new[] { 0f };
+            save.PurchasedTools = Enumerable.Repeat(1, lamps).ToArray();
+            save.PurchasedToolDays = new int[lamps];
+            save.ToolPositionsX = new float[lamps];
+            save.ToolPositionsY = new float[lamps];
+            save.ToolRotationsZ = new float[lamps];
             CounterShopScene shop = OpenShop(save, 0);
             Assert.Equal(offered, shop.ShelfTools().Any(t => t.ToolName == "Better lamp"));
             Assert.DoesNotContain(shop.ShelfTools(), t => t.ToolName == "Lamp");
@@ -213,8 +214,9 @@ namespace Tests
 
         [Theory]
         [InlineData(30, true)]
+        [InlineData(40, true)]
         [InlineData(60, false)]
-        public void C9_AnAuctionSellsAtOrBelowTheItemsValue(int price, bool sold)
+        public void C9_AnAuctionSellsAtTheItemsValueAndLessOftenAboveIt(int price, bool sold)
         {
             CounterShopScene shop = BlackMarket(6);
             LBFShopItem scarf = shop.ShopItems().Single();
@@ -230,7 +232,7 @@ namespace Tests
             Assert.Equal((6, 30f, (float)price), (saved.AuctionItemIds[0], saved.AuctionAmounts[0], saved.AuctionSalePrices[0]));
 
             float before = saved.Money;
-            int seed = Enumerable.Range(0, 1000).First(s => { Random.InitState(s); return Random.Range(0, 101) > 1; });
+            int seed = Enumerable.Range(0, 1000).First(s => { Random.InitState(s); return Random.Range(0, 101) is > 1 and <= 50; });
             Random.InitState(seed);
             shop = OpenShop(saved, 2);
             Assert.Equal(sold ? before + price : before, shop.Shop.Money);
