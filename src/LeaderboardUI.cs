@@ -46,9 +46,9 @@ public class LeaderboardUI : MonoBehaviour
 
     private void Update()
     {
-        // The T key uploads 700 to whichever board was found last. The name argument is only
-        // logged.
-        if (Input.GetKeyDown(KeyCode.T))
+        // In a development build the T key uploads 700 to whichever board was found last. The
+        // name argument is only logged.
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.T))
         {
             SteamLeaderboards.instance.UpdateScore(700, "leaderboard" + 0);
         }

@@ -20,6 +20,7 @@ namespace Tests
             DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             Application.persistentDataPath = DataPath;
             Application.version = "1.0";
+            Debug.isDebugBuild = true;
             Engine.Reset();
             Steamworks.SteamStandIn.Reset();
             SceneManager.SetBuildScenes("MainMenu", "Game");

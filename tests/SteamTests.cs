@@ -15,14 +15,17 @@ namespace Tests
             .Select(r => string.Join(" ", r.GetComponentsInChildren<TextMeshProUGUI>().Select(t => t.text))).ToArray();
 
         /// <summary>
-        /// Opening the leaderboard finds board 2 and lists its rows with names and avatars; T
-        /// uploads 700, which Steam keeps only if it beats the player's stored score.
+        /// Opening the leaderboard finds board 2 and lists its rows with names and avatars; in a
+        /// development build T uploads 700, which Steam keeps only if it beats the player's stored
+        /// score. In a normal build T uploads nothing.
         /// </summary>
         [Theory]
-        [InlineData(500, 700)]
-        [InlineData(800, 800)]
-        public void S7_LeaderboardListsRowsAndKeepsThePlayersBest(int stored, int kept)
+        [InlineData(500, 700, true)]
+        [InlineData(800, 800, true)]
+        [InlineData(500, 500, false)]
+        public void S7_LeaderboardListsRowsAndKeepsThePlayersBest(int stored, int kept, bool debugBuild)
         {
+            Debug.isDebugBuild = debugBuild;
             CSteamID ana = SteamStandIn.AddUser("Ana", true);
             SteamStandIn.AddLeaderboardEntry("leaderboard2", ana, 1234567);
             SteamStandIn.AddLeaderboardEntry("leaderboard2", SteamStandIn.LocalUser, stored);

@@ -12,7 +12,8 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild => true;
+        /// <summary>True (a development build) unless a test sets it.</summary>
+        public static bool isDebugBuild = true;
         static void Write(LogType type, object message, Object context = null)
         {
             string text = message?.ToString() ?? "Null";
