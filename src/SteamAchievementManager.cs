@@ -130,7 +130,7 @@ public class SteamAchievementManager : MonoBehaviour
 		if (currentValue > 5)
 		{
 			SteamUserStats.SetAchievement("ach2");
-
+			SteamUserStats.StoreStats();
 		}
 	}
 

@@ -82,7 +82,7 @@ public class SteamLeaderboards : MonoBehaviour
     }
 
     /// <summary>
-    /// Uploads are refused until a find result has stored a leaderboard handle. The score goes to
+    /// Uploads are refused until a find result has found a leaderboard. The score goes to
     /// whichever board was found last, and leaderboardName is only logged.
     /// </summary>
     public void UpdateScore(int score, string leaderboardName)
@@ -118,8 +118,9 @@ public class SteamLeaderboards : MonoBehaviour
 
         s_currentLeaderboard = pCallback.m_hSteamLeaderboard;
 
-        // Marked ready before the handle is checked. A zero handle only blocks the download below.
-        s_initialized = true;
+        // Marked ready only when the lookup succeeded and found the board. A zero handle also
+        // blocks the download below.
+        s_initialized = !failure && pCallback.m_bLeaderboardFound != 0;
 
         if (s_currentLeaderboard.m_SteamLeaderboard != 0)
         {
@@ -144,7 +145,15 @@ public class SteamLeaderboards : MonoBehaviour
 
         Debug.Log("downloading leaderboard");
         // Cleared only on success, so a failed download keeps the previous list and raises no
-        // event.
+        // event. The avatars of the previous list go with it.
+        foreach (UserData user in currentUserDataList)
+        {
+            if (user.avatar != null)
+            {
+                Destroy(user.avatar.texture);
+                Destroy(user.avatar);
+            }
+        }
         currentUserDataList.Clear();
 
         for (int i = 0; i < pCallback.m_cEntryCount; i++)
@@ -168,7 +177,7 @@ public class SteamLeaderboards : MonoBehaviour
     {
         Debug.Log("STEAM LEADERBOARDS: Found - " + pCallback.m_bLeaderboardFound + " leaderboardID - " + pCallback.m_hSteamLeaderboard.m_SteamLeaderboard);
         s_currentLeaderboard = pCallback.m_hSteamLeaderboard;
-        s_initialized = true;
+        s_initialized = !failure && pCallback.m_bLeaderboardFound != 0;
     }
 
     void OnLeaderboardUploadResult(LeaderboardScoreUploaded_t pCallback, bool failure)
