@@ -218,10 +218,11 @@ public class LocalizationManager : MonoBehaviour
 
     string[] JsonStringToArray(string jsonString)
     {
-        // Entries are cut at every `",` and each value is whatever follows the first `: "`. A
-        // value containing `",` splits into two entries and shifts every later index. An entry
-        // without `: "` throws.
-        string[] tmp = jsonString.Split("\",");
+        // The text after the last quote (the closing brace) is cut, so the last value ends like
+        // the others. Entries are cut at every `",` and each value is whatever follows the first
+        // `: "`. A value containing `",` splits into two entries and shifts every later index. An
+        // entry without `: "` throws.
+        string[] tmp = jsonString.Substring(0, jsonString.LastIndexOf('"')).Split("\",");
         string[] result = new string[tmp.Length];
         int index = 0;
         foreach(string element in tmp)
@@ -327,9 +328,10 @@ public class LocalizationManager : MonoBehaviour
                 // and can have gaps.
                 if (!untranslatedList[k].Contains("(*)"))
                 {
-                    // Quotes are escaped in the list itself, not only in the output.
-                    untranslatedList[k] = untranslatedList[k].Replace("\"", "\\\"");
-                    outputString += "\"gui_" + k.ToString() + "\": \"" + untranslatedList[k] + "\",\n";
+                    // Quotes are escaped only in the output, so the list keeps each string as
+                    // Translate was given it.
+                    string untranslated = untranslatedList[k].Replace("\"", "\\\"");
+                    outputString += "\"gui_" + k.ToString() + "\": \"" + untranslated + "\",\n";
                 }
 
                 k++;
