@@ -13,9 +13,9 @@ public class FPS : MonoBehaviour
             // Uses unscaled time so the reading stays right when Time.timeScale is zero or slowed;
             // 50 ms frames show 20.
             count = 1 / Time.unscaledDeltaTime;
-            // Samples ten times a second, so the shown number changes at a readable pace instead
-            // of every frame.
-            yield return new WaitForSeconds(0.1f);
+            // Samples ten times a second of real time, so the shown number changes at a readable
+            // pace instead of every frame, and keeps changing while paused.
+            yield return new WaitForSecondsRealtime(0.1f);
         }
     }
 

@@ -242,6 +242,12 @@ public class Menu : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        // OnDisable has just enabled this menu's gameplay map; once destroyed, it turns it off.
+        playerInputs.Player.Disable();
+    }
+
     public void OnSubmitKey()
     {
         if (activePanel == 1)

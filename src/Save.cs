@@ -30,6 +30,12 @@ public class Save : MonoBehaviour
 
             InitGameSave();
         }
+        else
+        {
+            // A copy from a scene loaded again goes, and the first instance keeps its data.
+            Destroy(gameObject);
+            return;
+        }
 
         DontDestroyOnLoad(gameObject);
     }
