@@ -191,9 +191,8 @@ public class BoxGiver : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
     {
         if (isHoldingBox && !Controller.tutorialBlock)
         {
-            // A release while paused still drops the box its drag took; a drag skipped while
-            // paused took none, so isHoldingBox already keeps its release out.
-            if (!isHoldingBox)
+            // A release while paused still drops a box dragged before the pause.
+            if (Time.timeScale == 0 && !mouseDrag)
             {
                 return;
             }
