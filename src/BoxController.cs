@@ -507,7 +507,7 @@ public class BoxController : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
             {
                 if (item.IsFragile)
                 {
-                    penaltyValues[7] = (int)(((float)value * GameController.instance.penaltyMultipliers[GameController.instance.difficulty]) / 100);
+                    penaltyValues[7] = (int)((value * GameController.instance.penaltyMultipliers[GameController.instance.difficulty]) / 100);
                     break;
                 }
             }
@@ -534,7 +534,7 @@ public class BoxController : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
                 {
                     if (predicate.Invoke(item))
                     {
-                        penaltyValues[penaltyIndex] = (int)(((float)value * GameController.instance.penaltyMultipliers[GameController.instance.difficulty]) / 100);
+                        penaltyValues[penaltyIndex] = (int)((value * GameController.instance.penaltyMultipliers[GameController.instance.difficulty]) / 100);
                         break;
                     }
                 }

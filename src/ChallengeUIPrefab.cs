@@ -30,8 +30,8 @@ public class ChallengeUIPrefab : MonoBehaviour
 
         challengeIconObject.GetComponent<Image>().sprite = challengeIcons_Achieved[index];
         isSecret = library.allChallenges[challengeId].IsSecret;
-        progressSlider.maxValue = (float)target;
-        progressSlider.value = (float)progress;
+        progressSlider.maxValue = target;
+        progressSlider.value = progress;
         progressNumbers.text = progress.ToString() + "/" + target.ToString();
 
         prizeId = library.allChallenges[challengeId].RewardId;
