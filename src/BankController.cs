@@ -38,8 +38,7 @@ public class BankController : MonoBehaviour
         if (PackingAreaController.instance.Unlocks[20] >= 1)
         {
             // Replaces every "5" in the rebuilt warning text with "10" while unlock 20 is owned.
-            string interestWarningString = interestWarning.text.Replace("5", "10");
-            interestWarning.text = interestWarningString;   
+            interestWarning.text = interestWarning.text.Replace("5", "10");
         }
         
     }

@@ -37,8 +37,7 @@ public class BrokenItemPieces : MonoBehaviour, IBeginDragHandler, IEndDragHandle
         // The shadow copy sits 0.4 right of and 0.4 below the piece, and is shown only while the
         // piece is dragged alone.
         var newPos = new Vector3(transform.position.x + 0.4f, transform.position.y - 0.4f, transform.position.z);
-        var obj = Instantiate(shadow, newPos, Quaternion.identity);
-        itemShadow = obj;
+        itemShadow = Instantiate(shadow, newPos, Quaternion.identity);
         itemShadow.GetComponent<SpriteRenderer>().sprite = GetComponent<SpriteRenderer>().sprite;
         itemShadow.GetComponent<SpriteRenderer>().color = Color.black;
         itemShadow.transform.parent = gameObject.transform;

@@ -95,8 +95,7 @@ public class CoffeeBonuses : MonoBehaviour
         // Random.Range with ints excludes the maximum, so the index is 0..Length-1. The same index
         // picks the sprite and the text Id, so drinkSprites needs at least bonusControls.Length
         // entries.
-        int rndText = Random.Range(0, bonusControls.Length);
-        currentBonus = rndText;
+        currentBonus = Random.Range(0, bonusControls.Length);
         drinkImage.sprite = drinkSprites[currentBonus];
         // The flag stays set until dayEnded. While hasBonus is true, CoffeeMachine refuses another
         // purchase.
