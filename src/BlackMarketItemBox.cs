@@ -119,11 +119,11 @@ public class BlackMarketItemBox : MonoBehaviour
         Bounds areaBounds = GetComponent<BoxCollider2D>().bounds;
         Bounds itemBounds = item.bounds;
 
-        Vector2 itemMin = new Vector2(areaBounds.min.x, areaBounds.min.y);
-        Vector2 itemMax = new Vector2(areaBounds.max.x, areaBounds.max.y);
-        Vector2 areaMin = new Vector2(itemBounds.min.x, itemBounds.min.y);
-        Vector2 areaMax = new Vector2(itemBounds.max.x, itemBounds.max.y);
-        if (itemMin.x <= areaMin.x && itemMax.x >= areaMax.x && itemMin.y <= areaMin.y && itemMax.y >= areaMax.y)
+        Vector2 areaMin = new Vector2(areaBounds.min.x, areaBounds.min.y);
+        Vector2 areaMax = new Vector2(areaBounds.max.x, areaBounds.max.y);
+        Vector2 itemMin = new Vector2(itemBounds.min.x, itemBounds.min.y);
+        Vector2 itemMax = new Vector2(itemBounds.max.x, itemBounds.max.y);
+        if (areaMin.x <= itemMin.x && areaMax.x >= itemMax.x && areaMin.y <= itemMin.y && areaMax.y >= itemMax.y)
         {
             return true;
         }
