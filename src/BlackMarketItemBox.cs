@@ -148,8 +148,8 @@ public class BlackMarketItemBox : MonoBehaviour
             while (elapsed < duration)
             {
                 elapsed += Time.deltaTime;
-                float y = elapsed / duration;
-                this.transform.position = Vector3.Lerp(startPosControl, targetPosControl, y);
+                float t = elapsed / duration;
+                this.transform.position = Vector3.Lerp(startPosControl, targetPosControl, t);
                 yield return null;
             }
             canOpened = false;

@@ -160,20 +160,20 @@ public class BoxGiver : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
                 return;
             }
 
-            var viewPos = boxAtHand.transform.position;
-            var mousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, viewPos.z);
+            var boxPosition = boxAtHand.transform.position;
+            var mousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, boxPosition.z);
 
             // The offset is taken only on the first drag frame, so the box keeps its grab point
             // instead of snapping its centre to the cursor.
             if (!mouseDrag)
             {
                 offset = boxAtHand.transform.position - Camera.main.ScreenToWorldPoint(
-                                new Vector3(Input.mousePosition.x, Input.mousePosition.y, viewPos.z));
+                                new Vector3(Input.mousePosition.x, Input.mousePosition.y, boxPosition.z));
             }
 
             // Only the target is stored here; Movement eases the box toward it each frame.
             curPosition = Camera.main.ScreenToWorldPoint(mousePos) + offset;
-            curPosition.z = viewPos.z;
+            curPosition.z = boxPosition.z;
             mouseDrag = true;
 
             ObjectMovement objectMovement = boxAtHand.gameObject.GetComponent<ObjectMovement>();

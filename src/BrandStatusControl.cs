@@ -119,8 +119,8 @@ public class BrandStatusControl : MonoBehaviour, IPointerEnterHandler,IPointerEx
         RunManager.instance.summaryPanel.expenses += brandsLibrary.allBrands[brandId].UnlockCost;
         RunManager.instance.summaryPanel.totalGain -= brandsLibrary.allBrands[brandId].UnlockCost;
         RunManager.instance.updateMoney(-brandsLibrary.allBrands[brandId].UnlockCost);
-        string parttime_gain = string.Format("${0:N0}", RunManager.instance.currentMoney);
-        brandsArea.moneyText.text = parttime_gain;
+        string displayStr = string.Format("${0:N0}", RunManager.instance.currentMoney);
+        brandsArea.moneyText.text = displayStr;
         RunManager.instance.saveCurrents();
         brandsArea.controlBrandStatuses();
 

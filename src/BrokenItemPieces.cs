@@ -122,16 +122,16 @@ public class BrokenItemPieces : MonoBehaviour, IBeginDragHandler, IEndDragHandle
     {
         // Current offsets to the neighbours. They are compared axis by axis with the recorded
         // ones, and a difference below thresholdValue on both axes counts as a fit.
-        List<Vector2> _offsets = new List<Vector2>();
+        List<Vector2> currentOffsets = new List<Vector2>();
         for (int i = 0; i < connectedPieces.Length; i++)
         {
             Vector2 offset = new Vector2(connectedPieces[i].transform.position.x - transform.position.x, connectedPieces[i].transform.position.y - transform.position.y);
-            _offsets.Add(offset);
+            currentOffsets.Add(offset);
         }
         
         for (int i = 0; i < connectedPieces.Length; i++)
         {
-            if (Mathf.Abs(_offsets[i].x - offsets[i].x) < thresholdValue &&  Mathf.Abs(_offsets[i].y - offsets[i].y) < thresholdValue)
+            if (Mathf.Abs(currentOffsets[i].x - offsets[i].x) < thresholdValue &&  Mathf.Abs(currentOffsets[i].y - offsets[i].y) < thresholdValue)
             {
                 isSnapped = true;
                 connectedPieces[i].isSnapped = true;

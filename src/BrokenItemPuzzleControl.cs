@@ -84,9 +84,9 @@ public class BrokenItemPuzzleControl : MonoBehaviour
     {
         for (int i = 0; i < allPieces.Length; i++)
         {
-            float thresholdX = UnityEngine.Random.Range(-xTreshhold, xTreshhold);
-            float thresholdY = UnityEngine.Random.Range(-yTreshhold, yTreshhold);
-            allPieces[i].gameObject.transform.localPosition = new Vector3(thresholdX, thresholdY, 0);
+            float randomX = UnityEngine.Random.Range(-xTreshhold, xTreshhold);
+            float randomY = UnityEngine.Random.Range(-yTreshhold, yTreshhold);
+            allPieces[i].gameObject.transform.localPosition = new Vector3(randomX, randomY, 0);
         }
     }
 }

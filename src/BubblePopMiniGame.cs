@@ -149,9 +149,9 @@ public class BubblePopMiniGame : MonoBehaviour
         for (int i = 0; i < 6; i++)
         {
             var index3 = UnityEngine.Random.Range(0, prizeIndexes.Count);
-            var secondPrizeId2 = prizeIndexes[index3];
-            prizePool.Add(secondPrizeId2);
-            prizeIndexes.Remove(secondPrizeId2);
+            var singlePrizeId = prizeIndexes[index3];
+            prizePool.Add(singlePrizeId);
+            prizeIndexes.Remove(singlePrizeId);
         }
         
         // Fisher-Yates shuffle, so the winning triples land under random bubbles.

@@ -109,17 +109,17 @@ public class BubbleWrapRoll : MonoBehaviour, IBeginDragHandler, IEndDragHandler,
             {
                 return;
             }
-            var viewPos = transform.position;
-            var mousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, viewPos.z);
+            var rollPosition = transform.position;
+            var mousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, rollPosition.z);
 
             if (!mouseDrag)
             {
                 offset = transform.position - Camera.main.ScreenToWorldPoint(
-                                new Vector3(Input.mousePosition.x, Input.mousePosition.y, viewPos.z));
+                                new Vector3(Input.mousePosition.x, Input.mousePosition.y, rollPosition.z));
             }
 
             curPosition = Camera.main.ScreenToWorldPoint(mousePos) + offset;
-            curPosition.z = viewPos.z;
+            curPosition.z = rollPosition.z;
             mouseDrag = true;
         }
 

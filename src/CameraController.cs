@@ -157,8 +157,8 @@ public class CameraController : MonoBehaviour
 
     public void goTransform(Transform pos, bool returningArea)
     {
-        Vector3 posInned = new Vector3(pos.position.x, pos.position.y, transform.position.z);
-        transform.position = posInned;
+        Vector3 newPos = new Vector3(pos.position.x, pos.position.y, transform.position.z);
+        transform.position = newPos;
         if (returningArea)
             inShop = false;
         else

@@ -52,9 +52,9 @@ public class CollectibleShelfGameSlots : MonoBehaviour
     {
         BoxController[] boxs = GameObject.FindObjectsOfType<BoxController>();
         List<BoxController> bxs = new List<BoxController>();
-        foreach (BoxController item_ in boxs)
+        foreach (BoxController box in boxs)
         {
-            bxs.Add(item_);
+            bxs.Add(box);
         }
         for (int x = 0; x < bxs.Count; x++)
         {

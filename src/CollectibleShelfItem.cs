@@ -50,7 +50,7 @@ public class CollectibleShelfItem : MonoBehaviour, IBeginDragHandler, IEndDragHa
             }
             Vector3 position = transform.position;
 
-            Vector3 pos3 = new Vector3(Input.mousePosition.x, Input.mousePosition.y, position.z);
+            Vector3 mousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, position.z);
 
             // The grab offset is taken only on the first drag frame, so the point grabbed stays
             // under the cursor.
@@ -59,7 +59,7 @@ public class CollectibleShelfItem : MonoBehaviour, IBeginDragHandler, IEndDragHa
                 offset = transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, position.z));
             }
 
-            curPosition = Camera.main.ScreenToWorldPoint(pos3) + offset;
+            curPosition = Camera.main.ScreenToWorldPoint(mousePos) + offset;
             curPosition.z = position.z;
 
             mouseDrag = true;
