@@ -80,8 +80,7 @@ public class EasterTree : MonoBehaviour,IPointerDownHandler,IPointerUpHandler
             // second time.
             if (clickAmount == 10)
             {
-                string parttime_gain = "$" + prize.ToString();
-                PrintManager.Instance.Print(parttime_gain, 3f, transform.position, Color.green, 2f, 20, true);
+                PrintManager.Instance.Print("$" + prize.ToString(), 3f, transform.position, Color.green, 2f, 20, true);
                 ChallengeManager.instance.treeAnnoyed = true;
 
                 RunManager.instance.updateMoney(prize);

@@ -35,8 +35,7 @@ public class GeneralPaymentController : MonoBehaviour
     {
         // Camera movement stays locked until closeButton turns it back on.
         RunManager.instance.cameraController.canMove = false;
-        string parttime_gain = string.Format("${0:N0}", RunManager.instance.currentMoney);
-        currentMoneyText.text = parttime_gain;
+        currentMoneyText.text = string.Format("${0:N0}", RunManager.instance.currentMoney);
 
         // Walks from index currentDay - 1 down to 0, so the newest unpaid day is listed first. For
         // example, currentDay 3 checks days 2, 1 and 0.
@@ -81,8 +80,7 @@ public class GeneralPaymentController : MonoBehaviour
         {
             payments[i].controlPrice();
         }
-        string parttime_gain = string.Format("${0:N0}", housePrice);
-        housePriceText.text = parttime_gain;
+        housePriceText.text = string.Format("${0:N0}", housePrice);
 
 
         if (!RunManager.instance.isHouseBought)
@@ -107,8 +105,7 @@ public class GeneralPaymentController : MonoBehaviour
             housePriceText.text = "-";
         }
 
-        string parttime_gainy = string.Format("${0:N0}", RunManager.instance.currentMoney);
-        currentMoneyText.text = parttime_gainy;
+        currentMoneyText.text = string.Format("${0:N0}", RunManager.instance.currentMoney);
     }
     /// <summary>
     /// Buying the house also settles every listed bill. Each row deducts its own amount after the
@@ -123,8 +120,7 @@ public class GeneralPaymentController : MonoBehaviour
         {
             payments[i].houseBought();
         }
-        string parttime_gain = string.Format("${0:N0}", RunManager.instance.currentMoney);
-        currentMoneyText.text = parttime_gain;
+        currentMoneyText.text = string.Format("${0:N0}", RunManager.instance.currentMoney);
         // Difficulty 2 also grants achievement 45. Achievement 38 is granted on every difficulty.
         if (GameController.instance.difficulty == 2)
         {//zorlanılan
