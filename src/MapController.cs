@@ -211,7 +211,6 @@ public class MapController : MonoBehaviour
 
         isEndDayScreenOpen = false;
         changeByToDay(true);
-        int paymentCount = paymentUI.payments.Count;
 
         if (todayPaid == true)
         {
@@ -325,7 +324,7 @@ public class MapController : MonoBehaviour
         currentDay = 1;
         dayCounter.text = realDayCounter.ToString();
 
-        List<int> availablePayments = new List<int>(); ;
+        List<int> availablePayments = new List<int>();
         // Ids 0 and 1 are left out because they sit on fixed days. There must be at least as many
         // ids from 2 upward as random days, or availablePayments[rand] throws.
         for (int i = 2; i < allPayments.payments.Count; i++)
@@ -477,14 +476,14 @@ public class MapController : MonoBehaviour
     /// </summary>
     public void adjustMapTexts(Transform camPos)
     {
-        float firstAreaId = (areas[0].transform.position.x + areas[1].transform.position.x) / 2;
-        float secondAreaId = (areas[1].transform.position.x + areas[2].transform.position.x) / 2;
-        float thirdAreaId = (areas[2].transform.position.x + areas[3].transform.position.x) / 2;
-        float fourthAreaId = (areas[3].transform.position.x + areas[4].transform.position.x) / 2;
-        float fifthAreaId = (areas[4].transform.position.x + areas[5].transform.position.x) / 2;
-        float sixthAreaId = (areas[5].transform.position.x + areas[6].transform.position.x) / 2;
+        float firstBoundary = (areas[0].transform.position.x + areas[1].transform.position.x) / 2;
+        float secondBoundary = (areas[1].transform.position.x + areas[2].transform.position.x) / 2;
+        float thirdBoundary = (areas[2].transform.position.x + areas[3].transform.position.x) / 2;
+        float fourthBoundary = (areas[3].transform.position.x + areas[4].transform.position.x) / 2;
+        float fifthBoundary = (areas[4].transform.position.x + areas[5].transform.position.x) / 2;
+        float sixthBoundary = (areas[5].transform.position.x + areas[6].transform.position.x) / 2;
 
-        if (camPos.position.x <= firstAreaId)
+        if (camPos.position.x <= firstBoundary)
         {
             currentAreaId = 0;
             areaText.Id = 528;
@@ -492,7 +491,7 @@ public class MapController : MonoBehaviour
             MoveLeftButtonObject.SetActive(false);
             MoveRightButtonObject.SetActive(true);
         }
-        else if (camPos.position.x > firstAreaId && camPos.position.x <= secondAreaId)
+        else if (camPos.position.x > firstBoundary && camPos.position.x <= secondBoundary)
         {
             currentAreaId = 1;
             areaText.Id = 530;
@@ -500,7 +499,7 @@ public class MapController : MonoBehaviour
             MoveLeftButtonObject.SetActive(true);
             MoveRightButtonObject.SetActive(true);
         }
-        else if (camPos.position.x > secondAreaId && camPos.position.x <= thirdAreaId)
+        else if (camPos.position.x > secondBoundary && camPos.position.x <= thirdBoundary)
         {
             currentAreaId = 2;
             areaText.Id = 527;
@@ -508,7 +507,7 @@ public class MapController : MonoBehaviour
             MoveLeftButtonObject.SetActive(true);
             MoveRightButtonObject.SetActive(true);
         }
-        else if (camPos.position.x > thirdAreaId && camPos.position.x <= fourthAreaId)
+        else if (camPos.position.x > thirdBoundary && camPos.position.x <= fourthBoundary)
         {
             currentAreaId = 3;
             areaText.Id = 531;
@@ -516,7 +515,7 @@ public class MapController : MonoBehaviour
             MoveLeftButtonObject.SetActive(true);
             MoveRightButtonObject.SetActive(true);
         }
-        else if (camPos.position.x > fourthAreaId && camPos.position.x <= fifthAreaId)
+        else if (camPos.position.x > fourthBoundary && camPos.position.x <= fifthBoundary)
         {
             currentAreaId = 4;
             areaText.Id = 544;
@@ -524,7 +523,7 @@ public class MapController : MonoBehaviour
             MoveLeftButtonObject.SetActive(true);
             MoveRightButtonObject.SetActive(true);
         }
-        else if (camPos.position.x > fifthAreaId && camPos.position.x <= sixthAreaId)
+        else if (camPos.position.x > fifthBoundary && camPos.position.x <= sixthBoundary)
         {
             currentAreaId = 5;
             areaText.Id = 550;
@@ -532,7 +531,7 @@ public class MapController : MonoBehaviour
             MoveLeftButtonObject.SetActive(true);
             MoveRightButtonObject.SetActive(true);
         }
-        else if (camPos.position.x > sixthAreaId)
+        else if (camPos.position.x > sixthBoundary)
         {
             currentAreaId = 6;
             areaText.Id = 569;
