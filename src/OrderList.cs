@@ -274,22 +274,22 @@ public class OrderList : MonoBehaviour
             else if (specialOrderControls[j] == -1 || specialOrderControls[j] == -2)
             {
                 bool hadLimitedItemToday = false;
-                int firstLimitedItemId = 0;
+                int firstLimitedItemIndex = 0;
 
 
-                // firstLimitedItemId is the pool index of the first item with id 235 or above, not
-                // the item id itself.
+                // firstLimitedItemIndex is the pool index of the first item with id 235 or above,
+                // not the item id itself.
                 for (int i = 0; i < currentItemPool.Count; i++)
                 {
                     if(currentItemPool[i] >= 235)// limited items
                     {
                         hadLimitedItemToday = true;
-                        firstLimitedItemId = i;
+                        firstLimitedItemIndex = i;
                         break;
                     }
                 }
 
-                bool hadCustomerNote = false;
+                bool firstPickLimited = false;
 
 
                 for (int i = 0; i < neededItemCount; i++)
@@ -305,18 +305,18 @@ public class OrderList : MonoBehaviour
 
                         if(currentItemPool[selected] >= 235)
                         {
-                            hadCustomerNote = true;
+                            firstPickLimited = true;
                         }
                     }
                     else
                     {
-                        if (hadCustomerNote)
+                        if (firstPickLimited)
                         {
-                            selected = Random.Range(firstLimitedItemId, currentItemPool.Count);
+                            selected = Random.Range(firstLimitedItemIndex, currentItemPool.Count);
                         }
                         else if (hadLimitedItemToday)
                         {
-                            selected = Random.Range(0, firstLimitedItemId);
+                            selected = Random.Range(0, firstLimitedItemIndex);
                         }
                         else
                         {
@@ -356,7 +356,7 @@ public class OrderList : MonoBehaviour
                 {
                     int selected = specialOrderLibrary.items[specialOrderControls[j]].ItemIds[i];
                     allOrders[j].Add(selected);
-                    tempValue += allItems.items[selected].Value;;
+                    tempValue += allItems.items[selected].Value;
                 }
             }
 
@@ -728,50 +728,50 @@ public class OrderList : MonoBehaviour
     public string getLocalizedName(int id)
     {
         // Language codes 1..11 choose a translation. Any other value falls back to English.
-        int tempText = Save.instance.PlayerPrefs.GetInt("Language", 0);
+        int language = Save.instance.PlayerPrefs.GetInt("Language", 0);
         string s = "";
 
-        if (tempText == 1) // german
+        if (language == 1) // german
         {
             s = allItems.items[id].NameG;
         }
-        else if (tempText == 2) // spanish
+        else if (language == 2) // spanish
         {
             s = allItems.items[id].NameS;
         }
-        else if (tempText == 3) // french
+        else if (language == 3) // french
         {
             s = allItems.items[id].NameF;
         }
-        else if (tempText == 4) // simplified chinese
+        else if (language == 4) // simplified chinese
         {
             s = allItems.items[id].NameSc;
         }
-        else if (tempText == 5) // traditional chinese
+        else if (language == 5) // traditional chinese
         {
             s = allItems.items[id].NameTc;
         }
-        else if (tempText == 6) // japonese
+        else if (language == 6) // japonese
         {
             s = allItems.items[id].NameJ;
         }
-        else if (tempText == 7) // koreanisch
+        else if (language == 7) // koreanisch
         {
             s = allItems.items[id].NameK;
         }
-        else if (tempText == 8) // turkish
+        else if (language == 8) // turkish
         {
             s = allItems.items[id].NameTr;
         }
-        else if (tempText == 9) // portugese
+        else if (language == 9) // portugese
         {
             s = allItems.items[id].NameP;
         }
-        else if (tempText == 10) // russian
+        else if (language == 10) // russian
         {
             s = allItems.items[id].NameR;
         }
-        else if (tempText == 11) // polish
+        else if (language == 11) // polish
         {
             s = allItems.items[id].NamePl;
         }
