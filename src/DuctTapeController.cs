@@ -43,8 +43,8 @@ public class DuctTape : MonoBehaviour
 		// The cut piece always gets a fixed width of 7.30, and its height comes from the tape's
 		// size.y.
 		float factor = 7.30f;
-		float currentSizeX = GetComponent<SpriteRenderer>().size.y;
-		Vector2 realScale = new Vector2(factor, currentSizeX);
+		float currentSizeY = GetComponent<SpriteRenderer>().size.y;
+		Vector2 realScale = new Vector2(factor, currentSizeY);
 		cuttingObj.GetComponent<SpriteRenderer>().size = realScale; 
 	}
 

@@ -343,7 +343,7 @@ public class OrderPage : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IPoi
 
     void controlIfOrderShady()
     {
-        int log = 0;
+        int shadyItemCount = 0;
 
         for (int i = 0; i < shadyItemList.Length; i++)
         {
@@ -353,9 +353,9 @@ public class OrderPage : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IPoi
                 // shady.
                 if(shadyItemList[i] == order[j])
                 {
-                    log++;
+                    shadyItemCount++;
 
-                    if(log >= 2)
+                    if(shadyItemCount >= 2)
                     {
                         isShady = true;
                         break;
