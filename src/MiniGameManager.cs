@@ -40,8 +40,7 @@ public class MiniGameManager : MonoBehaviour
 
     public void openCleaningMiniGame(GeneralItemController item)
     {
-        GameObject obj;
-        obj = Instantiate(cleaningMiniGame, this.transform);
+        GameObject obj = Instantiate(cleaningMiniGame, this.transform);
         obj.transform.SetParent(this.transform);
         obj.GetComponent<CleaningMinigame>().assignObj(item);
     }
@@ -51,8 +50,7 @@ public class MiniGameManager : MonoBehaviour
     /// </summary>
     public void openCollectibleShelfGame(GeneralItemController item)
     {
-        GameObject obj;
-        obj = Instantiate(collectibleShelfGame, this.transform);
+        GameObject obj = Instantiate(collectibleShelfGame, this.transform);
         obj.transform.SetParent(this.transform);
         obj.GetComponent<CollectibleShelfController>().openShelfs();
         obj.GetComponent<CollectibleShelfController>().assignObj(item);
@@ -60,8 +58,7 @@ public class MiniGameManager : MonoBehaviour
 
     public void openBrokenItemMiniGame(GeneralItemController item)
     {
-        GameObject obj;
-        obj = Instantiate(brokenMiniGame, this.transform);
+        GameObject obj = Instantiate(brokenMiniGame, this.transform);
         obj.transform.SetParent(this.transform);
         obj.GetComponent<BrokentItemMiniGame>().assignObj(item);
     }
