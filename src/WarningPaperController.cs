@@ -11,14 +11,14 @@ public class WarningPaperController : MonoBehaviour
     /// Adds one row for each index with a positive charge and passes the index as the penalty id.
     /// Rows build up until closeWarning removes them.
     /// </summary>
-    public void setPenalties(int[] box)
+    public void setPenalties(int[] penalties)
     {     
-        for (int i = 0; i < box.Length; i++)
+        for (int i = 0; i < penalties.Length; i++)
         {
-            if (box[i] > 0)
+            if (penalties[i] > 0)
             {
                 GameObject penalty = Instantiate(warningPenaltyUI, penaltyArea);
-                penalty.GetComponent<WarningPaperPenalties>().setPenalty(i, box[i]);
+                penalty.GetComponent<WarningPaperPenalties>().setPenalty(i, penalties[i]);
             }
         }
     }
