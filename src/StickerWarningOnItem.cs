@@ -17,13 +17,13 @@ public class StickerWarningOnItem : MonoBehaviour
 
         Collider2D collider = parentItem.gameObject.GetComponent<Collider2D>();
 
-        // topLeft holds the bounds center, and bottomRight is center plus half size. With size 3x3
-        // at the origin the corner is (1.5,1.5), and a 2/3 lerp gives (1,1).
-        Vector3 topLeft = collider.bounds.center;
+        // corner is the bounds center plus half size. With size 3x3 at the origin the corner is
+        // (1.5,1.5), and a 2/3 lerp gives (1,1).
+        Vector3 center = collider.bounds.center;
         Vector3 size = collider.bounds.size;
-        Vector3 bottomRight = topLeft + new Vector3(size.x/2, size.y/2, 0);
+        Vector3 corner = center + new Vector3(size.x/2, size.y/2, 0);
 
-        Vector3 position = Vector3.Lerp(topLeft, bottomRight, 0.6666667f);
+        Vector3 position = Vector3.Lerp(center, corner, 0.6666667f);
 
         for (int i = 0; i < stickers.Length; i++)
         {
@@ -41,9 +41,9 @@ public class StickerWarningOnItem : MonoBehaviour
             stickers[warningId].SetActive(true);
             Collider2D collider = parentItem.gameObject.GetComponent<Collider2D>();
 
-            Vector3 topLeft = collider.bounds.center;
+            Vector3 center = collider.bounds.center;
             Vector3 size = collider.bounds.size;
-            Vector3 bottomRight = topLeft + new Vector3(size.x / 2, size.y / 2, 0);
+            Vector3 corner = center + new Vector3(size.x / 2, size.y / 2, 0);
 
             // The first shown sticker sits at the 2/3 point. Every later one moves the target 1.1
             // left, which shifts the sticker about 0.73 left.
@@ -53,10 +53,10 @@ public class StickerWarningOnItem : MonoBehaviour
             }
             else
             {
-                bottomRight += new Vector3(-1.1f, 0, 0);
+                corner += new Vector3(-1.1f, 0, 0);
             }
 
-            Vector3 position = Vector3.Lerp(topLeft, bottomRight, 0.6666667f);
+            Vector3 position = Vector3.Lerp(center, corner, 0.6666667f);
 
             stickers[warningId].transform.localPosition = parentItem.gameObject.transform.InverseTransformPoint(position);
         }
