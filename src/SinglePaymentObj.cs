@@ -60,19 +60,19 @@ public class SinglePaymentObj : MonoBehaviour
         RunManager.instance.updateMoney(-paymentAmount);
 
         paymentTick.color = paidColor;
-        string parttime_gain;
+        string displayStr;
         // Negative balances print as "-$1,200". Formatting -1200 directly would give "$-1,200".
         if(RunManager.instance.currentMoney >= 0)
         {
-            parttime_gain = string.Format("${0:N0}",RunManager.instance.currentMoney);
+            displayStr = string.Format("${0:N0}",RunManager.instance.currentMoney);
                 }
         else
         {
-            parttime_gain = string.Format("-${0:N0}", -RunManager.instance.currentMoney);
+            displayStr = string.Format("-${0:N0}", -RunManager.instance.currentMoney);
             
         }
-        mapController.moneyCounter.text = parttime_gain;
-        paymentController.currentMoneyText.text = parttime_gain;
+        mapController.moneyCounter.text = displayStr;
+        paymentController.currentMoneyText.text = displayStr;
 
 
     }
