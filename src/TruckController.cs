@@ -91,7 +91,7 @@ public class TruckController : MonoBehaviour
         }
         RunManager.instance.summaryPanel.totalGain += itemValue;
         assistingString += "$" + Mathf.Abs(itemValue).ToString();
-        PrintManager.Instance.Print(assistingString, 3f, this.transform.position, color, 2f, 20, true); ;
+        PrintManager.Instance.Print(assistingString, 3f, this.transform.position, color, 2f, 20, true);
         RunManager.instance.updateMoney(itemValue);
     }
 }

@@ -8,7 +8,7 @@ public class TruckShutterHolder : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.gameObject.gameObject.tag == "TruckMovementCollider")
+        if (collision.gameObject.tag == "TruckMovementCollider")
         {
             shutter.goingUp = !shutter.goingUp;
         }
