@@ -55,11 +55,10 @@ public class CleaningMinigame : MonoBehaviour
             }
 
             SoundManager.instance.PlaySound(SoundManager.instance.orderSfxs[0]);
-            int value = 0;
-            value = RunManager.instance.orders.returnItemValue(cleaningObj.ItemId);
+            int value = RunManager.instance.orders.returnItemValue(cleaningObj.ItemId);
             // Reward is a quarter of the item's value using integer division, e.g. 100 gives 25
             // and 7 gives 1. It is doubled when Unlocks[17] is at least 1.
-            value = value /= 4;
+            value /= 4;
             if (PackingAreaController.instance.Unlocks[17] >= 1)
                 value *= 2;
             RunManager.instance.summaryPanel.moneyGain += value;
