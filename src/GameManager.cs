@@ -556,7 +556,7 @@ public class GameManager : MonoBehaviour
 
     void ShowItemName() //secilen nesnenin adını gosterir
     {
-        var tooltipDisplay = this.tooltipDisplay.transform.GetChild(1).GetComponent<TextMeshProUGUI>();
+        var tooltipText = tooltipDisplay.transform.GetChild(1).GetComponent<TextMeshProUGUI>();
         // The tooltip is hidden while paused, after game over, with the journal open, while
         // TooltipClosed is set, or when nothing is selected. Otherwise Item wins over Tool, and
         // Tool over NameTag.
@@ -569,29 +569,29 @@ public class GameManager : MonoBehaviour
         
         if (SelectedItem != null)
         {
-            this.tooltipDisplay.SetActive(true);
-            var size = tooltipDisplay.GetPreferredValues(SelectedItem.ItemName);
-            tooltipDisplay.text = SelectedItem.ItemName;
+            tooltipDisplay.SetActive(true);
+            var size = tooltipText.GetPreferredValues(SelectedItem.ItemName);
+            tooltipText.text = SelectedItem.ItemName;
             // The backing image is the text's preferred size plus 20 on each axis.
-            this.tooltipDisplay.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(size.x + 20, size.y + 20);
+            tooltipDisplay.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(size.x + 20, size.y + 20);
             return;
         }
 
         if (SelectedTool != null)
         {
-            this.tooltipDisplay.SetActive(true);
-            var size = tooltipDisplay.GetPreferredValues(SelectedTool.ToolName);
-            tooltipDisplay.text = SelectedTool.ToolName;
-            this.tooltipDisplay.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(size.x + 20, size.y + 20);
+            tooltipDisplay.SetActive(true);
+            var size = tooltipText.GetPreferredValues(SelectedTool.ToolName);
+            tooltipText.text = SelectedTool.ToolName;
+            tooltipDisplay.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(size.x + 20, size.y + 20);
             return;
         }
         
         if (SelectedNameTag != null)
         {
-            this.tooltipDisplay.SetActive(true);
-            var size = tooltipDisplay.GetPreferredValues(SelectedNameTag.Name);
-            tooltipDisplay.text = SelectedNameTag.Name;
-            this.tooltipDisplay.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(size.x + 20, size.y + 20);
+            tooltipDisplay.SetActive(true);
+            var size = tooltipText.GetPreferredValues(SelectedNameTag.Name);
+            tooltipText.text = SelectedNameTag.Name;
+            tooltipDisplay.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(size.x + 20, size.y + 20);
         }
     }
 
@@ -617,7 +617,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     void SetHumanVariable()
     {
-        bool isHuman= false;;
+        bool isHuman= false;
         for (int i = 0; i < IsHumans.Length; i++)
         {
             if (IsHumans[i])
@@ -1003,11 +1003,11 @@ public class GameManager : MonoBehaviour
         gameData.ObjectRotationsZ[5] = Journal.Instance.transform.rotation.eulerAngles.z;
 
         int index = 0;
-        foreach (Item itemName in ItemsOnTable)
+        foreach (Item item in ItemsOnTable)
         {
-            gameData.ItemIds[index] = itemName.ItemId;
-            gameData.ItemVariations[index] = itemName.TakenVariation;
-            if (itemName.TryGetComponent(out MinigameTrigger mg))
+            gameData.ItemIds[index] = item.ItemId;
+            gameData.ItemVariations[index] = item.TakenVariation;
+            if (item.TryGetComponent(out MinigameTrigger mg))
             {
                 if (mg.Playable)
                 {
@@ -1022,9 +1022,9 @@ public class GameManager : MonoBehaviour
             {
                 gameData.MinigameSituations[index] = -1;
             }
-            gameData.ItemPositionsX[index] = itemName.transform.position.x;
-            gameData.ItemPositionsY[index] = itemName.transform.position.y;
-            gameData.ItemRotationsZ[index] = itemName.transform.rotation.eulerAngles.z;
+            gameData.ItemPositionsX[index] = item.transform.position.x;
+            gameData.ItemPositionsY[index] = item.transform.position.y;
+            gameData.ItemRotationsZ[index] = item.transform.rotation.eulerAngles.z;
             index++;
         }
         
@@ -1261,7 +1261,7 @@ public class GameManager : MonoBehaviour
         
         if (Input.GetKey(KeyCode.LeftShift) && Input.GetKeyDown(KeyCode.KeypadMinus))
         {
-            Time.timeScale = Time.timeScale + -1;
+            Time.timeScale = Time.timeScale - 1;
         }
         
         if (Input.GetKey(KeyCode.LeftShift) && Input.GetKeyDown(KeyCode.Keypad0))
