@@ -58,13 +58,13 @@ public class GeneralMovement : MonoBehaviour
         if (Time.timeScale == 0)
             return;
         if(IsBox) gameObject.GetComponent<BoxController>().disableLids();
-        Vector3 mousePos = transform.position;
-        Vector3 newpos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, mousePos.z);
+        Vector3 position = transform.position;
+        Vector3 mousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, position.z);
         // Offset is taken only on the first drag frame, so the object keeps its grab point instead
         // of centring on the cursor.
-        if (!mouseDrag) offset = transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, mousePos.z));
-        curPosition = Camera.main.ScreenToWorldPoint(newpos) + offset;
-        curPosition.z = mousePos.z;
+        if (!mouseDrag) offset = transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, position.z));
+        curPosition = Camera.main.ScreenToWorldPoint(mousePos) + offset;
+        curPosition.z = position.z;
         turnLastPos = false;
         mouseDrag = true;
     }
@@ -103,7 +103,7 @@ public class GeneralMovement : MonoBehaviour
             col.isTrigger = true;
             transform.rotation = lastRot;
             transform.position = Vector3.MoveTowards(transform.position, lastPos, Time.deltaTime * moveSpeed);
-            if (Vector2.Distance((Vector2)transform.position, lastPos) <= 0.1f)
+            if (Vector2.Distance(transform.position, lastPos) <= 0.1f)
             {
                 turnLastPos = false;
                 col.isTrigger = false;
