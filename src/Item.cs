@@ -52,10 +52,10 @@ public class Item : MonoBehaviour
             {
                 int variation = Random.Range(0,Variations.Length);
                 TakenVariation = variation;
-                Sprite group = Variations[variation];
-                if(group != null)
+                Sprite sprite = Variations[variation];
+                if(sprite != null)
                 {
-                    GetComponent<SpriteRenderer>().sprite = group;
+                    GetComponent<SpriteRenderer>().sprite = sprite;
                 }
             }
         }
@@ -266,10 +266,10 @@ public class Item : MonoBehaviour
     public void ForceVariation(int index)
     {
         TakenVariation = index;
-        Sprite groups = Variations[index];
-        if(groups != null)
+        Sprite sprite = Variations[index];
+        if(sprite != null)
         {
-            GetComponent<SpriteRenderer>().sprite = groups;
+            GetComponent<SpriteRenderer>().sprite = sprite;
         }
     }
 
