@@ -13,8 +13,7 @@ public class HumanButton: MonoBehaviour
         if(Id == 1){//phone
             StatisticManager.Instance.PhoneNumberCount++;
             
-            string targetPhoneNumber;
-            targetPhoneNumber = CreateNumber();
+            string targetPhoneNumber = CreateNumber();
 
             // Leave does not clear TargetItem, so the reads below still see this customer's
             // request.
