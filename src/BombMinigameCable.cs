@@ -13,6 +13,6 @@ public class BombMinigameCable : MonoBehaviour
         GetComponent<SpriteRenderer>().sprite = Sprites[SpriteId];
         // The renderer tint is what gets compared with BombMinigame.Colors, so it must match an
         // entry exactly.
-        FindFirstObjectByType<BombMinigame>().GetComponent<BombMinigame>().CableControl(GetComponent<SpriteRenderer>().color);
+        FindFirstObjectByType<BombMinigame>().CableControl(GetComponent<SpriteRenderer>().color);
     }
 }

@@ -24,7 +24,7 @@ public class MapButton : MonoBehaviour
             Used = true;
         }
         transform.GetChild(1).gameObject.SetActive(false);
-        chld = transform.GetChild(0).transform;
+        chld = transform.GetChild(0);
         startVec = chld.localScale;
         // Runs 0.2 s after Start, so MapManager.Instance.loadedData must be set by then.
         Invoke("Unlocks",0.2f);
