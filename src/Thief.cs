@@ -77,13 +77,13 @@ public class Thief : MonoBehaviour
             // The base includes money still lying in PayMoney objects, but only GameManager.Money
             // is reduced. With 400 held, 200 on the counter and 10 percent, 60 is taken, and never
             // more than 100.
-            float sprayTaken = GameManager.Instance.Money;
-            foreach(PayMoney asd in FindObjectsByType<PayMoney>(FindObjectsSortMode.None))
+            float totalMoney = GameManager.Instance.Money;
+            foreach(PayMoney payMoney in FindObjectsByType<PayMoney>(FindObjectsSortMode.None))
             {
-                sprayTaken += asd.Amount;
+                totalMoney += payMoney.Amount;
             }
             
-            int stolenMoney = (int)(sprayTaken / 100 * StealingMoneyPercent);
+            int stolenMoney = (int)(totalMoney / 100 * StealingMoneyPercent);
             if(stolenMoney > 100)
                 stolenMoney = 100;
             
