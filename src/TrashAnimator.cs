@@ -40,7 +40,7 @@ public class TrashAnimator : MonoBehaviour
             return;
         }
 
-        if (collision.TryGetComponent(out GeneralMovement human) && human.Trashable)
+        if (collision.TryGetComponent(out GeneralMovement objMovement) && objMovement.Trashable)
         {
             animator.SetInteger("State", 1);
             return;
@@ -59,7 +59,7 @@ public class TrashAnimator : MonoBehaviour
             return;
         }
 
-        if (collision.TryGetComponent(out GeneralMovement human) && human.Trashable)
+        if (collision.TryGetComponent(out GeneralMovement objMovement) && objMovement.Trashable)
         {
             animator.SetInteger("State", 0);
             return;

@@ -73,10 +73,10 @@ public class Trouble : ItemCollecter
                 nrm.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(MaxItemForce * -1, MaxItemForce), Random.Range(MaxItemForce * -1, MaxItemForce)));
                 StartCoroutine(nrm.StopRigidbody());
             }
-            foreach (Tool nrm in tools)
+            foreach (Tool tool in tools)
             {
-                nrm.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(MaxItemForce * -1, MaxItemForce), Random.Range(MaxItemForce * -1, MaxItemForce)));
-                StartCoroutine(nrm.StopRigidbody());
+                tool.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(MaxItemForce * -1, MaxItemForce), Random.Range(MaxItemForce * -1, MaxItemForce)));
+                StartCoroutine(tool.StopRigidbody());
             }
         }
         MessageBox.SetActive(false);
