@@ -22,14 +22,14 @@ public class SuitcaseMinigameSticker : MonoBehaviour
     {
         Vector3 position = transform.position;
 
-        Vector3 pos3 = new Vector3(Input.mousePosition.x, Input.mousePosition.y, position.z);
+        Vector3 mousePosition = new Vector3(Input.mousePosition.x, Input.mousePosition.y, position.z);
 
         if (!mouseDrag)
         {
             offset = transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, position.z));
         }
 
-        Vector3 curPosition = Camera.main.ScreenToWorldPoint(pos3) + offset;
+        Vector3 curPosition = Camera.main.ScreenToWorldPoint(mousePosition) + offset;
         curPosition.z = position.z;
 
         transform.position = curPosition;

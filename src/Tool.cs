@@ -126,18 +126,18 @@ public class Tool : MonoBehaviour
             GameManager.Instance.HandingTool = this;
         }
 
-        Vector3 actualModuleScreenPosition = transform.position;
-        Vector3 mousePosition = new Vector3(Input.mousePosition.x, Input.mousePosition.y, actualModuleScreenPosition.z);
+        Vector3 position = transform.position;
+        Vector3 mousePosition = new Vector3(Input.mousePosition.x, Input.mousePosition.y, position.z);
 
         // The offset is taken only on the first drag frame, so the grab point stays under the
         // cursor.
         if (!mouseDrag)
         {
-            offset = transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, actualModuleScreenPosition.z));
+            offset = transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, position.z));
         }
 
         curPosition = Camera.main.ScreenToWorldPoint(mousePosition) + offset;
-        curPosition.z = actualModuleScreenPosition.z;
+        curPosition.z = position.z;
 
         turnLastPos = false;
         mouseDrag = true;
