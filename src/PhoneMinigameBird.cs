@@ -26,11 +26,11 @@ public class PhoneMinigameBird : MonoBehaviour
 
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        if (collision.gameObject.TryGetComponent<PhoneMinigameBarrier>(out var component))
+        if (collision.gameObject.TryGetComponent<PhoneMinigameBarrier>(out _))
         {
             Manager.GameControl(0);
         }
-        else if (collision.gameObject.TryGetComponent<PhoneMinigameFinish>(out var component_))
+        else if (collision.gameObject.TryGetComponent<PhoneMinigameFinish>(out _))
         {
             Manager.GameControl(1);
         }
