@@ -157,15 +157,15 @@ public class ShopManager : MonoBehaviour
 
         for (int i = 0; i < length; i++)
         {
-            int index2 = Random.Range(0, SpawnableTools.Count);
+            int toolIndex = Random.Range(0, SpawnableTools.Count);
             // No ToolId is shelved twice. A draw that hits an already shelved id is retried for
             // the same shelf.
-            if (SpawnedToolIds.Count > 0 && SpawnedToolIds.Contains(SpawnableTools[index2].GetComponent<Tool>().ToolId))
+            if (SpawnedToolIds.Count > 0 && SpawnedToolIds.Contains(SpawnableTools[toolIndex].GetComponent<Tool>().ToolId))
             {
                 i--;
                 continue;
             }
-            GameObject sample = Instantiate(SpawnableTools[index2], Shelves[i].transform.position, Quaternion.identity);
+            GameObject sample = Instantiate(SpawnableTools[toolIndex], Shelves[i].transform.position, Quaternion.identity);
             sample.GetComponent<Tool>().InShop = true;
             sample.transform.parent = Shelves[i].transform;
             sample.transform.localPosition = new Vector3(0, 0, -3);
@@ -295,18 +295,18 @@ public class ShopManager : MonoBehaviour
                         {
                             // The prefab is found by matching ItemId, and `index` tracks its
                             // position in ItemCategorizer.Items.
-                            GameObject sample2 = Instantiate(ItemCategorizer.Items[index], new Vector3(0, 0, 0), Quaternion.Euler(0, 0, loadedData.CollectedItemRotationsZ[i]));
-                            sample2.transform.SetParent(CollectionBag.transform);
-                            sample2.transform.localPosition = new Vector3(loadedData.CollectedItemPositionsX[i], loadedData.CollectedItemPositionsY[i], -1);
-                            sample2.AddComponent<LBFShopItem>();
-                            sample2.GetComponent<Configurator>().Type = Configurator.ConfigType.ShopItem;
+                            GameObject sample = Instantiate(ItemCategorizer.Items[index], new Vector3(0, 0, 0), Quaternion.Euler(0, 0, loadedData.CollectedItemRotationsZ[i]));
+                            sample.transform.SetParent(CollectionBag.transform);
+                            sample.transform.localPosition = new Vector3(loadedData.CollectedItemPositionsX[i], loadedData.CollectedItemPositionsY[i], -1);
+                            sample.AddComponent<LBFShopItem>();
+                            sample.GetComponent<Configurator>().Type = Configurator.ConfigType.ShopItem;
                             // The id, name and value are copied to LBFShopItem before the Item
                             // component is destroyed, and Type is set before Configurate runs.
-                            sample2.GetComponent<LBFShopItem>().ItemId = sample2.GetComponent<Item>().ItemId;
-                            sample2.GetComponent<LBFShopItem>().ItemName = sample2.GetComponent<Item>().ItemName;
-                            sample2.GetComponent<LBFShopItem>().ItemValue = sample2.GetComponent<Item>().ItemValue;
-                            sample2.GetComponent<Configurator>().Configurate();
-                            Destroy(sample2.GetComponent<Item>());
+                            sample.GetComponent<LBFShopItem>().ItemId = sample.GetComponent<Item>().ItemId;
+                            sample.GetComponent<LBFShopItem>().ItemName = sample.GetComponent<Item>().ItemName;
+                            sample.GetComponent<LBFShopItem>().ItemValue = sample.GetComponent<Item>().ItemValue;
+                            sample.GetComponent<Configurator>().Configurate();
+                            Destroy(sample.GetComponent<Item>());
                             break;
                         }
                         else
