@@ -90,8 +90,6 @@ public class StealBag : MonoBehaviour
         // Only an item that is handed over while the bag is open counts.
         if (collision.TryGetComponent(out Item item) && item.Handed && state == 1)
         {
-            Vector3 pos;
-
             // In this mode a theft ends the game, and the printed loss is all of the current
             // money.
             if (GameManager.Instance.IsHuman)
@@ -112,8 +110,7 @@ public class StealBag : MonoBehaviour
                 GameManager.Instance.Money += (int)itemValue;
             }
 
-            pos = new Vector3(transform.position.x, transform.position.y, 0);
-            StartCoroutine(item.Delete(pos));
+            StartCoroutine(item.Delete(new Vector3(transform.position.x, transform.position.y, 0)));
             audioSource.Play();
             // Closes the bag and records the theft for Animate to act on.
             clicked = false;

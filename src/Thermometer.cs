@@ -30,8 +30,7 @@ public class Thermometer : MonoBehaviour
     /// </summary>
     private void ShowSatisfaction()
     {
-        float requestedSatisfaction = GameManager.Instance.Satisfaction;
-        GameManager.Instance.Satisfaction = Mathf.Clamp(requestedSatisfaction, 0, 1);
+        GameManager.Instance.Satisfaction = Mathf.Clamp(GameManager.Instance.Satisfaction, 0, 1);
 
         if (Slider.fillAmount > GameManager.Instance.Satisfaction)
         {
