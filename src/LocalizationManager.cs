@@ -100,8 +100,6 @@ public class LocalizationManager : MonoBehaviour
 
     public string Translate(string stringToTranslate)
     {
-        stringToTranslate = stringToTranslate;
-
         int selectedLanguage = 0;
         try
         {
@@ -222,13 +220,12 @@ public class LocalizationManager : MonoBehaviour
         // the others. Entries are cut at every `",` and each value is whatever follows the first
         // `: "`. A value containing `",` splits into two entries and shifts every later index. An
         // entry without `: "` throws.
-        string[] tmp = jsonString.Substring(0, jsonString.LastIndexOf('"')).Split("\",");
-        string[] result = new string[tmp.Length];
+        string[] entries = jsonString.Substring(0, jsonString.LastIndexOf('"')).Split("\",");
+        string[] result = new string[entries.Length];
         int index = 0;
-        foreach(string element in tmp)
+        foreach(string element in entries)
         {
-            string t = element.Split(": \"")[1];
-            result[index] = t;
+            result[index] = element.Split(": \"")[1];
             index++;
         }
 
