@@ -265,10 +265,10 @@ public class Settings : MonoBehaviour
         }
 
         LocalizedText[] allText = FindObjectsOfType(typeof(LocalizedText)) as LocalizedText[];
-        foreach (LocalizedText shipLocalized in allText)
+        foreach (LocalizedText localizedText in allText)
         {
             // OnEnable is called directly to make already-enabled texts re-read the language.
-            shipLocalized.OnEnable();
+            localizedText.OnEnable();
         }
     }
 
@@ -278,8 +278,6 @@ public class Settings : MonoBehaviour
             Save.instance.PlayerPrefs.SetInt("TutorialToggle", 1);
         else
             Save.instance.PlayerPrefs.SetInt("TutorialToggle", 0);
-
-        int tutorial = Save.instance.PlayerPrefs.GetInt("TutorialToggle", 0);
     }
 
     public void Settings_GamePlay_ChangeInputMode(TMP_Dropdown change)
@@ -469,8 +467,6 @@ public class Settings : MonoBehaviour
             Save.instance.PlayerPrefs.SetInt("AutismFilter", 1);
         else
             Save.instance.PlayerPrefs.SetInt("AutismFilter", 0);
-
-        int autismFilter = Save.instance.PlayerPrefs.GetInt("AutismFilter", 0);
     }
 
     public void Settings_Graphics_ChangeFullscreen(Toggle change)
@@ -484,9 +480,9 @@ public class Settings : MonoBehaviour
     }
 
     /// <summary>
-    /// Fullscreen picks the largest 16:9 size that fits the current display. Here h holds the width
-    /// and w the height. For 2560x1440, w = 1440 and it fits, giving 2560x1440. For 2560x1080, w =
-    /// 1440 is too tall, so w = 1080 and h = 1920.
+    /// Fullscreen picks the largest 16:9 size that fits the current display. For 2560x1440,
+    /// height = 1440 and it fits, giving 2560x1440. For 2560x1080, height = 1440 is too tall, so
+    /// height = 1080 and width = 1920.
     /// </summary>
     static void SetWindowMode(bool value)
     {
@@ -495,14 +491,14 @@ public class Settings : MonoBehaviour
             Screen.fullScreenMode = FullScreenMode.FullScreenWindow;
             var resolution = Screen.currentResolution;
             float aspectRatio = 16f / 9f;
-            int h = resolution.width;
-            int w = Mathf.RoundToInt(h / aspectRatio);
-            if(w > resolution.height)
+            int width = resolution.width;
+            int height = Mathf.RoundToInt(width / aspectRatio);
+            if(height > resolution.height)
             {
-                w = resolution.height;
-                h = Mathf.RoundToInt(w * aspectRatio);
+                height = resolution.height;
+                width = Mathf.RoundToInt(height * aspectRatio);
             }
-            Screen.SetResolution(h, w, FullScreenMode.FullScreenWindow, 60);
+            Screen.SetResolution(width, height, FullScreenMode.FullScreenWindow, 60);
         }
         else
         {
@@ -510,12 +506,11 @@ public class Settings : MonoBehaviour
             Screen.fullScreenMode = FullScreenMode.Windowed;
             
             float aspectRatio = 16f / 9f;
-            int resolution = 1920;
 
-            int h = resolution;
-            int w = Mathf.RoundToInt(h / aspectRatio);
+            int width = 1920;
+            int height = Mathf.RoundToInt(width / aspectRatio);
 
-            Screen.SetResolution(h, w, false, 60);
+            Screen.SetResolution(width, height, false, 60);
         }
     }
 
