@@ -166,13 +166,12 @@ public class Menu : MonoBehaviour
         StartCoroutine(InitializeMenuAnimations());
         // OnBoot runs first so the right panel is open before the default settings tab is clicked.
         OnBoot();
-        foreach (TMP_Text VersionText in versionTexts)
+        foreach (TMP_Text versionText in versionTexts)
         {
-            ((TextMeshProUGUI)(VersionText)).text = "v" + Application.version;
+            versionText.text = "v" + Application.version;
         }
         DefaultSettingsTab.onClick.Invoke();
         PlayButton.SetActive(true);
-        string bundlePath = Application.persistentDataPath + "/FullGame.json";
 
         if (FixTimeScale)
         {
