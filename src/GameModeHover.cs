@@ -30,10 +30,6 @@ public class GameModeHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
 		{
 			StopCoroutine(hover);
 		}
-		if (hover != null)
-		{
-			StopCoroutine(hover);
-		}
 		hover = StartCoroutine(Hover());
 		MasterVolume = Save.instance.PlayerPrefs.GetFloat("MasterVolume", 1.0f);
 		SoundEffectVolume = Save.instance.PlayerPrefs.GetFloat("SoundEffects", 0.5f);
@@ -55,10 +51,6 @@ public class GameModeHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
 	public void OnPointerExit(PointerEventData eventData)
 	{
 		Configurator.Configurate(71);
-		if (hover != null)
-		{
-			StopCoroutine(hover);
-		}
 		if (hover != null)
 		{
 			StopCoroutine(hover);
