@@ -18,8 +18,8 @@ public class SteamLeaderboards : MonoBehaviour
     /// </summary>
     private const ELeaderboardUploadScoreMethod s_leaderboardMethod = ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest;
 
-    private SteamLeaderboard_t s_currentLeaderboard;
-    private bool s_initialized = false;
+    private SteamLeaderboard_t currentLeaderboard;
+    private bool initialized = false;
 
     private List<UserData> currentUserDataList;
 
@@ -87,7 +87,7 @@ public class SteamLeaderboards : MonoBehaviour
     /// </summary>
     public void UpdateScore(int score, string leaderboardName)
     {
-        if (!s_initialized)
+        if (!initialized)
         {
             Debug.Log("Can't upload to the leaderboard because isn't loadded yet");
             return;
@@ -96,7 +96,7 @@ public class SteamLeaderboards : MonoBehaviour
         Debug.Log("uploading score(" + score + ") to steam leaderboard(" + leaderboardName + ")");
 
         // Then we upload our new score for the leaderboard.
-        SteamAPICall_t uploadScoreHandle = SteamUserStats.UploadLeaderboardScore(s_currentLeaderboard, s_leaderboardMethod, score, null, 0);
+        SteamAPICall_t uploadScoreHandle = SteamUserStats.UploadLeaderboardScore(currentLeaderboard, s_leaderboardMethod, score, null, 0);
         // Our result handler is called later when the call completes.
         m_uploadResult.Set(uploadScoreHandle, OnLeaderboardUploadResult);
     }
@@ -116,17 +116,17 @@ public class SteamLeaderboards : MonoBehaviour
     {
         Debug.Log("STEAM LEADERBOARDS: Found - " + pCallback.m_bLeaderboardFound + " leaderboardID - " + pCallback.m_hSteamLeaderboard.m_SteamLeaderboard);
 
-        s_currentLeaderboard = pCallback.m_hSteamLeaderboard;
+        currentLeaderboard = pCallback.m_hSteamLeaderboard;
 
         // Marked ready only when the lookup succeeded and found the board. A zero handle also
         // blocks the download below.
-        s_initialized = !failure && pCallback.m_bLeaderboardFound != 0;
+        initialized = !failure && pCallback.m_bLeaderboardFound != 0;
 
-        if (s_currentLeaderboard.m_SteamLeaderboard != 0)
+        if (currentLeaderboard.m_SteamLeaderboard != 0)
         {
             // Requests global entries from 0 to 100, and the result handler reads however many
             // come back.
-            SteamAPICall_t downloadLeaderboardHandle = SteamUserStats.DownloadLeaderboardEntries(s_currentLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, 0, 100);
+            SteamAPICall_t downloadLeaderboardHandle = SteamUserStats.DownloadLeaderboardEntries(currentLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, 0, 100);
             m_downloadResult.Set(downloadLeaderboardHandle, OnLeaderboardDownloadResult);
         }
         else
@@ -176,8 +176,8 @@ public class SteamLeaderboards : MonoBehaviour
     void OnLeaderboardFindResult(LeaderboardFindResult_t pCallback, bool failure)
     {
         Debug.Log("STEAM LEADERBOARDS: Found - " + pCallback.m_bLeaderboardFound + " leaderboardID - " + pCallback.m_hSteamLeaderboard.m_SteamLeaderboard);
-        s_currentLeaderboard = pCallback.m_hSteamLeaderboard;
-        s_initialized = !failure && pCallback.m_bLeaderboardFound != 0;
+        currentLeaderboard = pCallback.m_hSteamLeaderboard;
+        initialized = !failure && pCallback.m_bLeaderboardFound != 0;
     }
 
     void OnLeaderboardUploadResult(LeaderboardScoreUploaded_t pCallback, bool failure)
