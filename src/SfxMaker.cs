@@ -11,9 +11,9 @@ public class SfxMaker : MonoBehaviour, IPointerClickHandler
         // The integer Range leaves out the max, so any index of sfxIds can be picked. An empty
         // array makes the lookup below throw.
         int randomId = Random.Range(0, sfxIds.Length);
-        int tempId = sfxIds[randomId];
+        int sfxId = sfxIds[randomId];
 
-        SoundManager.instance.PlaySound(SoundManager.instance.UiSfsx[tempId]);
+        SoundManager.instance.PlaySound(SoundManager.instance.UiSfsx[sfxId]);
 
     
 
