@@ -9,7 +9,7 @@ namespace Tests
     /// <summary>The rules the desk jobs rest on.</summary>
     public class DeskRuleTests : DeskTest
     {
-        // ---- P2 (and P4-P6): supplies come from stock, then money, free with a coffee bonus ------
+        // ---- supplies come from stock, then money, free with a coffee bonus ----------------------
 
         [Theory]
         [InlineData("box", 5, -1, 4, 0)]
@@ -49,7 +49,7 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // ---- P4: the knife peels labels --------------------------------------------------------------
+        // ---- the knife peels labels ------------------------------------------------------------------
 
         [Theory]
         [InlineData(1, "hasBreakableStamp")]
@@ -72,7 +72,7 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // ---- P5: address keys ---------------------------------------------------------------------
+        // ---- address keys -------------------------------------------------------------------------
 
         [Fact]
         public void P5_AddressKeysWaitUntilTheStampIsOnABox()
@@ -112,7 +112,7 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // ---- P7: order matching, pay, penalties, the fail cut, refunds ---------------------------
+        // ---- order matching, pay, penalties, the fail cut, refunds -------------------------------
 
         [Theory]
         [InlineData(new[] { 0, 0 }, new[] { 0, 0 }, true)]

@@ -63,7 +63,7 @@ namespace Tests
 
     public class DeskTests : DeskTest
     {
-        // ---- P1 print the orders ----------------------------------------------------------------
+        // ---- print the orders -------------------------------------------------------------------
 
         [Fact]
         public void P1_PrinterButtonPrintsTheOrdersAndSendsTheirItemBoxes()
@@ -120,7 +120,7 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // ---- P2 boxes ----------------------------------------------------------------------------
+        // ---- boxes -------------------------------------------------------------------------------
 
         [Fact]
         public void P2_ABoxComesOffThePileAndAnEmptyOneGoesBack()
@@ -141,7 +141,7 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // ---- P3 move things -----------------------------------------------------------------------
+        // ---- move things --------------------------------------------------------------------------
 
         [Fact]
         public void P3_ItemsGoFromTheItemBoxIntoABoxWholeNotOffTheDeskAndItsFlapsCloseInOrder()
@@ -234,7 +234,7 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // ---- P4 tape and knife ---------------------------------------------------------------------
+        // ---- tape and knife ------------------------------------------------------------------------
 
         [Fact]
         public void P4_TapeSealsAClosedBoxAndTheKnifeCutsItOpen()
@@ -265,7 +265,7 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // ---- P5 stamps ----------------------------------------------------------------------------
+        // ---- stamps -------------------------------------------------------------------------------
 
         [Theory]
         [InlineData(false)]
@@ -360,7 +360,7 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // ---- P6 bubble wrap -------------------------------------------------------------------------
+        // ---- bubble wrap ----------------------------------------------------------------------------
 
         /// <summary>Held still, the roll lays no second piece on the spot it covered; rolled across, it wraps the item.</summary>
         [Fact]
@@ -395,7 +395,7 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // ---- P7 ship a box ----------------------------------------------------------------------
+        // ---- ship a box -------------------------------------------------------------------------
 
         [Fact]
         public void P7_SpeedButtonsStepTheBeltAndTheBoxesOnIt()
@@ -491,7 +491,7 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // ---- P8 item minigames --------------------------------------------------------------------
+        // ---- item minigames -----------------------------------------------------------------------
 
         [Fact]
         public void P8_WipingTheDirtOffAnItemPaysAQuarterOfItsValue()
@@ -582,7 +582,7 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // ---- P9 desk extras -----------------------------------------------------------------------
+        // ---- desk extras --------------------------------------------------------------------------
 
         [Fact]
         public void P9_TheShredderTakesADonePageAndReturnsAnOpenOne()

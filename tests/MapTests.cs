@@ -10,7 +10,7 @@ using static Example.Host;
 
 namespace Tests
 {
-    /// <summary>M1-M6: the map and its buildings, reached as the day's summary leaves for it.</summary>
+    /// <summary>The map and its buildings, reached as the day's summary leaves for it.</summary>
     public class MapTests : GameTest
     {
         static GameScene OnMap(int money, int difficulty = 1)

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>S3 in the "Game" scene: the pause menu and the game canvas' keys.</summary>
+    /// <summary>The pause menu and the game canvas' keys in the "Game" scene.</summary>
     public class MenuGameTests : GameTest
     {
         static PointerEventData Pointer() => new PointerEventData(EventSystem.current);

@@ -7,7 +7,7 @@ using static Example.Gestures;
 
 namespace Tests
 {
-    /// <summary>M7: the tablet on the desk: brands, collectibles and the shady-order report.</summary>
+    /// <summary>The tablet on the desk: brands, collectibles and the shady-order report.</summary>
     public class TabletTests : GameTest
     {
         [Fact]

@@ -7,10 +7,10 @@ using static Example.Host;
 
 namespace Tests
 {
-    /// <summary>T1 the truck, T2 the end of the day.</summary>
+    /// <summary>The truck, and the end of the day.</summary>
     public class TruckTests : GameTest
     {
-        /// <summary>The day's orders shipped (P7): the boxes reach the belt's end and park; the printer button goes to the truck.</summary>
+        /// <summary>The day's orders shipped: the boxes reach the belt's end and park; the printer button goes to the truck.</summary>
         static BoxController[] ParkAndGoToTruck(GameScene s, params BoxController[] boxes)
         {
             s.Run.WorkStarted = s.Run.allOrdersDone = true;
@@ -97,7 +97,7 @@ namespace Tests
             Assert.Equal(last.itemBroke ? 1 : 0, s.Summary.brokenBoxes);
         }
 
-        /// <summary>The day's last truck left (T1): its summary's button goes to the map.</summary>
+        /// <summary>The day's last truck left: its summary's button goes to the map.</summary>
         internal static void GoToMap(GameScene s)
         {
             s.Summary.gameObject.SetActive(true);

@@ -334,7 +334,7 @@ namespace Example
         }
 
         /// <summary>
-        /// A box as the packing desk ships it (P7): items packed, scored at the given value, riding
+        /// A box as the packing desk ships it: items packed, scored at the given value, riding
         /// the belt toward its end.
         /// </summary>
         public BoxController ShippedBox(int value, params int[] itemIds)
