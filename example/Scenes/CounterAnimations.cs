@@ -1,4 +1,4 @@
-// The host's part: the counter game's animation clips fire their events (engine.md). Each frame,
+// The host's part: the counter game's animation clips fire their events. Each frame,
 // before the game's own updates, every animator in a state whose clip carries an event has it
 // called once the clip has played that long: a truck arriving at its lane, a customer arriving or
 // having left, a thief stealing, the curtain done opening. As in Unity, an event that throws is

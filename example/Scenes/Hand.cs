@@ -1,4 +1,4 @@
-// The host's part of a player's hand (engine.md): pointer and drag events sent to every handler on
+// The host's part of a player's hand: pointer and drag events sent to every handler on
 // the object under the pointer, as the EventSystem sends them, with exceptions logged as Unity logs
 // them; and trigger contacts reported to both objects, as Unity's 2D physics reports them.
 using System;

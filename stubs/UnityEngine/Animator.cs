@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's Animator: parameters, the current state set by Play, speed and the
 // controller's clips with the names and lengths the host gives. Clips don't play, and animation
-// events are called by the host (engine.md). Not Unity.
+// events are called by the host. Not Unity.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's 2D physics: colliders have real bounds from their size, offset and
 // transform, and the queries (OverlapPoint, OverlapBox, Raycast...) test them. Nothing is simulated:
-// the host delivers the collision and trigger messages (engine.md). Not Unity.
+// the host delivers the collision and trigger messages. Not Unity.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.EventSystems: the current EventSystem, pointer event data and the
-// handler interfaces. The host delivers the events (engine.md); nothing is raycast. Not Unity.
+// handler interfaces. The host delivers the events; nothing is raycast. Not Unity.
 using System;
 using System.Collections.Generic;
 
