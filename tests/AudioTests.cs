@@ -14,7 +14,7 @@ namespace Tests
         /// clip once at master × effects volume.
         /// </summary>
         [Fact]
-        public void S8_MusicAndSoundsPlayAtTheSavedVolumes()
+        public void MusicAndSoundsPlayAtTheSavedVolumes()
         {
             AudioScene a = AudioScene.Build();
             MainMenuScene menu = MainMenuScene.Build();
@@ -41,7 +41,7 @@ namespace Tests
         [InlineData("TrackVolume", 0.2f, 0.2f, 0.5f, 0.5f)]
         [InlineData("SoundEffects", 0.8f, 0.5f, 0.8f, 0.5f)]
         [InlineData("SpeechVolume", 0.4f, 0.5f, 0.5f, 0.4f)]
-        public void S8_VolumeSlidersReachEveryListener(string slider, float value, float music, float effects, float speech)
+        public void VolumeSlidersReachEveryListener(string slider, float value, float music, float effects, float speech)
         {
             AudioScene a = AudioScene.Build();
             MainMenuScene menu = MainMenuScene.Build();
@@ -58,7 +58,7 @@ namespace Tests
         /// while carried; at the end of the day the map plays an overworld track with its ambience.
         /// </summary>
         [Fact]
-        public void S8_TheDeskRadioChangesTheWorkTrackAndTheMapPlaysOverworldMusic()
+        public void TheDeskRadioChangesTheWorkTrackAndTheMapPlaysOverworldMusic()
         {
             GameScene s = GameScene.LoadRun(2, save => save.Unlocks[12] = 1);
             int track = s.Music.currentWorkTrack;

@@ -78,7 +78,7 @@ namespace Tests
     public class CounterDayTests : CounterTest
     {
         [Fact]
-        public void C1_TimerBringsItemsThenACustomerAsksForOneAndTheDayEndMarksTheJournal()
+        public void TimerBringsItemsThenACustomerAsksForOneAndTheDayEndMarksTheJournal()
         {
             CounterDayScene day = StartDay(t => t.DayLength = 10);
             Engine.Seconds(1.6f);
@@ -97,7 +97,7 @@ namespace Tests
         }
     
         [Fact]
-        public void C2_TheRightItemPaysAndPleasesTheWrongOneCosts()
+        public void TheRightItemPaysAndPleasesTheWrongOneCosts()
         {
             CounterDayScene day = StartDay(CounterGame.SaveWith(2, 6, 7));
             CounterDayScene.CollectCoins();
@@ -125,7 +125,7 @@ namespace Tests
         }
     
         [Fact]
-        public void C2_ACustomerWhoWaitsTooLongLeavesUnserved()
+        public void ACustomerWhoWaitsTooLongLeavesUnserved()
         {
             CounterDayScene day = StartDay(CounterGame.SaveWith(7), t => t.StandbyTime = 3);
             Human customer = NextCustomer(false);
@@ -142,7 +142,7 @@ namespace Tests
         [InlineData(50, 0, false, 0.6f, 1f)]
         [InlineData(50, 0, true, 0.4f, 1f)]
         [InlineData(100, 100, true, 0.4f, 1.5f)]
-        public void C2_GainsAreScaledLossesAreNotAndATipPaysHalfMore(float multiplier, float tip, bool right, float satisfaction, float pay)
+        public void GainsAreScaledLossesAreNotAndATipPaysHalfMore(float multiplier, float tip, bool right, float satisfaction, float pay)
         {
             CounterDayScene day = StartDay(CounterGame.SaveWith(6, 7), t => { t.SatisfactionMultiplier = multiplier; t.TipPossibility = tip; });
             Human customer = NextCustomer(false);
@@ -152,7 +152,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C2_AnUncleanItemPaysNothingYetPleases()
+        public void AnUncleanItemPaysNothingYetPleases()
         {
             GameData save = CounterGame.SaveWith(5);
             save.MinigameSituations[0] = 1;
@@ -166,7 +166,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C2_AToolDroppedTwiceQuicklyIsStillHandedAfterTheSecondDrop()
+        public void AToolDroppedTwiceQuicklyIsStillHandedAfterTheSecondDrop()
         {
             GameData save = CounterGame.SaveWith(7);
             save.PurchasedTools = new[] { 3 };
@@ -188,7 +188,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C2_ALoadedItemKeepsItsVariationInTheNextSave()
+        public void ALoadedItemKeepsItsVariationInTheNextSave()
         {
             GameData save = CounterGame.SaveWith(6);
             save.ItemVariations[0] = 1;
@@ -201,7 +201,7 @@ namespace Tests
         [Theory]
         [InlineData(1, 1)]
         [InlineData(3, 3)]
-        public void C1_EachSlotFillsOnItsOwnTickOnlyWithMoreTableItemsThanItsIndex(int items, int customers)
+        public void EachSlotFillsOnItsOwnTickOnlyWithMoreTableItemsThanItsIndex(int items, int customers)
         {
             StartDay(CounterGame.SaveWith(new[] { 6, 7, 8 }.Take(items).ToArray()));
             Engine.Seconds(4.5f);
@@ -212,7 +212,7 @@ namespace Tests
         [InlineData(4, Human.CharacterType.SecurityGuard)]
         [InlineData(3, Human.CharacterType.BlackMarketeer)]
         [InlineData(6, Human.CharacterType.Normal)]
-        public void C1_ASpecialCustomerComesForAnItemOfHisCategorizer(int item, Human.CharacterType type)
+        public void ASpecialCustomerComesForAnItemOfHisCategorizer(int item, Human.CharacterType type)
         {
             CounterDayScene day = StartDay(CounterGame.SaveWith(item), t => t.SpecialHumanPossibility = 100);
             Human customer = NextCustomer(false);
@@ -226,7 +226,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C1_LeftoversInTheIncomingBoxAreChargedWhenTheNextBatchIsDue()
+        public void LeftoversInTheIncomingBoxAreChargedWhenTheNextBatchIsDue()
         {
             CounterDayScene day = StartDay(CounterGame.SaveWith(), t => t.BasicMode = false);
             CounterDayScene.CollectCoins();
@@ -241,7 +241,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C1_AYesterdaysCustomerCalledBackComesToHisOwnPoint()
+        public void AYesterdaysCustomerCalledBackComesToHisOwnPoint()
         {
             GameData save = CounterGame.SaveWith(6, 7);
             save.PhoneNumbers = new[] { "53-817" };
@@ -264,7 +264,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C3_ACustomerLeavesANumberAndComesBackWhenCalled()
+        public void ACustomerLeavesANumberAndComesBackWhenCalled()
         {
             CounterDayScene day = StartDay(CounterGame.SaveWith(7), t => { t.NewHumanTimes = new float[] { 4, 4, 4 }; t.StandbyTime = 5; });
             Human customer = NextCustomer(false);
@@ -295,7 +295,7 @@ namespace Tests
         }
     
         [Fact]
-        public void C2_AHeldItemTurnsWithTheKeysAndTabStraightensIt()
+        public void AHeldItemTurnsWithTheKeysAndTabStraightensIt()
         {
             CounterDayScene day = StartDay(CounterGame.SaveWith(7));
             Item pills = TableItem(7);
@@ -313,7 +313,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C2_AThingLetGoWhileTheGameIsPausedIsPutDown()
+        public void AThingLetGoWhileTheGameIsPausedIsPutDown()
         {
             CounterDayScene day = StartDay(CounterGame.SaveWith(7));
             GeneralMovement spray = day.SprayCan.GetComponent<GeneralMovement>();
@@ -332,7 +332,7 @@ namespace Tests
         }
     
         [Fact]
-        public void C3_TheCustomerWhoLeftTheNumberIsTheOneCalledBack()
+        public void TheCustomerWhoLeftTheNumberIsTheOneCalledBack()
         {
             CounterDayScene day = StartDay(CounterGame.SaveWith(6, 7), t => t.NewHumanTimes = new float[] { 2, 3, 9 });
             while (CounterDayScene.Present().Count(h => h.MessageBox.activeSelf) < 2) Engine.Seconds(0.2f);

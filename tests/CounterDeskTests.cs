@@ -12,7 +12,7 @@ namespace Tests
         [InlineData(6, true, 3)]
         [InlineData(7, true, 1)]
         [InlineData(6, false, 0)]
-        public void C6_TrashingAnItemFinesATenthOfItsValueAtLeastOne(int id, bool punish, int fine)
+        public void TrashingAnItemFinesATenthOfItsValueAtLeastOne(int id, bool punish, int fine)
         {
             CounterDayScene day = StartDay(CounterGame.SaveWith(6, 7), t => t.TrashPunishment = punish);
             CounterDayScene.CollectCoins();
@@ -31,7 +31,7 @@ namespace Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void C6_TheStealBagPaysForAnItemUnlessACustomerSeesIt(bool watched)
+        public void TheStealBagPaysForAnItemUnlessACustomerSeesIt(bool watched)
         {
             CounterDayScene day = StartDay(CounterGame.SaveWith(6, 7));
             CounterDayScene.CollectCoins();
@@ -53,7 +53,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C6_TheCollectionBagKeepsAnItemForTheBlackMarket()
+        public void TheCollectionBagKeepsAnItemForTheBlackMarket()
         {
             CounterDayScene day = StartDay(CounterGame.SaveWith(6, 7), t => t.DayLength = 3);
             CounterHand.Click(day.CollectionBag);

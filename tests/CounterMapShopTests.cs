@@ -32,7 +32,7 @@ namespace Tests
         static string[] Printed() => Object.FindObjectsOfType<PrintedText>().Select(p => p.GetComponent<TextMeshPro>().text).ToArray();
 
         [Fact]
-        public void C8_PayingTheHouseholdStartsTheNextDay()
+        public void PayingTheHouseholdStartsTheNextDay()
         {
             CounterMapScene map = OpenMap(CounterGame.SaveWith(7));
             Assert.Equal("$100", map.MoneyText.text);
@@ -55,7 +55,7 @@ namespace Tests
         [InlineData(300, true, 0)]
         [InlineData(300, false, 1)]
         [InlineData(50, true, 1)]
-        public void C8_NotPayingTheHouseholdCountsAnUnpaidDay(float money, bool yes, int unpaid)
+        public void NotPayingTheHouseholdCountsAnUnpaidDay(float money, bool yes, int unpaid)
         {
             PlayerPrefs.SetInt("OnceMapInfo", 1);
             GameData save = CounterGame.SaveWith(7);
@@ -73,7 +73,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C8_AShopOnTheMapOpensOnceADayAndALockedOneSaysWhy()
+        public void AShopOnTheMapOpensOnceADayAndALockedOneSaysWhy()
         {
             CounterMapScene map = OpenMap(CounterGame.SaveWith(7));
             Assert.True(map.Shops[1].Lock);
@@ -98,7 +98,7 @@ namespace Tests
         [Theory]
         [InlineData(4, false)]
         [InlineData(2, true)]
-        public void C8_PayingTheDebtEndsTheRunWithOrWithoutTheFamily(int unpaid, bool family)
+        public void PayingTheDebtEndsTheRunWithOrWithoutTheFamily(int unpaid, bool family)
         {
             GameData save = CounterGame.SaveWith(7);
             save.Money = 6000;
@@ -121,7 +121,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C9_ATrayOfToolsInTheMallOneBoughtAndTakenToTheDesk()
+        public void ATrayOfToolsInTheMallOneBoughtAndTakenToTheDesk()
         {
             GameData save = CounterGame.SaveWith(7);
             save.Money = 300;
@@ -150,7 +150,7 @@ namespace Tests
         [Theory]
         [InlineData(300, "One tool a day.")]
         [InlineData(60, "Not enough money!")]
-        public void C9_TheBasketSellsOneToolADayAndNoneTooDear(float money, string refusal)
+        public void TheBasketSellsOneToolADayAndNoneTooDear(float money, string refusal)
         {
             GameData save = CounterGame.SaveWith(7);
             save.Money = money;
@@ -168,7 +168,7 @@ namespace Tests
         [InlineData(2, false, 1)]
         [InlineData(3, true, 1)]
         [InlineData(3, true, 2)]
-        public void C9_AnUpgradeIsOfferedOnlyWaitDaysAfterItsOldVersion(int day, bool offered, int lamps)
+        public void AnUpgradeIsOfferedOnlyWaitDaysAfterItsOldVersion(int day, bool offered, int lamps)
         {
             GameData save = CounterGame.SaveWith(7);
             save.Day = day;
@@ -194,7 +194,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C9_TheBasketPaysFullForTheFirstTwoSalesThenAFifth()
+        public void TheBasketPaysFullForTheFirstTwoSalesThenAFifth()
         {
             CounterShopScene shop = BlackMarket(6, 7, 20);
             LBFShopItem[] items = shop.ShopItems().OrderBy(i => i.ItemId).ToArray();
@@ -216,7 +216,7 @@ namespace Tests
         [InlineData(30, true)]
         [InlineData(40, true)]
         [InlineData(60, false)]
-        public void C9_AnAuctionSellsAtTheItemsValueAndLessOftenAboveIt(int price, bool sold)
+        public void AnAuctionSellsAtTheItemsValueAndLessOftenAboveIt(int price, bool sold)
         {
             CounterShopScene shop = BlackMarket(6);
             LBFShopItem scarf = shop.ShopItems().Single();
@@ -243,7 +243,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C9_AnItemDroppedOnAFullAuctionCellGoesBack()
+        public void AnItemDroppedOnAFullAuctionCellGoesBack()
         {
             CounterShopScene shop = BlackMarket(6, 7);
             LBFShopItem[] items = shop.ShopItems().OrderBy(i => i.ItemId).ToArray();

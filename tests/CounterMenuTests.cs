@@ -12,7 +12,7 @@ namespace Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void S1_TheCounterMenuOffersLoadOnlyWithASaveDat(bool saved)
+        public void TheCounterMenuOffersLoadOnlyWithASaveDat(bool saved)
         {
             if (saved) CounterGame.WriteSave(CounterGame.SaveWith(7));
             CounterGame.Open(0);
@@ -23,7 +23,7 @@ namespace Tests
         [Theory]
         [InlineData(false, 0)]
         [InlineData(true, 1)]
-        public void S2_NewGameAndLoadGameSetLoadGameAndOpenTheDay(bool load, int flag)
+        public void NewGameAndLoadGameSetLoadGameAndOpenTheDay(bool load, int flag)
         {
             GameData save = CounterGame.SaveWith(7);
             save.Money = 123;
@@ -41,7 +41,7 @@ namespace Tests
 
         /// <summary>The day's pause menu: Escape opens it and stops time, Escape again resumes; its button goes back to the menu.</summary>
         [Fact]
-        public void S3_CounterPauseMenuTogglesOnEscapeAndGoesBackToTheMenu()
+        public void CounterPauseMenuTogglesOnEscapeAndGoesBackToTheMenu()
         {
             CounterDayScene day = StartDay(CounterGame.SaveWith(7));
             HostInput.Tap(KeyCode.Escape);
@@ -65,7 +65,7 @@ namespace Tests
         [InlineData(0, "You ran out of money.")]
         [InlineData(1, "The customers had enough.")]
         [InlineData(4, "You left your family without money too long.")]
-        public void C10_TheGameOverScreenNamesItsReason(int reason, string text)
+        public void TheGameOverScreenNamesItsReason(int reason, string text)
         {
             GameData save = CounterGame.SaveWith(6, 7);
             save.Money = 0;
@@ -88,7 +88,7 @@ namespace Tests
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
-        public void C10_TryAgainReplaysTheSavedDayOrStartsANewRun(bool saved)
+        public void TryAgainReplaysTheSavedDayOrStartsANewRun(bool saved)
         {
             CounterDayScene day = saved ? StartDay(CounterGame.SaveWith(6, 7)) : StartDay();
             day.Game.Money = 0;
@@ -106,7 +106,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C10_TheTutorialWaitsForEachStepsTask()
+        public void TheTutorialWaitsForEachStepsTask()
         {
             CounterDayScene day = StartDay(t => t.Tutorial = true);
             Engine.Seconds(1.6f);
@@ -208,7 +208,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C10_TheRadioChangesTheMusic()
+        public void TheRadioChangesTheMusic()
         {
             CounterDayScene day = StartDay(CounterGame.SaveWith(7));
             Click(day.RadioButtons[1]);

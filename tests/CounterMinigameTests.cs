@@ -45,7 +45,7 @@ namespace Tests
         [InlineData(2, "WalletMinigame")]
         [InlineData(0, "SignatureMinigame")]
         [InlineData(3, "SuitcaseMinigame")]
-        public void C5_ARightClickOnAnItemOpensItsRoundAndAnotherClosesIt(int id, string round)
+        public void ARightClickOnAnItemOpensItsRoundAndAnotherClosesIt(int id, string round)
         {
             Open<Transform>(id);
             Assert.True(Day.Minigames.Panel.activeSelf);
@@ -61,7 +61,7 @@ namespace Tests
         [InlineData("code")]
         [InlineData("wires")]
         [InlineData("wrong wire")]
-        public void C5_TheBombOpensByItsCodeOrItsWiresAndAWrongWireEndsTheGame(string way)
+        public void TheBombOpensByItsCodeOrItsWiresAndAWrongWireEndsTheGame(string way)
         {
             BombMinigame bomb = Open<BombMinigame>(4);
             BombMinigameButton[] flips = bomb.Buttons.Where((b, i) => b.Number != bomb.Passwords[i]).ToArray();
@@ -98,7 +98,7 @@ namespace Tests
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
-        public void C5_ThePhoneBirdWinsAtTheFinishAndLosesOnAPipe(bool win)
+        public void ThePhoneBirdWinsAtTheFinishAndLosesOnAPipe(bool win)
         {
             PhoneMinigame game = Open<PhoneMinigame>(1);
             Tap();
@@ -118,7 +118,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C5_AClickWhileThePhoneRoundEndsDoesNotStartItAgain()
+        public void AClickWhileThePhoneRoundEndsDoesNotStartItAgain()
         {
             PhoneMinigame game = Open<PhoneMinigame>(1);
             Tap();
@@ -136,7 +136,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C5_TheWalletOpensAfterATurnAndItsShakes()
+        public void TheWalletOpensAfterATurnAndItsShakes()
         {
             WalletMinigame game = Open<WalletMinigame>(2);
             for (int i = 0; i < 5 && Day.Statistics.MinigamesComplated == 0; i++)
@@ -149,7 +149,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C5_TheSpongeWipingEveryDirtCleansTheItem()
+        public void TheSpongeWipingEveryDirtCleansTheItem()
         {
             CleaningMinigame game = Open<CleaningMinigame>(5);
             Example.Hand.Drag(game.Sponge, game.dirts[0].transform.position, () =>
@@ -162,7 +162,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C5_TheSignatureIsSignedWhenEveryMarkIsTraced()
+        public void TheSignatureIsSignedWhenEveryMarkIsTraced()
         {
             SignatureMinigame game = Open<SignatureMinigame>(0);
             HostInput.MouseButton(0, true);
@@ -180,7 +180,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C5_SuitcaseStickersGoIntoTheAlbum()
+        public void SuitcaseStickersGoIntoTheAlbum()
         {
             SuitcaseMinigame game = Open<SuitcaseMinigame>(3);
             SuitcaseMinigameSticker[] stickers = game.StickerParents[0].GetComponentsInChildren<SuitcaseMinigameSticker>();

@@ -12,7 +12,7 @@ namespace Tests
     public class CounterSaveTests : CounterTest
     {
         [Fact]
-        public void C7_EndingTheDayInTheJournalWritesSaveDatAndOpensTheMap()
+        public void EndingTheDayInTheJournalWritesSaveDatAndOpensTheMap()
         {
             CounterDayScene day = StartDay(t => t.DayLength = 6);
             Object.Instantiate(day.Game.AvmCategorizer.Tools[0], new Vector3(-4, 1, 0), Quaternion.identity);
@@ -42,7 +42,7 @@ namespace Tests
         [InlineData(12, 1, 0, 4, 85)]
         [InlineData(30, 0, 0, 0, 145)]
         [InlineData(0, 5, 5, 5, 0)]
-        public void C7_TomorrowsMoneyCountsHandledItemsAndFewLosses(int handled, int stolen, int deleted, int trashed, float money)
+        public void TomorrowsMoneyCountsHandledItemsAndFewLosses(int handled, int stolen, int deleted, int trashed, float money)
         {
             CounterDayScene day = StartDay(CounterGame.SaveWith(7), t => t.DayLength = 2);
             day.Statistics.TrueItem = handled;
@@ -54,7 +54,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C7_ASavedDayComesBackAsItWasLeft()
+        public void ASavedDayComesBackAsItWasLeft()
         {
             GameData save = CounterGame.SaveWith(1, 6, 7);
             save.MinigameSituations[0] = 1;
@@ -86,7 +86,7 @@ namespace Tests
         [InlineData(-1000f, 1)]
         [InlineData(-2000f, 0)]
         [InlineData(-3000f, 2)]
-        public void C7_AJustBoughtToolWaitsOnItsShopsIncomingPoint(float sentinel, int point)
+        public void AJustBoughtToolWaitsOnItsShopsIncomingPoint(float sentinel, int point)
         {
             GameData save = CounterGame.SaveWith(7);
             save.PurchasedTools = new[] { 1 };
@@ -108,7 +108,7 @@ namespace Tests
         [InlineData(1, 1)]
         [InlineData(60, 2)]
         [InlineData(150, 3)]
-        public void C7_TheAlbumGivesAStickerOneTwoOrThreeStarsByItsCount(int count, int stars)
+        public void TheAlbumGivesAStickerOneTwoOrThreeStarsByItsCount(int count, int stars)
         {
             PlayerPrefs.SetInt("Sticker1", count);
             CounterDayScene day = StartDay(CounterGame.SaveWith(7));

@@ -31,7 +31,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C4_APepperSprayedThiefRunsOffBeforeStealing()
+        public void APepperSprayedThiefRunsOffBeforeStealing()
         {
             CounterDayScene day = StartDay(CounterGame.SaveWith(7), t => t.ThiefPossibility = 100);
             CounterDayScene.CollectCoins();
@@ -57,7 +57,7 @@ namespace Tests
         [Theory]
         [InlineData(150, false, 35)]
         [InlineData(2000, true, 100)]
-        public void C4_AThiefTakesATenthOfTheTillAndTheCoinsUpToAHundred(float money, bool collect, int stolen)
+        public void AThiefTakesATenthOfTheTillAndTheCoinsUpToAHundred(float money, bool collect, int stolen)
         {
             GameData save = CounterGame.SaveWith(7);
             save.Money = money;
@@ -75,7 +75,7 @@ namespace Tests
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
-        public void C4_ATroublemakerScattersTheDeskUnlessHandedAThingHeLikes(bool gift)
+        public void ATroublemakerScattersTheDeskUnlessHandedAThingHeLikes(bool gift)
         {
             CounterDayScene day = Crowded(t => { t.TroublePossibility = 100; t.StandbyTime = 3; }, 30, 6);
             Trouble trouble = Arrived<Trouble>();
@@ -90,7 +90,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C4_TheBlackMarketeerPaysFiftyOnceForWhatHeTakes()
+        public void TheBlackMarketeerPaysFiftyOnceForWhatHeTakes()
         {
             CounterDayScene day = Crowded(t => { t.BlackMarketeerPossibility = 100; t.StandbyTime = 3; }, 21);
             CounterDayScene.CollectCoins();
@@ -106,7 +106,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C4_TheHomelessManLeavesASpecialNoteForAGift()
+        public void TheHomelessManLeavesASpecialNoteForAGift()
         {
             CounterDayScene day = Crowded(t => t.HomelessPossibility = 100, 1, 7);
             HomelessMan man = Arrived<HomelessMan>();
@@ -124,7 +124,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C4_TheSpeakerTalksLineByLineThenStartsTheClockAndLetsTheOtherVisitorsCome()
+        public void TheSpeakerTalksLineByLineThenStartsTheClockAndLetsTheOtherVisitorsCome()
         {
             CounterGame.ContinueDay(CounterGame.SaveWith(7), 2);
             CounterDayScene day = CounterGame.Day;

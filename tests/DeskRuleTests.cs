@@ -25,7 +25,7 @@ namespace Tests
         [InlineData("wrap", 1, -1, 0, 0)]
         [InlineData("wrap", 0, -1, 0, 5)]
         [InlineData("wrap", 0, 5, 0, 0)]
-        public void P2_SuppliesComeFromStockThenCostMoneyUnlessACoffeeMakesThemFree(string supply, int stock, int coffee, int stockAfter, int cost)
+        public void SuppliesComeFromStockThenCostMoneyUnlessACoffeeMakesThemFree(string supply, int stock, int coffee, int stockAfter, int cost)
         {
             NewRun();
             BoxController box = supply == "box" ? null : Packer.TakeBox(S, Packer.Packing);
@@ -58,7 +58,7 @@ namespace Tests
         [InlineData(4, "hasChemicalStamp")]
         [InlineData(5, "hasHeavyStamp")]
         [InlineData(6, "hasWetStamp")]
-        public void P4_TheKnifePeelsALabelAndClearsOnlyItsHazardFlag(int label, string flag)
+        public void TheKnifePeelsALabelAndClearsOnlyItsHazardFlag(int label, string flag)
         {
             LabelsRun();
             BoxController box = Packed(new[] { 0 }, new[] { 1, 2, 3, 4, 5, 6 });
@@ -75,7 +75,7 @@ namespace Tests
         // ---- address keys -------------------------------------------------------------------------
 
         [Fact]
-        public void P5_AddressKeysWaitUntilTheStampIsOnABox()
+        public void AddressKeysWaitUntilTheStampIsOnABox()
         {
             NewRun();
             Packer.Print(S);
@@ -96,7 +96,7 @@ namespace Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void P5_CancellingTheAddressGivesTheStampBackUnlessItWasFree(bool coffee)
+        public void CancellingTheAddressGivesTheStampBackUnlessItWasFree(bool coffee)
         {
             NewRun();
             BoxController box = Packed(new[] { 0 });
@@ -120,7 +120,7 @@ namespace Tests
         [InlineData(new[] { 0 }, new[] { 0, 0 }, false)]
         [InlineData(new[] { 0, 51 }, new[] { 51, 0 }, true)]
         [InlineData(new[] { 0, 51 }, new[] { 0, 58 }, false)]
-        public void P7_AnOrderPassesOnlyWithExactlyItsItems(int[] order, int[] packed, bool passes)
+        public void AnOrderPassesOnlyWithExactlyItsItems(int[] order, int[] packed, bool passes)
         {
             NewRun();
             Packer.Print(S);
@@ -146,7 +146,7 @@ namespace Tests
         [InlineData(1, "18", 120)]
         [InlineData(1, "express timesup 18", 120)]
         [InlineData(1, "coffee", 200)]
-        public void P7_PayIsTheOrderValueTimesItsMultipliers(int difficulty, string kind, int pay)
+        public void PayIsTheOrderValueTimesItsMultipliers(int difficulty, string kind, int pay)
         {
             NewRun(difficulty);
             Packer.Print(S);
@@ -183,7 +183,7 @@ namespace Tests
         [InlineData("IsHeavy", new[] { 5 }, false, false, "", new int[0])]
         [InlineData("IsWet", new int[0], false, false, "", new[] { 5 })]
         [InlineData("IsWet", new[] { 6 }, false, false, "", new int[0])]
-        public void P7_EachMissingHazardLabelCostsItsPenalty(string hazard, int[] labels, bool fill, bool wrap, string coffee, int[] slots)
+        public void EachMissingHazardLabelCostsItsPenalty(string hazard, int[] labels, bool fill, bool wrap, string coffee, int[] slots)
         {
             LabelsRun();
             OrderIs(1000, 0);
@@ -205,7 +205,7 @@ namespace Tests
         [InlineData("", -30)]
         [InlineData("21", 0)]
         [InlineData("coffee", 0)]
-        public void P7_AFailedOrderCostsThirtyPercentOnceWaived(string waiver, int afterFirst)
+        public void AFailedOrderCostsThirtyPercentOnceWaived(string waiver, int afterFirst)
         {
             NewRun();
             Packer.Print(S);
@@ -228,7 +228,7 @@ namespace Tests
         [InlineData("empty", 0)]
         [InlineData("unknown address", -30)]
         [InlineData("failed", -60)]
-        public void P7_TheBeltEndRefundsAWrongBoxAndDestroysAnEmptyOne(string kind, int money)
+        public void TheBeltEndRefundsAWrongBoxAndDestroysAnEmptyOne(string kind, int money)
         {
             NewRun();
             Packer.Print(S);

@@ -66,7 +66,7 @@ namespace Tests
         // ---- print the orders -------------------------------------------------------------------
 
         [Fact]
-        public void P1_PrinterButtonPrintsTheOrdersAndSendsTheirItemBoxes()
+        public void PrinterButtonPrintsTheOrdersAndSendsTheirItemBoxes()
         {
             NewRun(tutorial: true);
             Hand.Click(S.PrinterButton);
@@ -83,7 +83,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P1_WhenABatchIsDoneThePrinterButtonPrintsTheNext()
+        public void WhenABatchIsDoneThePrinterButtonPrintsTheNext()
         {
             S = GameScene.LoadRun(15, save => save.Unlocks[26] = 1); // the cat keeps to its pillow
             Packer.Print(S);
@@ -104,7 +104,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P1_TheTimedModeClockCountsDownTheOrdersTime()
+        public void TheTimedModeClockCountsDownTheOrdersTime()
         {
             NewRun(difficulty: 2);
             Assert.True(S.Run.clock.activeSelf);
@@ -123,7 +123,7 @@ namespace Tests
         // ---- boxes -------------------------------------------------------------------------------
 
         [Fact]
-        public void P2_ABoxComesOffThePileAndAnEmptyOneGoesBack()
+        public void ABoxComesOffThePileAndAnEmptyOneGoesBack()
         {
             NewRun();
             BoxGiver pile = S.BoxGivers.allBoxes[0];
@@ -144,7 +144,7 @@ namespace Tests
         // ---- move things --------------------------------------------------------------------------
 
         [Fact]
-        public void P3_ItemsGoFromTheItemBoxIntoABoxWholeNotOffTheDeskAndItsFlapsCloseInOrder()
+        public void ItemsGoFromTheItemBoxIntoABoxWholeNotOffTheDeskAndItsFlapsCloseInOrder()
         {
             NewRun();
             Packer.Print(S);
@@ -184,7 +184,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P3_RotationKeysAndTheWheelTurnTheHeldBoxOnly()
+        public void RotationKeysAndTheWheelTurnTheHeldBoxOnly()
         {
             NewRun();
             BoxController box = Packer.TakeBox(S, Packer.Packing), other = Packer.TakeBox(S, Packer.Table);
@@ -212,7 +212,7 @@ namespace Tests
 
         /// <summary>Let go while the game is paused, a held box is dropped: off the lifted layer and depth, also after a later grab.</summary>
         [Fact]
-        public void P3_ABoxLetGoWhilePausedIsDropped()
+        public void ABoxLetGoWhilePausedIsDropped()
         {
             NewRun();
             BoxController box = Packer.TakeBox(S, Packer.Packing);
@@ -237,7 +237,7 @@ namespace Tests
         // ---- tape and knife ------------------------------------------------------------------------
 
         [Fact]
-        public void P4_TapeSealsAClosedBoxAndTheKnifeCutsItOpen()
+        public void TapeSealsAClosedBoxAndTheKnifeCutsItOpen()
         {
             NewRun();
             BoxController box = Packer.TakeBox(S, Packer.Packing);
@@ -270,7 +270,7 @@ namespace Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void P5_TheAddressTypedOnKeysOrKeypadGivesTheBoxItsOrder(bool keypad)
+        public void TheAddressTypedOnKeysOrKeypadGivesTheBoxItsOrder(bool keypad)
         {
             NewRun();
             Packer.Print(S);
@@ -294,7 +294,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P5_FillingGoesIntoAnOpenBoxInTheChosenColour()
+        public void FillingGoesIntoAnOpenBoxInTheChosenColour()
         {
             S = GameScene.LoadRun(2, save => save.Unlocks[9] = 1);
             BoxController box = Packer.TakeBox(S, Packer.Packing);
@@ -309,7 +309,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P5_TheBarcodeReaderPrintsTheAddressOfAScannedPageAndASpareGoesBack()
+        public void TheBarcodeReaderPrintsTheAddressOfAScannedPageAndASpareGoesBack()
         {
             S = GameScene.LoadRun(2, save => save.Unlocks[13] = 1);
             Packer.Print(S);
@@ -341,7 +341,7 @@ namespace Tests
         [Theory]
         [InlineData("tape")]
         [InlineData("mat")]
-        public void P5_APaletteColourIsKeptInTheSave(string palette)
+        public void APaletteColourIsKeptInTheSave(string palette)
         {
             S = GameScene.LoadRun(2, save => save.Unlocks[palette == "tape" ? 10 : 11] = 1);
             GameObject button = palette == "tape" ? S.TapeMachine.colorChangerButton : S.CuttingMat.colorChangerButton;
@@ -364,7 +364,7 @@ namespace Tests
 
         /// <summary>Held still, the roll lays no second piece on the spot it covered; rolled across, it wraps the item.</summary>
         [Fact]
-        public void P6_RollingTheWrapOverAFragileItemProtectsIt()
+        public void RollingTheWrapOverAFragileItemProtectsIt()
         {
             NewRun();
             GeneralItemController still = Packer.ItemOnTable(S, 1, Packer.Packing);
@@ -385,7 +385,7 @@ namespace Tests
 
         /// <summary>Let go over an item and taken up again without leaving it, the roll goes on laying wrap on it.</summary>
         [Fact]
-        public void P6_TheRollTakenUpAgainOverAnItemGoesOnWrappingIt()
+        public void TheRollTakenUpAgainOverAnItemGoesOnWrappingIt()
         {
             NewRun();
             GeneralItemController item = Packer.ItemOnTable(S, 1, Packer.Table);
@@ -398,7 +398,7 @@ namespace Tests
         // ---- ship a box -------------------------------------------------------------------------
 
         [Fact]
-        public void P7_SpeedButtonsStepTheBeltAndTheBoxesOnIt()
+        public void SpeedButtonsStepTheBeltAndTheBoxesOnIt()
         {
             NewRun();
             Packer.Print(S);
@@ -412,7 +412,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P7_APenaltyPrintsAWarningSlipThatListsItUntilClosed()
+        public void APenaltyPrintsAWarningSlipThatListsItUntilClosed()
         {
             NewRun();
             Packer.Print(S);
@@ -439,7 +439,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P7_OrderPagesTickAndAnExpressOrderRunsOut()
+        public void OrderPagesTickAndAnExpressOrderRunsOut()
         {
             Random.InitState(5);
             S = GameScene.LoadRun(5, save => save.Unlocks[26] = 1); // the cat keeps to its pillow
@@ -466,7 +466,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P7_ShippingAMatchingBoxPaysAndSendsItToTheTruck()
+        public void ShippingAMatchingBoxPaysAndSendsItToTheTruck()
         {
             NewRun();
             Packer.Print(S);
@@ -494,7 +494,7 @@ namespace Tests
         // ---- item minigames -----------------------------------------------------------------------
 
         [Fact]
-        public void P8_WipingTheDirtOffAnItemPaysAQuarterOfItsValue()
+        public void WipingTheDirtOffAnItemPaysAQuarterOfItsValue()
         {
             S = GameScene.LoadRun(3);
             GeneralItemController item = Packer.ItemOnTable(S, 0, Packer.Table);
@@ -515,7 +515,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P8_JoiningTheBrokenPiecesPaysThirty()
+        public void JoiningTheBrokenPiecesPaysThirty()
         {
             S = GameScene.LoadRun(8);
             GeneralItemController item = Packer.ItemOnTable(S, 1, Packer.Table);
@@ -535,7 +535,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P8_ACollectibleFigureGoesOnTheShelfSlotOfItsId()
+        public void ACollectibleFigureGoesOnTheShelfSlotOfItsId()
         {
             NewRun();
             GameObject figureItem = Object.Instantiate(S.CollectiblePrefabs[1], Packer.Table, Quaternion.identity);
@@ -561,7 +561,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P8_ASpecialOrdersNoteIsReadThenShredded()
+        public void ASpecialOrdersNoteIsReadThenShredded()
         {
             S = GameScene.LoadRun(4, save => save.Unlocks[26] = 1);
             Packer.Print(S);
@@ -585,7 +585,7 @@ namespace Tests
         // ---- desk extras --------------------------------------------------------------------------
 
         [Fact]
-        public void P9_TheShredderTakesADonePageAndReturnsAnOpenOne()
+        public void TheShredderTakesADonePageAndReturnsAnOpenOne()
         {
             NewRun();
             Packer.Print(S);
@@ -605,7 +605,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P9_TrashedBoxesPayOutAtTheRecycleBin()
+        public void TrashedBoxesPayOutAtTheRecycleBin()
         {
             NewRun();
             BoxController box = Packer.TakeBox(S, Packer.Packing);
@@ -622,7 +622,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P9_OnDayThreeTheCatJumpsIntoANewBox()
+        public void OnDayThreeTheCatJumpsIntoANewBox()
         {
             S = GameScene.LoadRun(3);
             BoxController box = Packer.TakeBox(S, Packer.Packing);
@@ -639,7 +639,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P9_ACoffeeDrinkWaitsOnTheDeskAndTellsItsBonus()
+        public void ACoffeeDrinkWaitsOnTheDeskAndTellsItsBonus()
         {
             NewRun();
             S.Coffee.GetRandomBonus();
@@ -656,7 +656,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P9_TheEasterTreePaysOnTheTenthQuickTap()
+        public void TheEasterTreePaysOnTheTenthQuickTap()
         {
             NewRun();
             for (int i = 0; i < 11; i++)
@@ -670,7 +670,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P9_TutorialStepsShowOnceAndThePostItReplaysTheLast()
+        public void TutorialStepsShowOnceAndThePostItReplaysTheLast()
         {
             NewRun(tutorial: true);
             TutorialsController tutorials = S.Tutorials;

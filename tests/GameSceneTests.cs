@@ -9,7 +9,7 @@ namespace Tests
     public class GameSceneTests : GameTest
     {
         [Fact]
-        public void S2_ANewAndALoadedRunOpenTheDeskAndRunFiveSecondsWithoutErrors()
+        public void ANewAndALoadedRunOpenTheDeskAndRunFiveSecondsWithoutErrors()
         {
             GameScene scene = GameScene.StartNewRun(tutorial: true);
             Assert.NotNull(scene);

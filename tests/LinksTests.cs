@@ -24,7 +24,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S9_LinkButtonsOpenTheirPages()
+        public void LinkButtonsOpenTheirPages()
         {
             var (_, l) = Build();
             Click(l.Cozy);
@@ -54,7 +54,7 @@ namespace Tests
         [InlineData(-1, true, "https://chat.example/community-a")]
         [InlineData(1, true, "https://chat.example/community-main")]
         [InlineData(8, false, "https://chat.example/community-a")]
-        public void S9_CommunityButtonOpensThePageOfTheLanguage(int saved, bool steamManager, string url)
+        public void CommunityButtonOpensThePageOfTheLanguage(int saved, bool steamManager, string url)
         {
             SteamStandIn.Language = "turkish";
             if (saved >= 0) new JsonPlayerPrefs(Path.Combine(DataPath, "Preferences.json")).SetInt("Language", saved);
@@ -79,7 +79,7 @@ namespace Tests
         [InlineData("1.0-demo", 0, true, false)]
         [InlineData("1.0-demo", 5, true, true)]
         [InlineData("1.0-Demo", 4, false, false)]
-        public void S9_DemoEndPanelShowsOnlyInADemo(string version, int language, bool panel, bool qq)
+        public void DemoEndPanelShowsOnlyInADemo(string version, int language, bool panel, bool qq)
         {
             Application.version = version;
             new JsonPlayerPrefs(Path.Combine(DataPath, "Preferences.json")).SetInt("Language", language);
@@ -115,7 +115,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S9_ScreenshotKeyWritesAPicture()
+        public void ScreenshotKeyWritesAPicture()
         {
             string home = Environment.GetEnvironmentVariable("HOME");
             string pictures = Path.Combine(DataPath, "Pictures");

@@ -17,7 +17,7 @@ namespace Tests
         /// LocalizedText labels through the Resources translation files and swaps the logo.
         /// </summary>
         [Fact]
-        public void S5_ChangingTheLanguageRetranslatesEveryText()
+        public void ChangingTheLanguageRetranslatesEveryText()
         {
             MainMenuScene s = MainMenuScene.Build();
             TextTables.Build();
@@ -50,7 +50,7 @@ namespace Tests
         [InlineData(TutorialTitle, 1, 1, "Kartons")]
         [InlineData(CustomerNote, 7, 4, "备注:易碎")]
         [InlineData(Text, 99, 1, "as it was")]
-        public void S5_ConfiguratorShowsItsRowInTheSavedLanguage(Configurator.ConfigType type, int id, int language, string expected)
+        public void ConfiguratorShowsItsRowInTheSavedLanguage(Configurator.ConfigType type, int id, int language, string expected)
         {
             SaveLanguage(language);
             MainMenuScene.Build();
@@ -70,7 +70,7 @@ namespace Tests
         [InlineData(10, "Continue", "Продолжить")]
         [InlineData(1, "Dispatch", "Dispatch(*)")]
         [InlineData(11, "Play", "Play(*)")]
-        public void S5_LocalizedTextTranslatesThroughTheTranslationFiles(int language, string english, string expected)
+        public void LocalizedTextTranslatesThroughTheTranslationFiles(int language, string english, string expected)
         {
             SaveLanguage(language);
             MainMenuScene s = MainMenuScene.Build();
@@ -89,7 +89,7 @@ namespace Tests
         [InlineData("klingon", -1, 0, "Play")]
         [InlineData(null, -1, 0, "Play")]
         [InlineData("german", 3, 3, "Jouer")]
-        public void S5_LanguageFollowsSteamUntilOneIsSaved(string steamLanguage, int saved, int expected, string play)
+        public void LanguageFollowsSteamUntilOneIsSaved(string steamLanguage, int saved, int expected, string play)
         {
             Steamworks.SteamStandIn.Available = steamLanguage != null;
             Steamworks.SteamStandIn.Language = steamLanguage;
@@ -108,7 +108,7 @@ namespace Tests
         [InlineData(8, "tr")]
         [InlineData(10, "ru")]
         [InlineData(11, "Hello")]
-        public void S5_LocalizedParagraphPicksItsLanguagePart(int language, string expected)
+        public void LocalizedParagraphPicksItsLanguagePart(int language, string expected)
         {
             SaveLanguage(language);
             MainMenuScene s = MainMenuScene.Build();
@@ -124,7 +124,7 @@ namespace Tests
 
         /// <summary>A text on a panel the game opens mid-frame (the credits after a win) is translated once Start has read it.</summary>
         [Fact]
-        public void S5_TextOnAPanelOpenedByTheGameIsTranslated()
+        public void TextOnAPanelOpenedByTheGameIsTranslated()
         {
             SaveLanguage(1);
             GameScene s = GameScene.StartNewRun();

@@ -22,7 +22,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M1_MovesBetweenAreasAndOpensAShop()
+        public void MovesBetweenAreasAndOpensAShop()
         {
             GameScene s = OnMap(0);
             Assert.Equal(2, s.MapControl.currentAreaId);
@@ -58,7 +58,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M2_BankDepositsAndWithdrawsAndTheLawFirmSells()
+        public void BankDepositsAndWithdrawsAndTheLawFirmSells()
         {
             GameScene s = OnMap(4000);
             Tap(s.BankBuilding);
@@ -87,7 +87,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M3_BauhausSellsAndRestocksAllAndTheStationerySells()
+        public void BauhausSellsAndRestocksAllAndTheStationerySells()
         {
             GameScene s = OnMap(1000);
             s.MapControl.realDayCounter = 5;
@@ -125,7 +125,7 @@ namespace Tests
         [InlineData(1, 1000, "$250", "Box shelf 2", 25, "$200", true)]
         [InlineData(2, 1000, "-", "Box shelf 3", 30, "$250", true)]
         [InlineData(0, 149, "$100", "Box shelf", 20, "$150", false)]
-        public void M3_ShopPricesByLevelAndRestockCost(int upgrades, int money, string price, string name, int cap, string restock, bool canRestock)
+        public void ShopPricesByLevelAndRestockCost(int upgrades, int money, string price, string name, int cap, string restock, bool canRestock)
         {
             GameScene s = OnMap(1000);
             s.MapControl.realDayCounter = 5;
@@ -143,7 +143,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M4_LeftoversGoToTheBlackMarketAndSellThere()
+        public void LeftoversGoToTheBlackMarketAndSellThere()
         {
             GameScene s = GameScene.StartNewRun();
             GameObject leftover = UnityEngine.Object.Instantiate(s.ItemPrefabs[3], s.Desk.transform);
@@ -184,7 +184,7 @@ namespace Tests
         [InlineData(3, 100)]
         [InlineData(1, 50)]
         [InlineData(51, 12)]
-        public void M4_BlackMarketPrice(int itemId, int paid)
+        public void BlackMarketPrice(int itemId, int paid)
         {
             GameScene s = OnMap(0);
             s.BlackMarket.addItem(itemId);
@@ -197,7 +197,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M5_CoffeeGivesOneBonusADayAndBubblePopPaysATriple()
+        public void CoffeeGivesOneBonusADayAndBubblePopPaysATriple()
         {
             GameScene s = OnMap(500);
             Tap(s.CoffeeMachine);
@@ -232,7 +232,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M6_AChallengeReachedOnTheMapIsClaimedOnTheBoard()
+        public void AChallengeReachedOnTheMapIsClaimedOnTheBoard()
         {
             GameScene s = OnMap(0);
             s.Challenges.challengesProgress[36] = 8;
@@ -264,7 +264,7 @@ namespace Tests
         [InlineData(12, 1, true, true, "Challenge 4", 0)]
         [InlineData(9, 0, false, false, "Challenge 4", 0)]
         [InlineData(9, 0, true, false, "?????", 0)]
-        public void M6_ChallengeProgressAndClaims(int progress, int reward, bool secret, bool claimable, string name, int paid)
+        public void ChallengeProgressAndClaims(int progress, int reward, bool secret, bool claimable, string name, int paid)
         {
             GameScene s = OnMap(0);
             s.ChallengeTable.allChallenges[4].RewardId = reward;

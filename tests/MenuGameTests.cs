@@ -29,7 +29,7 @@ namespace Tests
 
         /// <summary>Escape pauses the game under the pause screen; its Continue button, or Escape again, resumes.</summary>
         [Fact]
-        public void S3_EscapePausesTheGameAndContinueOrEscapeResumes()
+        public void EscapePausesTheGameAndContinueOrEscapeResumes()
         {
             var (s, p) = StartRun();
             for (int i = 0; i < 2; i++)
@@ -55,7 +55,7 @@ namespace Tests
         [Theory]
         [InlineData(true, false)]
         [InlineData(false, true)]
-        public void S3_EscapeOnTheTabletOrInAShopOpensNoMenu(bool tablet, bool shop)
+        public void EscapeOnTheTabletOrInAShopOpensNoMenu(bool tablet, bool shop)
         {
             var (s, _) = StartRun();
             s.TabletUI.gameObject.SetActive(tablet);
@@ -68,7 +68,7 @@ namespace Tests
 
         /// <summary>Give Up resets the run and shows the gave-up panel; its button goes back to the main menu.</summary>
         [Fact]
-        public void S3_GivingUpShowsTheGaveUpPanelAndReturnsToTheMainMenu()
+        public void GivingUpShowsTheGaveUpPanelAndReturnsToTheMainMenu()
         {
             var (s, p) = StartRun();
             Escape();
@@ -94,7 +94,7 @@ namespace Tests
         [Theory]
         [InlineData("MainMenu", "MainMenu", true)]
         [InlineData("SuccessReturn", "MainMenu", false)]
-        public void S3_MenuButtonsLeaveTheGame(string button, string scene, bool runKept)
+        public void MenuButtonsLeaveTheGame(string button, string scene, bool runKept)
         {
             var (s, p) = StartRun();
             if (button == "SuccessReturn")
@@ -120,7 +120,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S3_QuitEndsTheProgram()
+        public void QuitEndsTheProgram()
         {
             var (_, p) = StartRun();
             Escape();
@@ -130,7 +130,7 @@ namespace Tests
 
         /// <summary>H hides the game canvas while held; numpad + and - double and halve the speed, * resets it.</summary>
         [Fact]
-        public void S3_HideUIAndSpeedKeys()
+        public void HideUIAndSpeedKeys()
         {
             var (s, _) = StartRun();
             HostInput.Press(KeyCode.H);
@@ -153,7 +153,7 @@ namespace Tests
         [Theory]
         [InlineData(1.2f, true)]
         [InlineData(0.5f, false)]
-        public void S3_HoldingRestartReloadsTheGame(float held, bool reloaded)
+        public void HoldingRestartReloadsTheGame(float held, bool reloaded)
         {
             var (s, p) = StartRun();
             Escape();

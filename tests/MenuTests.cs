@@ -13,7 +13,7 @@ namespace Tests
         static void Click(UnityEngine.UI.Button button) => button.OnPointerClick(new PointerEventData(EventSystem.current));
 
         [Fact]
-        public void S1_StartShowsVersionAndOffersContinueOnlyWithASavedRun()
+        public void StartShowsVersionAndOffersContinueOnlyWithASavedRun()
         {
             MainMenuScene scene = MainMenuScene.Build();
             Engine.Frames(3);
@@ -32,7 +32,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S2_SelectingADifficultyResetsTheRunAndLoadsTheGame()
+        public void SelectingADifficultyResetsTheRunAndLoadsTheGame()
         {
             string run = Path.Combine(DataPath, "FullGame.json"), counter = Path.Combine(DataPath, "save.dat");
             new GameSaveData(run) { firstTime = false, money = 500 }.Save();
@@ -58,7 +58,7 @@ namespace Tests
         [Theory]
         [InlineData(0, 1)]
         [InlineData(2, 2)]
-        public void S2_ContinueLoadsTheSavedRun(int stored, int expected)
+        public void ContinueLoadsTheSavedRun(int stored, int expected)
         {
             new GameSaveData(Path.Combine(DataPath, "FullGame.json")) { firstTime = false }.Save();
             PlayerPrefs.SetInt("LoadGame", stored);
@@ -77,7 +77,7 @@ namespace Tests
         [InlineData(2, KeyCode.Escape, 0)]
         [InlineData(6, KeyCode.Space, 5)]
         [InlineData(0, KeyCode.Return, 0)]
-        public void S3_MenuKeysMoveBetweenScreens(int open, KeyCode key, int expected)
+        public void MenuKeysMoveBetweenScreens(int open, KeyCode key, int expected)
         {
             MainMenuScene scene = MainMenuScene.Build();
             Engine.Frames(2);
@@ -91,7 +91,7 @@ namespace Tests
 
         /// <summary>On the settings screen E and Q step through the tabs and wrap round; F12 adds test experience.</summary>
         [Fact]
-        public void S3_TabKeysCycleTheSettingsTabs()
+        public void TabKeysCycleTheSettingsTabs()
         {
             MainMenuScene scene = MainMenuScene.Build();
             Engine.Frames(2);

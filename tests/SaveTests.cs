@@ -17,7 +17,7 @@ namespace Tests
         /// file); after quitting and starting again, Continue loads it into a new RunManager.
         /// </summary>
         [Fact]
-        public void V1_ASavedRunComesBackAfterARestart()
+        public void ASavedRunComesBackAfterARestart()
         {
             GameScene s = GameScene.StartNewRun(2);
             s.Run.updateMoney(800);
@@ -57,7 +57,7 @@ namespace Tests
         [InlineData(null)]
         [InlineData("")]
         [InlineData("{\"money\": 12, \"bankBal")]
-        public void V1_AMissingEmptyOrCorruptSaveStartsAFreshRun(string content)
+        public void AMissingEmptyOrCorruptSaveStartsAFreshRun(string content)
         {
             if (content != null)
             {

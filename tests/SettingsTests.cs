@@ -14,7 +14,7 @@ namespace Tests
         /// BootUISettings shows it again and BootSettings applies it to the engine.
         /// </summary>
         [Fact]
-        public void S4_EveryOptionIsSavedAndRestoredAtTheNextStart()
+        public void EveryOptionIsSavedAndRestoredAtTheNextStart()
         {
             MainMenuScene s = MainMenuScene.Build();
             Engine.Frames(2);
@@ -63,7 +63,7 @@ namespace Tests
         [Theory]
         [InlineData(0, 0, 2560, 1080, ShadowQuality.Disable, 0f, "1920 x 1080")]
         [InlineData(2, 2, 2560, 1440, ShadowQuality.All, 1f, "2560 x 1440")]
-        public void S4_StartAppliesSavedShadowsPostProcessingAndFullScreen(int shadows, int post, int width, int height, ShadowQuality expected, float weight, string size)
+        public void StartAppliesSavedShadowsPostProcessingAndFullScreen(int shadows, int post, int width, int height, ShadowQuality expected, float weight, string size)
         {
             var prefs = new JsonPlayerPrefs(Path.Combine(DataPath, "Preferences.json"));
             prefs.SetInt("ShadowQuality", shadows);
@@ -79,7 +79,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S4_ControlSchemeTabsSwitchPanelsAndTheInputModeRefreshesIcons()
+        public void ControlSchemeTabsSwitchPanelsAndTheInputModeRefreshesIcons()
         {
             MainMenuScene s = MainMenuScene.Build();
             Engine.Frames(2);
@@ -101,7 +101,7 @@ namespace Tests
         /// first starts; the pause screen's settings change them at once.
         /// </summary>
         [Fact]
-        public void S4_CameraSettingsReachTheGameCamera()
+        public void CameraSettingsReachTheGameCamera()
         {
             var prefs = new JsonPlayerPrefs(Path.Combine(DataPath, "Preferences.json"));
             prefs.SetFloat("CameraSensitivity", 0.8f);

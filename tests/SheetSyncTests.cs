@@ -33,7 +33,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S6_SyncFillsTheShopRowsAndOpenSheetOpensTheSheet()
+        public void SyncFillsTheShopRowsAndOpenSheetOpensTheSheet()
         {
             ShopTexts shop = ScriptableObject.CreateInstance<ShopTexts>();
             shop.SheetId = "sheet1";
@@ -56,7 +56,7 @@ namespace Tests
         [Theory]
         [InlineData("")]
         [InlineData("TutorialId,TutorialEn\r\n")]
-        public void S6_AnEmptySheetGivesAnEmptyList(string csv)
+        public void AnEmptySheetGivesAnEmptyList(string csv)
         {
             TutorialTextLibrary texts = ScriptableObject.CreateInstance<TutorialTextLibrary>();
             texts.SheetId = "sheet1";
@@ -67,7 +67,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S6_AColumnTheRowClassLacksIsLeftOut()
+        public void AColumnTheRowClassLacksIsLeftOut()
         {
             ItemLibrary library = ScriptableObject.CreateInstance<ItemLibrary>();
             library.SheetId = "sheet1";

@@ -23,7 +23,7 @@ namespace Tests
         [InlineData(500, 700, true)]
         [InlineData(800, 800, true)]
         [InlineData(500, 500, false)]
-        public void S7_LeaderboardListsRowsAndKeepsThePlayersBest(int stored, int kept, bool debugBuild)
+        public void LeaderboardListsRowsAndKeepsThePlayersBest(int stored, int kept, bool debugBuild)
         {
             Debug.isDebugBuild = debugBuild;
             CSteamID ana = SteamStandIn.AddUser("Ana", true);
@@ -61,7 +61,7 @@ namespace Tests
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
-        public void S7_CompletingAChallengeUnlocksItsSteamAchievement(bool steam)
+        public void CompletingAChallengeUnlocksItsSteamAchievement(bool steam)
         {
             SteamStandIn.Available = steam;
             GameScene s = GameScene.StartNewRun();
@@ -82,7 +82,7 @@ namespace Tests
     {
         /// <summary>In the counter game, changing the radio station asks SteamAchievementManager for achievement 10 (GameManager.AchievementControl).</summary>
         [Fact]
-        public void S7_CounterRadioUnlocksItsSteamAchievement()
+        public void CounterRadioUnlocksItsSteamAchievement()
         {
             CounterDayScene day = StartDay(CounterGame.SaveWith(7));
             day.RadioButtons[1].OnPointerClick(new PointerEventData(EventSystem.current));

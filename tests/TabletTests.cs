@@ -11,7 +11,7 @@ namespace Tests
     public class TabletTests : GameTest
     {
         [Fact]
-        public void M7_TabletUnlocksABrandShowsFiguresAndTakesAReport()
+        public void TabletUnlocksABrandShowsFiguresAndTakesAReport()
         {
             GameScene s = GameScene.StartNewRun();
             s.Run.currentMoney = 600;
@@ -55,7 +55,7 @@ namespace Tests
         [InlineData(1, new[] { 0, 1, 2, 3, 0 }, 2, 50, 0)]
         [InlineData(2, new[] { 0, 1, 2, 3 }, 1, 200, 0)]
         [InlineData(1, new[] { 51, 233, 234 }, 1, 0, 50)]
-        public void M7_BrandXPAndLevels(int difficulty, int[] items, int acmeLevel, float acmeXP, float globexXP)
+        public void BrandXPAndLevels(int difficulty, int[] items, int acmeLevel, float acmeXP, float globexXP)
         {
             GameScene s = GameScene.StartNewRun(difficulty);
             foreach (int item in items) s.Brands.controlItemForXp(item);
@@ -75,7 +75,7 @@ namespace Tests
         [InlineData("1234A", 0, 30)]
         [InlineData("129D3A", 0, 30)]
         [InlineData("123A123A", 0, 0)]
-        public void M7_ShadyOrderReport(string keys, int unlock, int paid)
+        public void ShadyOrderReport(string keys, int unlock, int paid)
         {
             GameScene s = GameScene.StartNewRun();
             s.Packing.Unlocks[24] = unlock;

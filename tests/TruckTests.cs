@@ -48,7 +48,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T1_TrucksPayForTheirBoxesAndTheSecondComesByPhone()
+        public void TrucksPayForTheirBoxesAndTheSecondComesByPhone()
         {
             GameScene s = GameScene.StartNewRun();
             BoxController[] boxes = ParkAndGoToTruck(s, s.ShippedBox(100, 0), s.ShippedBox(60, 2));
@@ -82,7 +82,7 @@ namespace Tests
         [InlineData(1, -25f, new[] { 100, 60 }, 20)]
         [InlineData(1, -20f, new[] { 100, 60 }, 80)]
         [InlineData(1, -25f, new[] { 60 }, -60)]
-        public void T1_TruckPayoutAndBreakage(int difficulty, float landingSpeed, int[] values, int paid)
+        public void TruckPayoutAndBreakage(int difficulty, float landingSpeed, int[] values, int paid)
         {
             GameScene s = GameScene.StartNewRun(difficulty);
             var boxes = new BoxController[values.Length];
@@ -115,7 +115,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T2_TheSummaryGoesToTheMapAndPayingTheBillEndsTheDay()
+        public void TheSummaryGoesToTheMapAndPayingTheBillEndsTheDay()
         {
             GameScene s = GameScene.StartNewRun();
             LoadAndSend(s, ParkAndGoToTruck(s, s.ShippedBox(100, 0)));
@@ -149,7 +149,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T2_BuyingTheHouseSettlesTheBillsAndShowsTheWin()
+        public void BuyingTheHouseSettlesTheBillsAndShowsTheWin()
         {
             GameScene s = GameScene.StartNewRun();
             GoToMap(s);
@@ -177,7 +177,7 @@ namespace Tests
         [InlineData(0, true)]
         [InlineData(1, false)]
         [InlineData(4, false)]
-        public void T2_GameOverPastThreeUnpaidBills(int billsPaid, bool gameOver)
+        public void GameOverPastThreeUnpaidBills(int billsPaid, bool gameOver)
         {
             GameScene s = GameScene.StartNewRun();
             GoToMap(s);
@@ -194,7 +194,7 @@ namespace Tests
         /// ending day 30 starts the next month.
         /// </summary>
         [Fact]
-        public void T2_MonthlyBillSchedule()
+        public void MonthlyBillSchedule()
         {
             GameScene s = GameScene.StartNewRun();
             int[] bills = s.MapControl.paymentEvents;
@@ -220,7 +220,7 @@ namespace Tests
         [InlineData(1234, 1, 1357)]
         [InlineData(799990000, 0, 800000000)]
         [InlineData(-500, 0, -500)]
-        public void T2_BankInterestAndItsCap(int balance, int unlock, int expected)
+        public void BankInterestAndItsCap(int balance, int unlock, int expected)
         {
             GameScene s = GameScene.StartNewRun();
             GoToMap(s);
