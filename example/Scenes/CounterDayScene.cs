@@ -70,7 +70,7 @@ namespace Example
             }
             GameObject incoming = Make("Incoming", desk);
             incoming.transform.position = new Vector3(12, -6, 0);
-            Collider<BoxCollider2D>(incoming, true).GetComponent<BoxCollider2D>().size = new Vector2(7, 3);
+            Collider<BoxCollider2D>(incoming, true).size = new Vector2(7, 3);
             incoming.AddComponent<AudioSource>();
             Make("Belt", incoming).AddComponent<AudioSource>();
             incoming.AddComponent<Spine.Unity.SkeletonAnimation>();
@@ -183,7 +183,7 @@ namespace Example
             Collider<BoxCollider2D>(trash, true);
             GameObject lid = Make("Lid", trash);
             s.Trash = Add<Trash>(trash, ("OtherAudioSource", lid.AddComponent<AudioSource>()));
-            Collider<BoxCollider2D>(lid, true).GetComponent<BoxCollider2D>().size = new Vector2(3, 3);
+            Collider<BoxCollider2D>(lid, true).size = new Vector2(3, 3);
             s.TrashLid = Add<TrashAnimator>(lid, ("Trash", trash), ("TrashLidAnimator", lid.AddComponent<Animator>()));
             GameObject stealBag = Make("StealBag", desk);
             stealBag.transform.position = new Vector3(-14, 2, 0);
@@ -311,7 +311,7 @@ namespace Example
         {
             GameObject go = Prefab(name);
             go.AddComponent<SpriteRenderer>();
-            Collider<BoxCollider2D>(go, true).GetComponent<BoxCollider2D>().size = new Vector2(3, 4);
+            Collider<BoxCollider2D>(go, true).size = new Vector2(3, 4);
             go.AddComponent<Rigidbody2D>().gravityScale = 0;
             go.AddComponent<Animator>();
             go.AddComponent<AudioSource>();

@@ -202,7 +202,7 @@ namespace UnityEngine.InputSystem
         public bool enabled => m_Actions.Count > 0 && m_Actions.All(a => a.enabled);
         public InputAction AddAction(string name, InputActionType type = InputActionType.Value, string binding = null)
         {
-            var action = new InputAction(name, type, binding) { };
+            var action = new InputAction(name, type, binding);
             action.m_Map = this;
             m_Actions.Add(action);
             return action;
